@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class DCLevIncrease
+{
+    public int lev;
+    public float amount;
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+using System.Collections;
+using System;
+using System.Text.RegularExpressions;
+
+public class NTPTime : MonoBehaviour
+{
+    public static NTPTime Instance;
+    public bool isReady;
+
+    void Awake()
+    {
+        if (Instance != null || !StartFlag.isStart)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        Instance = this;
+        isReady = false;
+    }
+
+    public void GetWWWTime(Action<bool, DateTime> timeRecieve)
+    {
+        StartCoroutine(GetWWWTimeExecute(timeRecieve));
+    }
+
+    public IEnumerator GetWWWTimeExecute(Action<bool, DateTime> timeRecieve)
+    {
+        // Gives up after five seconds of frame time, reported as failure.
+        float timeOut = 5f;
+        float timer = 0;
+
+        bool failed = false;
+        DateTime dateTime = DateTime.MinValue;
+
+        WWW www = new WWW("http://nist.time.gov/actualtime.cgi?lzbc=siqm9b");
+
+        isReady = false;
+        while (!www.isDone)
+        {
+            if (timer > timeOut)
+            {
+                failed = true;
+                break;
+            }
+            timer += Time.deltaTime;
+            yield return null;
+        }
+
+        if (string.IsNullOrEmpty(www.error) && !failed)
+        {
+            // Reads the value inside time="..." from the reply.
+            string time = Regex.Match(www.text, @"(?<=\btime="")[^""]*").Value;
+            // The reply value is divided by 1000 before being added as milliseconds.
+            double milliseconds = Convert.ToInt64(time) / 1000.0;
+
+            DateTime epoch = new DateTime(1970, 1, 1);
+
+            dateTime = epoch.AddMilliseconds(milliseconds).ToLocalTime();
+            isReady = true;
+
+            if (timeRecieve != null)
+                timeRecieve(true, dateTime);
+        }
+        else
+        {
+            // isReady is set even on failure; the callback then gets false with the device clock.
+            isReady = true;
+            if (timeRecieve != null)
+                timeRecieve(false, DateTime.Now);
+        }
+    }
+}

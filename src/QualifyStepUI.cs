@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shot label for qualification, numbered from 1.
+/// </summary>
+public class QualifyStepUI : MonoBehaviour {
+    public Text shotCountText;
+    void OnEnable() {
+        if (!StartFlag.isStart || DataClass.Instance == null) {
+            return;
+        }
+        UpdateUI();
+    }
+
+    void UpdateUI() {
+        switch (DataClass.Instance.userData.recentGameMode) {
+            case DCGameMode.AirGun:
+                this.shotCountText.text = 
+                    string.Format("SHOT<size=80><color=#FF4638> {0}</color></size>", DataClass.Instance.gameData.currentShotCount + 1);
+                break;
+            case DCGameMode.ShotGun:
+                this.shotCountText.text = 
+                    string.Format("SHOT<size=80><color=#FF4638> {0}</color></size>", 
+                        DataClass.Instance.gameData.currentShotCount / 2 + 1);
+                break;
+            case DCGameMode.AirPistol:
+                this.shotCountText.text = 
+                    string.Format("SHOT<size=80><color=#FF4638> {0}</color></size>", DataClass.Instance.gameData.currentShotCount + 1);
+                break;
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ScoreboardAirgunFinal : MonoBehaviour
+{
+	public GameObject[] shotCountObj;
+	public Text[] nameText;
+	public Text[] scoreText;
+
+	void OnEnable ()
+	{
+        if (DataClass.Instance == null || !StartFlag.isStart)
+            return;
+
+        DataClass.Instance.gameData.OnScoreDataFinalChange.OnAction += UpdateUI;
+        // Draws six players up front, so scoreText and scoreboardList must hold at least six
+        // entries.
+        for (int i = 0; i < 6; i++) {
+			UpdateUI (i);
+		}
+		for (int i = 0; i < nameText.Length; i++) {
+			nameText [i].text = DataClass.Instance.gameData.scoreboardList [i].playerName;
+		}
+		ResetAllShotCount ();
+	}
+
+	void OnDisable ()
+	{
+        if (DataClass.Instance == null || !StartFlag.isStart)
+            return;
+
+		DataClass.Instance.gameData.OnScoreDataFinalChange.OnAction -= UpdateUI;
+	}
+
+	void ResetAllShotCount ()
+	{
+		for (int i = 0; i < shotCountObj.Length; i++) {
+			shotCountObj [i].SetActive (false);
+		}
+	}
+
+	void UpdateUI (int playerCount)
+	{
+		GameData data = DataClass.Instance.gameData;
+		
+		scoreText [playerCount].text = data.scoreboardList [playerCount].GetTotalScore ().ToString ("0.0");
+		// A negative shot count turns that player's score red.
+		scoreText [playerCount].color = data.scoreboardList [playerCount].shotCount < 0 ? Color.red : Color.white;
+
+		// Each player owns two consecutive shot dots. Player p uses 2p and 2p+1, so player 3 uses
+		// 6 and 7, and the array needs at least 12 entries.
+		for (int i = 0; i < 2; i++) {
+			shotCountObj[i + playerCount * 2].SetActive(i < data.scoreboardList[playerCount].shotCount);
+			shotCountObj[i + playerCount * 2].GetComponent<Image>().color = data.scoreboardList[playerCount].IsPerfectShot(i) ? Color.yellow : Color.white;
+		}
+	}
+}
