@@ -80,7 +80,7 @@ public class BoostInGameUI : MonoBehaviour
             return;
         }
 
-        DialogueBoost dlgBoost = PrefabProvider.Instance.InstancePrefab("dlgBoost").GetComponent<DialogueBoost>();
+        DialogueBoost dlgBoost = PrefabProvider.Instance.InstancePrefab("dlgBoost",null,(GameObject)null).GetComponent<DialogueBoost>();
         dlgBoost.Init(boostName);
 
     }

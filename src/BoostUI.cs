@@ -84,7 +84,7 @@ public class BoostUI : MonoBehaviour {
 
                 if (upEffectPrefab != null)
                 {
-                    GameObject effect = PrefabProvider.Instance.InstancePrefab(upEffectPrefab);
+                    GameObject effect = PrefabProvider.Instance.InstancePrefab(upEffectPrefab,null,(GameObject)null);
                     effect.transform.position = transform.position + new Vector3(-0.5f, 0f, 0f);
                 
                 }

@@ -25,7 +25,7 @@ public class BottomInGameUI : MonoBehaviour {
 
     void UpdateUI () {
 
-        if (DataClass.Instance.gameData.gameType == GameType.GAME_SINGLE)
+        if (DataClass.Instance.gameData.gameType == GameData.GameType.singleGame)
         {
 
             int stageType = DataClass.Instance.GetStageType();

@@ -51,7 +51,7 @@ public class BottomMenuUI : DCObject
                     DataClass.Instance.SaveUserData();
                 }
                 GameControl.Instance.fsm.SendEvent(
-                    DataClass.Instance.gameData.selectedGameMode == DCGameMode.SubAirGun ? "BACK_AIRGUN" :
+                    DataClass.Instance.gameData.selectedGameMode == DCGameMode.AirGun ? "BACK_AIRGUN" :
                     (DataClass.Instance.gameData.selectedGameMode == DCGameMode.ShotGun ? "BACK_SHOTGUN" : "BACK_AIRPISTOL"));
             }
 

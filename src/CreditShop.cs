@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using CymeRa;
-using CymeRa.IAP;
-using CymeRa.Ads;
 
 /// <summary>
 /// Store handler for buying bucks, trading bucks for coins, and claiming the ad-video reward.

@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using CymeRa;
-using CymeRa.IAP;
-using CymeRa.Ads;
-using Tapjoy;
 
 /// <summary>
 /// Credit shop dialog with bucks and coin tabs, store prices, coin trades and the ad-video reward.

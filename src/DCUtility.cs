@@ -409,7 +409,7 @@ public static class DCUtility
     /// DCAudioControl to end once the clip is over. The clip's own volume is multiplied by the
     /// volume argument.
     /// </summary>
-    public static void soundPopVolume(string name, float volume, Vector3 pos, bool isLoop = false)
+    public static void soundPopVolume(string name, float volume, Vector3 pos = default(Vector3), bool isLoop = false)
     {
         if (Time.time - sceneStartTime < 0.5f)
             return;

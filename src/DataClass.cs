@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using CodeStage.AntiCheat.ObscuredTypes;
 using System.Linq;
 
 //게임에서 필요한 모든 데이터에 접근하기 위한 거라서 걍 자유롭게 쓰려고 만든 폴더입니당

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CymeRa.Ads;
 using System;
 
 /// <summary>

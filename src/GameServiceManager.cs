@@ -8,7 +8,6 @@ using System.Text;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using SOLBEREN;
 
 
 /// <summary>

@@ -24,7 +24,7 @@ public class ItemOptionUI : MonoBehaviour {
 
     void UpdateUI() {
         // if option null or option type none => deactivate
-        if (itemOption == null || itemOption.optionType == DCItemOptionType.None) {
+        if (itemOption == null || itemOption.optionType == ItemOption.OptionType.None) {
             optionAnchor.SetActive(false);
         }
         else {

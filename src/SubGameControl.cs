@@ -1,12 +1,7 @@
 using UnityEngine;
 using System;
 
-using fastJSON;
-using DarkTonic.MasterAudio;
 
-using App;
-using BestHTTP;
-using DG.Tweening;
 
 
 public class SubGameControl : MonoBehaviour {
@@ -352,7 +347,7 @@ public class SubGameControl : MonoBehaviour {
 				// 빗나감	
 				obj.GetComponent<BonusHitMessageUI>().Init(false, screenPos2);
 				// Only a miss checks the hearts; zero or fewer ends the bonus game.
-				if (DataClass.Instance.gameData.BonusGameHeart <= 0) {
+				if (DataClass.Instance.gameData.bonusGameHeart <= 0) {
 					Instance.fsm.SendEvent("GAMEOVER");
 				}
 				break;
@@ -429,7 +424,7 @@ public class SubGameControl : MonoBehaviour {
 
 	// 결과 팝업
 	void PointPop() {
-		if(DataClass.Instance.gameData.gameType == GameData.GameType.game) {
+		if(DataClass.Instance.gameData.gameType == GameData.GameType.singleGame) {
 			switch (DataClass.Instance.gameData.selectedGameMode) {
 			case DCGameMode.AirGun:
 				if(DataClass.Instance.GetStageType() == 0) {

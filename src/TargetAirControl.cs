@@ -40,7 +40,7 @@ public class TargetAirControl : MonoBehaviour {
 		DataClass.Instance.gameData.OnBoostLevelChange.OnAction += UpdateTargetScale;
 		DataClass.Instance.OnMissionDataChange.OnAction += UpdateMissionUI;
 		UpdateTargetScale("zoom", DataClass.Instance.gameData.GetBoostLevel("zoom"));
-		if(DataClass.Instance.gameData.gameType == DCGameType.Main && DataClass.Instance.GetStageType() == 0)
+		if(DataClass.Instance.gameData.gameType == GameData.GameType.singleGame && DataClass.Instance.GetStageType() == 0)
 		{
 			stageData = DataClass.Instance.gameData.currentStageData;
 			for(int i = 0; i < stageData.missionList.Count; i++)

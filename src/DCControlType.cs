@@ -1,0 +1,5 @@
+public enum DCControlType
+{
+    Drag,
+    Gyro,
+}

@@ -1,0 +1,6 @@
+public enum DCGameMode
+{
+    AirGun,
+    ShotGun,
+    AirPistol,
+}

@@ -1,0 +1,7 @@
+public enum DCGameStyle
+{
+    AirGun,
+    ShotGun,
+    AirPistol,
+    Bonus,
+}

@@ -1,0 +1,4 @@
+public class DCHandler
+{
+    public delegate void Handler();
+}

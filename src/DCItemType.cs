@@ -1,0 +1,11 @@
+public enum DCItemType
+{
+    Airgun,
+    Airpistol,
+    Shotgun,
+    Scope,
+    Glove,
+    Bullet,
+    Goggle,
+    License,
+}

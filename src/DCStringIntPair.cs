@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class DCStringIntPair
+{
+    public string key;
+    public int val;
+}

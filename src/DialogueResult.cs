@@ -1,0 +1,6 @@
+// Dialog answer; the value is the button index passed to the handler.
+public enum DialogueResult
+{
+    Yes = 0,
+    No = 1,
+}

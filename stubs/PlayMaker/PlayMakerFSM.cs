@@ -1,0 +1,27 @@
+// Stand-in for PlayMaker (PlayMakerFSM): the component that owns an Fsm, starts it in Start and updates it every frame.
+using HutongGames.PlayMaker;
+using UnityEngine;
+
+public class PlayMakerFSM : MonoBehaviour
+{
+    Fsm fsm;
+
+    // An instantiated copy still points at the original's Fsm: it gets its own copy of the graph.
+    public Fsm Fsm
+    {
+        get
+        {
+            if (fsm == null) fsm = new Fsm { Owner = this };
+            else if (!ReferenceEquals(fsm.Owner, this)) fsm = fsm.CopyFor(this);
+            return fsm;
+        }
+    }
+
+    public FsmVariables FsmVariables => Fsm.Variables;
+    public string ActiveStateName => Fsm.ActiveStateName;
+    public void SendEvent(string eventName) { Fsm.Event(eventName); }
+    public void SetState(string stateName) { Fsm.SetState(stateName); }
+
+    void Start() { Fsm.Start(); }
+    void Update() { Fsm.Update(); }
+}

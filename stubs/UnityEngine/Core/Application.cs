@@ -1,0 +1,51 @@
+// Stand-in for UnityEngine (engine): Application (Android player), scene loading and SceneManagement.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class Application
+    {
+        static string dataFolder;
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static bool isEditor { get { return false; } }
+        public static string version { get { return "1.0.0"; } }
+        public static string dataPath { get { return AppContext.BaseDirectory; } }
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+        public static string persistentDataPath
+        {
+            get { return dataFolder ?? (persistentDataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData")); }
+            internal set { Directory.CreateDirectory(value); dataFolder = value; PlayerPrefs.Load(); }
+        }
+        public static bool isLoadingLevel { get { return EngineHost.Loading; } }
+
+        public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
+        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
+        public static AsyncOperation LoadLevelAsync(int index) { return EngineHost.QueueLoad(index, false); }
+        public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.QueueLoad(EngineHost.SceneIndex(name), false); }
+        public static void Quit() { Debug.Log("Application.Quit"); EngineHost.QuitRequested = true; }
+        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        public int buildIndex { get; internal set; }
+        public string name { get { return EngineHost.SceneName(buildIndex); } }
+    }
+
+    public static class SceneManager
+    {
+        public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single) { EngineHost.QueueLoad(EngineHost.SceneIndex(name), mode == LoadSceneMode.Additive); }
+        public static void LoadScene(int index, LoadSceneMode mode = LoadSceneMode.Single) { EngineHost.QueueLoad(index, mode == LoadSceneMode.Additive); }
+        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode = LoadSceneMode.Single) { return EngineHost.QueueLoad(EngineHost.SceneIndex(name), mode == LoadSceneMode.Additive); }
+        public static Scene GetActiveScene() { return new Scene { buildIndex = EngineHost.activeScene }; }
+    }
+}

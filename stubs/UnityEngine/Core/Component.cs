@@ -1,0 +1,93 @@
+// Stand-in for UnityEngine (engine): Component, Behaviour and MonoBehaviour (coroutines, Invoke).
+using System;
+using System.Collections;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject go;
+        internal bool awoken, started, enabledState;
+
+        public GameObject gameObject { get { return go; } }
+        public Transform transform { get { return go.transform; } }
+        public override string name { get { return go.name; } set { go.name = value; } }
+        public string tag { get { return go.tag; } set { go.tag = value; } }
+        internal virtual bool EnabledFlag { get { return true; } }
+
+        public bool CompareTag(string t) { return go.tag == t; }
+        public T GetComponent<T>() { return go.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return go.GetComponent(type); }
+        public Component GetComponent(string type) { return go.GetComponent(type); }
+        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
+        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledField = true;
+        internal override bool EnabledFlag { get { return enabledField; } }
+        public bool isActiveAndEnabled { get { return enabledField && go.activeInHierarchy; } }
+        public bool enabled
+        {
+            get { return enabledField; }
+            set
+            {
+                if (enabledField == value) return;
+                enabledField = value;
+                if (value) { if (go.activeInHierarchy) EngineHost.Wake(this); }
+                else if (enabledState) { enabledState = false; EngineHost.Call(this, "OnDisable"); }
+            }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public static void print(object message) { Debug.Log(message); }
+
+        public Coroutine StartCoroutine(string methodName, object value = null)
+        {
+            var m = EngineHost.Method(GetType(), methodName, true);
+            var e = m == null ? null : m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
+            if (e == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+            var c = StartCoroutine(e);
+            if (c != null) c.methodName = methodName;
+            return c;
+        }
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (!go.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            var c = new Coroutine { owner = this, root = routine };
+            c.stack.Push(routine);
+            EngineHost.routines.Add(c);
+            EngineHost.Step(c);
+            return c;
+        }
+        public void StopCoroutine(IEnumerator routine) { Stop(c => c.root == routine); }
+        public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
+        public void StopCoroutine(string methodName) { Stop(c => c.methodName == methodName); }
+        public void StopAllCoroutines() { Stop(c => true); }
+        void Stop(Func<Coroutine, bool> which)
+        {
+            foreach (var c in EngineHost.routines.ToArray()) if (c.owner == (object)this && which(c)) c.done = true;
+        }
+
+        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            EngineHost.invokes.Add(new EngineHost.Timed { target = this, method = methodName, time = Time.time + time, repeat = repeatRate, frame = Time.frameCount });
+        }
+        public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.target == (object)this); }
+        public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.target == (object)this && i.method == methodName); }
+        public bool IsInvoking(string methodName) { return EngineHost.invokes.Any(i => i.target == (object)this && i.method == methodName); }
+    }
+}
