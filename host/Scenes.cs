@@ -15,10 +15,16 @@ public static class Scenes
 
     static readonly List<GameObject> roots = new List<GameObject>();
     static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
-    static readonly HashSet<string> optional = new HashSet<string> { "effectObject", "endEffectbject", "effectLable", "autoText", "anim", "targetTrackingObj", "fullGaugeBack", "upEffectPrefab" };
+    static readonly HashSet<string> optional = new HashSet<string> { "effectObject", "endEffectbject", "effectLable", "autoText", "anim", "targetTrackingObj", "fullGaugeBack", "upEffectPrefab",
+        "camControlPrefab", "playablePrefab", "playablePrefab2", "showcasePrefab" };
 
+    static bool registered;
+
+    // Registers the scenes once a process; build index = this order (0 = the start scene).
     public static void RegisterAll()
     {
+        if (registered) return;
+        registered = true;
         EngineHost.RegisterScene(StartScene, BuildStart);
         EngineHost.RegisterScene(MenuScene, BuildMenu);
         foreach (string s in GameScenes) EngineHost.RegisterScene(s, () => BuildGame(s));
@@ -65,15 +71,16 @@ public static class Scenes
         return go;
     }
 
-    static T Add<T>(GameObject go, Action<T> set = null) where T : Component
+    static T Add<T>(GameObject go, Action<T> set = null, Type type = null) where T : Component
     {
-        T c = go.AddComponent<T>();
-        Fill(c);
+        type = type ?? typeof(T);
+        T c = (T)(type == typeof(RectTransform) && go.transform is RectTransform || type == typeof(Transform) ? go.transform : go.AddComponent(type));
         if (set != null) set(c);
+        Fill(c);
         return c;
     }
 
-    // A child holding T, its reference fields filled; set gives the values the code reads.
+    // A child holding T: set gives the values the code reads, then the references left unset are filled.
     static T UI<T>(string name, GameObject parent, Action<T> set = null, bool active = true) where T : Component
     {
         return Add(O(name, parent, active), set);
@@ -109,7 +116,7 @@ public static class Scenes
             if (cur != null && !(cur is UnityEngine.Object o && o == null)) continue;
             Type t = f.FieldType;
             if (t == typeof(GameObject)) f.SetValue(c, O(f.Name, c.gameObject));
-            else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(c, O(f.Name, c.gameObject).transform);
+            else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(c, Add<Transform>(O(f.Name, c.gameObject), null, t));
             else if (depth < 2 && (t.Namespace == "UnityEngine.UI" || t == typeof(Animator) || Widget(t)))
             {
                 Component k = O(f.Name, c.gameObject).AddComponent(t);
@@ -127,9 +134,9 @@ public static class Scenes
             || t == typeof(DCNumberCounting) || t == typeof(CircleGauge);
     }
 
-    static GameObject[] Tabs(GameObject tab, int n)
+    static void Tabs(GameObject tab, int n)
     {
-        return Enumerable.Range(0, n).Select(i => O("tab" + i, tab)).ToArray();
+        for (int i = 0; i < n; i++) O("tab" + i, tab);
     }
 
     static DCTab Tab(string name, GameObject parent, params string[] tabs)
@@ -169,6 +176,7 @@ public static class Scenes
 
     static DCCost Cost(DCCostType type, int amount) { return new DCCost(type, amount); }
 
+    // An FSM with named states (the first is the start state) and events that lead to a state from anywhere.
     static PlayMakerFSM Fsm(GameObject go, string[] states, params string[] eventToState)
     {
         PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
@@ -176,6 +184,9 @@ public static class Scenes
         for (int i = 0; i + 1 < eventToState.Length; i += 2) fsm.Fsm.AddGlobalTransition(eventToState[i], eventToState[i + 1]);
         return fsm;
     }
+
+    static readonly DCGameMode[] Modes = { DCGameMode.AirGun, DCGameMode.ShotGun, DCGameMode.AirPistol };
+    static string SeasonName(DCGameMode mode, int i) { return mode.ToString().ToLower() + "-" + i; }
 
     // An FSM state action: does what the scene's graph does on entering its first state.
     class Call : FsmStateAction
@@ -198,10 +209,13 @@ public static class Scenes
         Add<PrefabProvider>(O("PrefabProvider", root), p => p.prefabObject = Prefabs());
         Add<SpriteProvider>(O("SpriteProvider", root), p => p.preparedSprite =
             new[] { "bucks", "coin", "free", "notAvailable", "star-big", "icon-unlock", "sample-icon1", "license-00", "license-01", "license-02" }.Select(Art).ToArray());
+        // Season showcase sprites, loaded by name (DlgUnlockSeason).
         Add<DCResourceProvider>(O("DCResourceProvider", root), p =>
         {
             p.isPrimary = true;
-            p.resourcesList = new List<DCResourceProvider.ResourceEntity>();
+            p.resourcesList = Modes.SelectMany(m => new[] { SeasonName(m, 0), SeasonName(m, 1) }).Select(n => new DCResourceProvider.ResourceEntity
+                { name = n, path = "season/" + n, type = DCResourceProvider.ResourceType.Sprite }).ToList();
+            foreach (var e in p.resourcesList) if (Resources.Load<Sprite>(e.path) == null) EngineHost.RegisterResource(e.path, Art(e.name));
         });
         Add<AudioProvider>(O("AudioProvider", root), p => p.audioList =
             new[] { "click", "pop", "pop_yes", "pop_no", "buy", "clap", "ready", "win", "win2", "lose", "failed", "skeetShot" }
@@ -217,12 +231,17 @@ public static class Scenes
 
         GameObject toast = O("Toaster", root);
         toast.AddComponent<RectTransform>();
-        Add<ToasterMessage>(toast, t => t.iconImage = t.messageObj.AddComponent<Image>());
+        Add<ToasterMessage>(toast, t =>
+        {
+            t.messageObj = O("message", toast);
+            t.messageText = O("text", t.messageObj).AddComponent<Text>();
+            t.iconImage = O("icon", t.messageObj).AddComponent<Image>();
+        });
 
         GameObject seasons = O("SeasonStatic", root);
-        foreach (DCGameMode mode in new[] { DCGameMode.AirGun, DCGameMode.ShotGun, DCGameMode.AirPistol })
+        foreach (DCGameMode mode in Modes)
         {
-            for (int i = 0; i < 2; i++) Add<SeasonStatic>(O(mode.ToString().ToLower() + "-" + i, seasons), s => SetSeason(s, mode, i));
+            for (int i = 0; i < 2; i++) Add<SeasonStatic>(O(SeasonName(mode, i), seasons), s => SetSeason(s, mode, i));
         }
 
         GameObject items = O("ItemStatic", root);
@@ -254,7 +273,7 @@ public static class Scenes
 
         // Title screen
         GameObject canvas = Canvas();
-        Label("title", canvas, "Shooting Championship");
+        O("title", canvas).AddComponent<Text>().text = "Shooting Range";
         GameObject loader = O("LoadSceneUI", canvas);
         Add<LoadSceneUI>(loader, l =>
         {
@@ -289,7 +308,7 @@ public static class Scenes
         a.char1stAirpistol = Character("char1stAirpistol", false, false);
         a.airgunSeasonBtnColor = a.airgunStageBtnColor = Color.green;
         a.shotgunSeasonBtnColor = a.shotgunStageBtnColor = Color.yellow;
-        a.airpistolSeasonBtnColor = a.airpistolStageBtnColor = Color.cyan;
+        a.airpistolSeasonBtnColor = a.airpistolStageBtnColor = new Color(0f, 1f, 1f);
         a.targetAirgun = PaperTarget();
         a.finalRankReward = new[] { Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 200), Cost(DCCostType.coin, 300) };
         a.firstGoldReward = Cost(DCCostType.bucks, 10);
@@ -376,7 +395,7 @@ public static class Scenes
     {
         return new[]
         {
-            Asset("dlg", a => Add<Dialogue>(a, d => d.messageText.text = ""), true),
+            Asset("dlg", a => Add<Dialogue>(a), true),
             Asset("dlgCost", a => Add<DialogueCost>(a), true),
             Asset("dlgBoost", a => Add<DialogueBoost>(a), true),
             Asset("pointPop", a => Add<PointPopUI>(a, p => { p.scoreText = Many<Text>("score", a, 1); p.localPos = new[] { Vector3.zero }; }), true),
@@ -415,7 +434,7 @@ public static class Scenes
         if (menu)
         {
             fsm.Fsm.AddState("init", new Call(() => DataClass.Instance.DataInit()));
-            fsm.Fsm.AddTransition("init", HutongGames.PlayMaker.Fsm.FinishedEvent, "title");
+            fsm.Fsm.AddTransition("init", "FINISHED", "title");
         }
         foreach (string s in new[] { "game", "title", "airgun", "shotgun", "airpistol", "vs", "shop" }) fsm.Fsm.AddState(s);
         string[] events = { "BACK", "title", "GLOBAL_INIT", "title", "AIRGUN", "airgun", "SHOTGUN", "shotgun", "AIRPISTOL", "airpistol",
@@ -451,7 +470,7 @@ public static class Scenes
 
         GameObject title = O("titleMenu", panels);
         UI<GameSelectUI>("gameSelect", title);
-        foreach (DCGameMode mode in new[] { DCGameMode.AirGun, DCGameMode.ShotGun, DCGameMode.AirPistol })
+        foreach (DCGameMode mode in Modes)
         {
             string key = mode.ToString().ToLower();
             GameObject btn = O(key, title);
@@ -490,14 +509,13 @@ public static class Scenes
         UI<ItemOptionUI>("itemOption", shop);
 
         GameObject option = O("option", panels, false);
-        Add<OptionUI>(option, o => o.sensitiveSlider.maxValue = 2f);
-        UI<PlayServiceUI>("playService", option, p => p.loginSelect = O("loginSelect", p.gameObject).AddComponent<DCTabSelect>());
-        Tabs(option.transform.Find("playService/loginSelect").gameObject, 2);
+        Add<OptionUI>(option).sensitiveSlider.maxValue = 2f;
+        UI<PlayServiceUI>("playService", option);
         UI<AppVersionUI>("version", option);
         UI<LanSelectUI>("lanSelect", panels, l => l.lanEntity = new[] { "english", "korean", "japanese", "chinaSimple" }
             .Select(c => new LanSelectUI.LanEntity { id = c, bgImage = O(c, l.gameObject).AddComponent<Image>() }).ToArray(), false);
         UI<FlagSelectUI>("flagSelect", panels, f => f.flagSelect = Many<FlagSelectSlot>("flag", f.gameObject, Enum.GetValues(typeof(FlagCodeEnum)).Length), false);
-        UI<HelpPage>("help", panels, h => { h.pageAnim = h.gameObject.AddComponent<Animator>(); Tabs(h.pageTab.gameObject, 0); }, false);
+        UI<HelpPage>("help", panels, h => h.pageAnim = h.gameObject.AddComponent<Animator>(), false);
         UI<AttendanceGift>("attendanceGift", panels, null, false);
     }
 
@@ -526,8 +544,35 @@ public static class Scenes
             f.fieldCam = Enumerable.Range(0, 5).Select(i => { GameObject c = O("fieldCam" + i, field, false); c.AddComponent<Camera>(); return c; }).ToArray();
         });
 
+        TrackingAimPoint hairs = null;
+        ScopeAimTime scope = null;
+        // The sub-game FSM: its first state sets the round's field up, as the scene's graph does.
+        GameObject sub = O("SubGameControl");
+        PlayMakerFSM sfsm = sub.AddComponent<PlayMakerFSM>();
+        sfsm.Fsm.AddState("init", new Call(() =>
+        {
+            SubGameControl s = SubGameControl.Instance;
+            if (style == DCGameStyle.AirGun) s.GameInitAirgun();
+            else if (style == DCGameStyle.ShotGun) s.GameInitShotgun();
+            else if (style == DCGameStyle.AirPistol) s.GameInitAirpistol();
+            else s.GameInitBonus();
+            GameData gd = DataClass.Instance.gameData;
+            gd.mainCam = mainCam;
+            Camera sc = gd.current1stCharObj.GetComponentInChildren<Camera>(true);
+            gd.scopeCam = sc != null ? sc : mainCam;
+            gd.currentAimpoint1 = hairs.anchor;
+            gd.scopeTime = scope;
+        }));
+        foreach (string s in new[] { "ready", "aim-ready", "aim", "clayShooting1", "clayShooting2", "shot", "reload", "timeover", "gameover",
+            "win", "lose", "qualifyResult", "bonusResult", "finalResult", "vsResult" }) sfsm.Fsm.AddState(s);
+        sfsm.Fsm.AddTransition("init", "FINISHED", "ready");
+        string[] events = { "AIMSTART", style == DCGameStyle.ShotGun ? "clayShooting1" : "aim", "FIRE", "shot", "RELOAD", "reload",
+            "TIMEOVER", "timeover", "GAMEOVER", "gameover", "BG_LOADED", "ready" };
+        for (int i = 0; i < events.Length; i += 2) sfsm.Fsm.AddGlobalTransition(events[i], events[i + 1]);
+        Add<SubGameControl>(sub, s => s.fsm = sfsm);
+
         // Gameplay, ahead of the UI that talks to it.
-        GunControl gun = Add<GunControl>(O("GunControl"), g => { g.gameStyle = style; g.shotgunSpeed = 2000f; g.angularSpeed = 0.05f; });
+        Add<GunControl>(O("GunControl"), g => { g.gameStyle = style; g.shotgunSpeed = 2000f; g.angularSpeed = 0.05f; });
         Add<TouchHandler>(O("TouchHandler"), t => t.camUI = GameObject.FindWithTag("UICamera").GetComponent<Camera>());
         if (style == DCGameStyle.ShotGun)
         {
@@ -551,7 +596,7 @@ public static class Scenes
         }
 
         // In-game UI: crosshair, shot clock, pause, scoreboards, steps, results.
-        TrackingAimPoint hairs = UI<TrackingAimPoint>("Hairs", panels);
+        hairs = UI<TrackingAimPoint>("Hairs", panels);
         GameObject area = O("aimArea", canvas);
         UI<DragToAimPoint>("dragArea", area, d =>
         {
@@ -562,7 +607,7 @@ public static class Scenes
         for (int i = 0; i < 2; i++)
         {
             int n = i;
-            UI<LimitAllArea>("limit" + i, area, l => { l.id = n; l.pointer.anchoredPosition = new Vector2(0, n == 0 ? 360 : -360); });
+            UI<LimitAllArea>("limit" + i, area, l => l.id = n).pointer.anchoredPosition = new Vector2(0, n == 0 ? 360 : -360);
         }
         UI<TimeLimitUI>("timeLimit", panels, null, false);
         O("perfectShot", panels, false);
@@ -582,7 +627,7 @@ public static class Scenes
         UI<BottomInGameUI>("bottomInGame", panels);
         GameObject boosts = O("boostInGame", panels, false);
         foreach (string b in new[] { "zoom", "slow" }) UI<BoostInGameUI>(b, boosts, x => x.boostName = b);
-        ScopeAimTime scope = UI<ScopeAimTime>("scopeAim", panels, s => Tabs(s.infoTab.gameObject, -2), false);
+        scope = UI<ScopeAimTime>("scopeAim", panels, null, false);
 
         if (style == DCGameStyle.ShotGun)
         {
@@ -617,30 +662,6 @@ public static class Scenes
         UI<ResultFinalFailedUI>("resultFinalFailed", panels, null, false);
         UI<ResultVSUI>("resultVS", panels, r => { r.scoreText = Many<Text>("score", r.gameObject, 2); r.nameText = Many<Text>("name", r.gameObject, 2); }, false);
 
-        // The sub-game FSM: its first state sets the round's field up, as the scene's graph does.
-        GameObject sub = O("SubGameControl");
-        PlayMakerFSM fsm = sub.AddComponent<PlayMakerFSM>();
-        fsm.Fsm.AddState("init", new Call(() =>
-        {
-            SubGameControl s = SubGameControl.Instance;
-            if (style == DCGameStyle.AirGun) s.GameInitAirgun();
-            else if (style == DCGameStyle.ShotGun) s.GameInitShotgun();
-            else if (style == DCGameStyle.AirPistol) s.GameInitAirpistol();
-            else s.GameInitBonus();
-            GameData gd = DataClass.Instance.gameData;
-            gd.mainCam = mainCam;
-            Camera sc = gd.current1stCharObj.GetComponentInChildren<Camera>(true);
-            gd.scopeCam = sc != null ? sc : mainCam;
-            gd.currentAimpoint1 = hairs.anchor;
-            gd.scopeTime = scope;
-        }));
-        foreach (string s in new[] { "ready", "aim-ready", "aim", "clayShooting1", "clayShooting2", "shot", "reload", "timeover", "gameover",
-            "win", "lose", "qualifyResult", "bonusResult", "finalResult", "vsResult" }) fsm.Fsm.AddState(s);
-        fsm.Fsm.AddTransition("init", HutongGames.PlayMaker.Fsm.FinishedEvent, "ready");
-        string[] events = { "AIMSTART", style == DCGameStyle.ShotGun ? "clayShooting1" : "aim", "FIRE", "shot", "RELOAD", "reload",
-            "TIMEOVER", "timeover", "GAMEOVER", "gameover", "BG_LOADED", "ready" };
-        for (int i = 0; i < events.Length; i += 2) fsm.Fsm.AddGlobalTransition(events[i], events[i + 1]);
-        Add<SubGameControl>(sub, s => s.fsm = fsm);
     }
 
     // A clay: flies (TargetClayMove); its collider tagged "target" passes a hit on (TriggerLink).

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // Toast popup: shows a message (and an optional image) for showTime seconds, with an optional sound.
-// Sits on an active object; messageObj is the toast panel that is shown and hidden.
+// Sits on an active object; messageObj is its toast panel (a child, inactive at start) that is shown and hidden.
 public class ToasterMessage : MonoBehaviour
 {
     public static ToasterMessage Instance;
@@ -17,7 +17,6 @@ public class ToasterMessage : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        messageObj.SetActive(false);
     }
 
     public void SetSimpleMessage(string message, string soundName = "")

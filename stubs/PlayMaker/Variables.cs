@@ -8,7 +8,7 @@ namespace HutongGames.PlayMaker
     public abstract class NamedVariable
     {
         public string Name;
-        public abstract object RawValue { get; set; }
+        public abstract object RawValue { get; }
         public abstract Type VariableType { get; }
         internal NamedVariable Copy() => (NamedVariable)MemberwiseClone();
     }
@@ -16,7 +16,7 @@ namespace HutongGames.PlayMaker
     public class NamedVariable<T> : NamedVariable
     {
         public T Value;
-        public override object RawValue { get => Value; set => Value = (T)value; }
+        public override object RawValue => Value;
         public override Type VariableType => typeof(T);
         public override string ToString() => Value == null ? "" : Value.ToString();
     }

@@ -5,6 +5,7 @@ using System.IO;
 namespace UnityEngine
 {
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
+    public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Korean = 23, ChineseSimplified = 40 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -13,6 +14,7 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
         public static string version { get { return "1.0.0"; } }
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static string persistentDataPath
@@ -24,8 +26,8 @@ namespace UnityEngine
 
         public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        public static AsyncOperation LoadLevelAsync(int index) { return EngineHost.QueueLoad(index, false); }
-        public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.QueueLoad(EngineHost.SceneIndex(name), false); }
+        public static AsyncOperation LoadLevelAsync(int index) { return EngineHost.QueueLoad(index); }
+        public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.QueueLoad(EngineHost.SceneIndex(name)); }
         public static void Quit() { Debug.Log("Application.Quit"); EngineHost.QuitRequested = true; }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
     }
@@ -33,19 +35,16 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name { get { return EngineHost.SceneName(buildIndex); } }
+        public string name { get { return EngineHost.SceneNameOf(buildIndex); } }
     }
 
     public static class SceneManager
     {
-        public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single) { EngineHost.QueueLoad(EngineHost.SceneIndex(name), mode == LoadSceneMode.Additive); }
-        public static void LoadScene(int index, LoadSceneMode mode = LoadSceneMode.Single) { EngineHost.QueueLoad(index, mode == LoadSceneMode.Additive); }
-        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode = LoadSceneMode.Single) { return EngineHost.QueueLoad(EngineHost.SceneIndex(name), mode == LoadSceneMode.Additive); }
+        public static void LoadScene(string name) { EngineHost.QueueLoad(EngineHost.SceneIndex(name)); }
+        public static void LoadScene(int index) { EngineHost.QueueLoad(index); }
         public static Scene GetActiveScene() { return new Scene { buildIndex = EngineHost.activeScene }; }
     }
 }

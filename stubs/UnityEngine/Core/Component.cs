@@ -16,10 +16,7 @@ namespace UnityEngine
         public string tag { get { return go.tag; } set { go.tag = value; } }
         internal virtual bool EnabledFlag { get { return true; } }
 
-        public bool CompareTag(string t) { return go.tag == t; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
@@ -32,7 +29,6 @@ namespace UnityEngine
     {
         internal bool enabledField = true;
         internal override bool EnabledFlag { get { return enabledField; } }
-        public bool isActiveAndEnabled { get { return enabledField && go.activeInHierarchy; } }
         public bool enabled
         {
             get { return enabledField; }
@@ -50,15 +46,6 @@ namespace UnityEngine
     {
         public static void print(object message) { Debug.Log(message); }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            var m = EngineHost.Method(GetType(), methodName, true);
-            var e = m == null ? null : m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
-            if (e == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            var c = StartCoroutine(e);
-            if (c != null) c.methodName = methodName;
-            return c;
-        }
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!go.activeInHierarchy)
@@ -73,21 +60,15 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(IEnumerator routine) { Stop(c => c.root == routine); }
-        public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
-        public void StopCoroutine(string methodName) { Stop(c => c.methodName == methodName); }
         public void StopAllCoroutines() { Stop(c => true); }
         void Stop(Func<Coroutine, bool> which)
         {
             foreach (var c in EngineHost.routines.ToArray()) if (c.owner == (object)this && which(c)) c.done = true;
         }
 
-        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        public void Invoke(string methodName, float time)
         {
-            EngineHost.invokes.Add(new EngineHost.Timed { target = this, method = methodName, time = Time.time + time, repeat = repeatRate, frame = Time.frameCount });
+            EngineHost.invokes.Add(new EngineHost.Timed { target = this, method = methodName, time = Time.time + time, frame = Time.frameCount });
         }
-        public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.target == (object)this); }
-        public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.target == (object)this && i.method == methodName); }
-        public bool IsInvoking(string methodName) { return EngineHost.invokes.Any(i => i.target == (object)this && i.method == methodName); }
     }
 }

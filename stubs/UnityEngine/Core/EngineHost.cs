@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        internal class Timed { public Object target; public string method; public float time, repeat; public int frame; }
+        internal class Timed { public Object target; public string method; public float time; public int frame; }
 
         sealed class LoopScheduler : TaskScheduler
         {
@@ -30,11 +30,11 @@ namespace UnityEngine
         static readonly List<Timed> delayedDestroys = new List<Timed>();
         static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly List<Component> pendingWake = new List<Component>();
-        static readonly List<(int index, bool additive, AsyncOperation op)> pendingLoads = new List<(int, bool, AsyncOperation)>();
+        static readonly List<(int index, AsyncOperation op)> pendingLoads = new List<(int, AsyncOperation)>();
         static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         static readonly ConcurrentQueue<object> queue = new ConcurrentQueue<object>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static readonly LoopScheduler scheduler = new LoopScheduler();
         static Thread loopThread;
         static bool inLoop;
@@ -71,8 +71,8 @@ namespace UnityEngine
         }
 
         public static void RegisterScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
-        public static void LoadScene(string name) { RunOnLoop(() => DoLoad(SceneIndex(name), false)); }
-        public static void LoadScene(int index) { RunOnLoop(() => DoLoad(index, false)); }
+        public static void LoadScene(string name) { LoadScene(SceneIndex(name)); }
+        public static void LoadScene(int index) { RunOnLoop(() => { DoLoad(index); FlushDestroys(); }); }
         public static void RegisterResource(string path, Object asset)
         {
             resources[path] = asset;
@@ -114,7 +114,7 @@ namespace UnityEngine
             if (Input.Pressed(out var at) && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(at), out var hit))
                 hit.collider.gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
             foreach (var c in components.ToArray())
-                if (!c.started && c.enabledState && !c.destroyed)
+                if (!c.started && c.enabledState && !c.destroyed && !c.destroyPending && !c.go.destroyPending)
                 {
                     c.started = true;
                     if (Call(c, "Start") is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
@@ -125,7 +125,7 @@ namespace UnityEngine
                 if (!invokes.Contains(i)) continue;
                 if (i.target == null) { invokes.Remove(i); continue; }
                 if (Time.frameCount <= i.frame || Time.time < i.time) continue;
-                if (i.repeat > 0f) i.time += i.repeat; else invokes.Remove(i);
+                invokes.Remove(i);
                 var m = Method(i.target.GetType(), i.method, false);
                 if (m != null) Invoke(m, i.target, null);
             }
@@ -134,22 +134,26 @@ namespace UnityEngine
             Resume(true);
             foreach (var d in delayedDestroys.ToArray())
                 if (Time.time >= d.time) { delayedDestroys.Remove(d); QueueDestroy(d.target, 0f); }
+            FlushDestroys();
+            foreach (var l in pendingLoads.ToArray())
+            {
+                pendingLoads.Remove(l);
+                DoLoad(l.index);
+                l.op.progress = 1f;
+                l.op.isDone = true;
+            }
+            FlushDestroys();
+            Input.EndFrame();
+        }
+
+        static void FlushDestroys()
+        {
             while (pendingDestroys.Count > 0)
             {
                 var o = pendingDestroys[0];
                 pendingDestroys.RemoveAt(0);
                 DestroyNow(o);
             }
-            foreach (var l in pendingLoads.ToArray())
-            {
-                l.op.progress = 0.9f;
-                if (!l.op.allowSceneActivation) continue;
-                pendingLoads.Remove(l);
-                DoLoad(l.index, l.additive);
-                l.op.progress = 1f;
-                l.op.isDone = true;
-            }
-            Input.EndFrame();
         }
 
         static void Each(string msg)
@@ -204,6 +208,17 @@ namespace UnityEngine
         internal static Component NewComponent(GameObject go, Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
+            // As the engine's serializer does: serialized fields of [Serializable] classes, lists and arrays are never null.
+            if (type.Assembly != typeof(Object).Assembly)
+                for (var t = type; t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        var ft = f.FieldType;
+                        if (f.GetValue(c) != null || f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+                        if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                        else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft != typeof(string) && ft.GetConstructor(Type.EmptyTypes) != null)
+                            f.SetValue(c, Activator.CreateInstance(ft));
+                    }
             c.go = go;
             go.comps.Add(c);
             components.Add(c);
@@ -290,26 +305,23 @@ namespace UnityEngine
             if (i < 0) Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
             return i;
         }
-        internal static string SceneName(int i) { return i >= 0 && i < scenes.Count ? scenes[i].Key : ""; }
+        public static string SceneNameOf(int i) { return i >= 0 && i < scenes.Count ? scenes[i].Key : ""; }
         internal static bool Loading { get { return pendingLoads.Count > 0; } }
 
-        internal static AsyncOperation QueueLoad(int index, bool additive)
+        internal static AsyncOperation QueueLoad(int index)
         {
             var op = new AsyncOperation();
             if (index < 0 || index >= scenes.Count) { op.isDone = true; return op; }
-            pendingLoads.Add((index, additive, op));
+            pendingLoads.Add((index, op));
             return op;
         }
 
-        static void DoLoad(int index, bool additive)
+        static void DoLoad(int index)
         {
             if (index < 0 || index >= scenes.Count) return;
-            if (!additive)
-            {
-                foreach (var go in objects.ToArray())
-                    if (go.transform.parent == null && !go.keepOnLoad && !go.isAsset && !go.destroyed) DestroyNow(go);
-                activeScene = index;
-            }
+            foreach (var go in objects.ToArray())
+                if (go.transform.parent == null && !go.keepOnLoad && !go.isAsset && !go.destroyed) DestroyNow(go);
+            activeScene = index;
             defer++;
             try { scenes[index].Value(); }
             finally { EndDefer(); }
@@ -318,7 +330,7 @@ namespace UnityEngine
         // Reflection helpers
         internal static MethodInfo Method(Type type, string name, bool oneArg)
         {
-            string key = type.FullName + ":" + name + oneArg;
+            var key = (type, name, oneArg);
             if (methods.TryGetValue(key, out var m)) return m;
             for (var t = type; t != null && m == null && t != typeof(Object); t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)

@@ -27,15 +27,8 @@ namespace UnityEngine
         public Transform transform { get { return (Transform)comps[0]; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return activeSelfField; } internal set { activeSelfField = value; } }
-        public bool activeInHierarchy
-        {
-            get
-            {
-                if (!activeSelfField || destroyed) return false;
-                var p = transform.parent;
-                return p == null ? !isAsset : p.gameObject.activeInHierarchy;
-            }
-        }
+        public bool activeInHierarchy { get { return ActiveChain && !transform.root.gameObject.isAsset; } }
+        internal bool ActiveChain { get { return activeSelfField && !destroyed && (transform.parent == null || transform.parent.gameObject.ActiveChain); } }
 
         public void SetActive(bool value)
         {
@@ -46,8 +39,6 @@ namespace UnityEngine
             if (!was && now) EngineHost.Activate(this);
             else if (was && !now) EngineHost.Deactivate(this);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -71,7 +62,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return comps.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-        public Component GetComponent(string type) { return comps.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
         public T[] GetComponents<T>() { return comps.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -83,14 +73,14 @@ namespace UnityEngine
         }
         static void Collect<T>(GameObject go, bool inactive, List<T> r)
         {
-            if (!inactive && !go.activeInHierarchy) return;
+            if (!inactive && !go.ActiveChain) return;
             r.AddRange(go.GetComponents<T>());
             foreach (Transform c in go.transform) Collect(c.gameObject, inactive, r);
         }
         public T GetComponentInParent<T>()
         {
             for (var t = transform; t != null; t = t.parent)
-                if (t.gameObject.activeInHierarchy)
+                if (t.gameObject.ActiveChain)
                 {
                     var c = t.gameObject.GetComponent<T>();
                     if (c != null) return c;

@@ -11,27 +11,22 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
     {
         internal static Touch[] touchList = new Touch[0];
         static bool mouse, mouseDown, mouseUp;
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
         public static Touch[] touches { get { return touchList.ToArray(); } }
         public static int touchCount { get { return touchList.Length; } }
-        public static Touch GetTouch(int index) { return touchList[index]; }
         public static bool GetMouseButton(int button) { return button == 0 && mouse; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
         internal static bool Pressed(out Vector3 at)
         {
@@ -50,14 +45,14 @@ namespace UnityEngine
         internal static void SetKey(KeyCode k, bool down)
         {
             if (down && keys.Add(k)) keysDown.Add(k);
-            if (!down && keys.Remove(k)) keysUp.Add(k);
+            if (!down) keys.Remove(k);
         }
         internal static void EndFrame()
         {
             mouseDown = mouseUp = false;
-            keysDown.Clear(); keysUp.Clear();
+            keysDown.Clear();
             touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
-                .Select(t => { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; return t; }).ToArray();
+                .Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToArray();
         }
         internal static void Reset()
         {

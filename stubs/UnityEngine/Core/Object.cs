@@ -16,7 +16,6 @@ namespace UnityEngine
         internal bool destroyed, destroyPending;
 
         public virtual string name { get { return objName; } set { objName = value; } }
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override int GetHashCode() { return id; }
         public override bool Equals(object o) { return o is Object ob ? this == ob : o == null && destroyed; }
@@ -28,7 +27,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!Dead(obj)) EngineHost.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!Dead(obj)) EngineHost.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -69,24 +67,24 @@ namespace UnityEngine
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
-            var map = new Dictionary<Object, Object>();
+            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             EngineHost.defer++;
             GameObject root;
             try
             {
                 root = CloneTree(src, map);
-                foreach (var kv in map)
-                    if (kv.Key is Component oc && !(oc is Transform)) CopyFields(oc, (Component)kv.Value, map);
+                foreach (var kv in map.ToArray())
+                    if (kv.Key is Component oc && !(oc is Transform)) CopyFields(oc, kv.Value, map);
                 root.name = src.name + "(Clone)";
                 if (parent != null) root.transform.SetParent(parent, false);
                 if (place) { root.transform.position = pos.Value; root.transform.rotation = rot; }
                 if (root.activeInHierarchy) EngineHost.Activate(root);
             }
             finally { EngineHost.EndDefer(); }
-            return map[original];
+            return (Object)map[original];
         }
 
-        static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
+        static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
             var go = new GameObject(src.name);
             go.activeSelf = src.activeSelf; go.tag = src.tag; go.layer = src.layer;
@@ -106,7 +104,7 @@ namespace UnityEngine
             return go;
         }
 
-        static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth = 0)
+        static void CopyFields(object from, object to, Dictionary<object, object> map)
         {
             for (var t = from.GetType(); t != null && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -114,34 +112,36 @@ namespace UnityEngine
                     var ft = f.FieldType;
                     if (f.DeclaringType.Assembly != typeof(Object).Assembly && (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))
                         || typeof(Delegate).IsAssignableFrom(ft) || (ft.IsValueType && !Plain(ft) && !ft.IsSerializable))) continue;
-                    f.SetValue(to, CopyValue(f.GetValue(from), map, depth));
+                    f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
         }
 
         static bool Plain(Type t) { return t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType && t.Namespace == "UnityEngine"; }
 
-        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+        static object CopyValue(object v, Dictionary<object, object> map)
         {
             if (v == null || Plain(v.GetType())) return v;
-            if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
-            if (depth > 7) return v;
+            if (map.TryGetValue(v, out var m)) return m;
             var t = v.GetType();
+            if (v is Object || v is Delegate || !(t.IsSerializable || v is Array || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))) return v;
             if (v is Array a)
             {
                 var na = Array.CreateInstance(t.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, depth + 1), i);
+                if (!t.IsValueType) map[v] = na;
+                for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map), i);
                 return na;
             }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            if (v is IList l && t.IsGenericType)
             {
                 var nl = (IList)Activator.CreateInstance(t);
-                foreach (var e in (IList)v) nl.Add(CopyValue(e, map, depth + 1));
+                map[v] = nl;
+                foreach (var e in l) nl.Add(CopyValue(e, map));
                 return nl;
             }
-            if (!t.IsSerializable || v is Delegate) return v;
             var n = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
                 ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
-            CopyFields(v, n, map, depth + 1);
+            if (!t.IsValueType) map[v] = n;
+            CopyFields(v, n, map);
             return n;
         }
     }

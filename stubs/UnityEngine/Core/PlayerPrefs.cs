@@ -25,9 +25,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, JsonValueKind.Array, out var e) && e.GetArrayLength() == 1 ? e[0].GetInt32() : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, JsonValueKind.Array, out var e) && e.GetArrayLength() == 2 ? (float)e[0].GetDouble() : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Get(key, JsonValueKind.String, out var e) ? e.GetString() : defaultValue; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
-        public static void DeleteAll() { values.Clear(); Save(); }
         public static void Save() { System.IO.File.WriteAllText(File, JsonSerializer.Serialize(values)); }
     }
 }

@@ -20,6 +20,7 @@ namespace UnityEngine
             if (parentField != null) parentField.children[EngineHost.Find(parentField.children, old)] = this;
             foreach (var c in old.children) { children.Add(c); c.parentField = this; }
             old.children.Clear(); old.destroyed = true;
+            EngineHost.Drop(EngineHost.components, old);
         }
 
         public Transform parent { get { return parentField; } set { SetParent(value, true); } }
@@ -60,7 +61,6 @@ namespace UnityEngine
         }
         public Transform FindChild(string n) { return Find(n); }
 
-        public int GetSiblingIndex() { return parentField == null ? 0 : EngineHost.Find(parentField.children, this); }
         public void SetSiblingIndex(int index)
         {
             if (parentField == null) return;
@@ -112,7 +112,6 @@ namespace UnityEngine
             if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
         }
         public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
-        public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
     }

@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             Uri u;
             string target;
             if (!Uri.TryCreate(url, UriKind.Absolute, out u) || !EngineHost.UrlRedirects.TryGetValue(u.Host, out target))
@@ -36,7 +35,6 @@ namespace UnityEngine
             });
         }
 
-        public string url { get; private set; }
         public string error { get; private set; }
         public bool isDone { get { return done; } }
         public override bool keepWaiting { get { return !done; } }

@@ -1,0 +1,171 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The start: boots scene 0, then reads typed lines until end of input, each standing for a tap or
+// for what a scene's FSM graph would do:
+//   <object> <method> [args]   calls a public method of one of the object's components (object by
+//                              name, else by component type); args parsed to the parameters
+//   wait <seconds>             runs frames          load <scene|index>   loads a scene
+//   fsm <object> [event <E> | state <S>]   sends an event, sets a state, or prints the state
+//   press x y / drag x y / release         a finger (and the mouse) at screen coordinates
+//   stage <mode> <season> <stage>          the next round, as a stage button sets it
+//   texts                      prints every active Text: object path and text;  # a comment
+public static class Program
+{
+    static Vector2 finger;
+
+    public static int Main(string[] args)
+    {
+        string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+        if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Path.GetTempPath(), "shooting-game-data");
+        Boot(dir);
+        Execute("texts", Console.Out);
+        string line;
+        while ((line = Console.In.ReadLine()) != null && !EngineHost.QuitRequested) Execute(line, Console.Out);
+        EngineHost.Reset(dir);
+        return 0;
+    }
+
+    // A fresh run: data in dir, the scenes registered, scene 0 loaded and its title up.
+    public static void Boot(string dir)
+    {
+        Directory.CreateDirectory(dir);
+        EngineHost.Reset(dir);
+        // A new process starts with empty registries.
+        SeasonStatic.dict = null;
+        ItemStatic.dict = null;
+        BoostStatic.dict = null;
+        ItemOptionStatic.dict = null;
+        DCResourceProvider.preparedDict = null;
+        DCResourceProvider.preparedList = null;
+        Scenes.RegisterAll();
+        EngineHost.LoadScene(0);
+        EngineHost.Run(1.5f);
+    }
+
+    // One typed line; what it prints goes to output.
+    public static void Execute(string line, TextWriter output)
+    {
+        string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0 || w[0].StartsWith("#")) return;
+        try
+        {
+            switch (w[0])
+            {
+                case "wait": EngineHost.Run(F(w[1])); return;
+                case "load":
+                    int index;
+                    if (int.TryParse(w[1], out index)) EngineHost.LoadScene(index); else EngineHost.LoadScene(w[1]);
+                    EngineHost.Frame();
+                    return;
+                case "texts": Texts(output); return;
+                case "press": Touch(TouchPhase.Began, new Vector2(F(w[1]), F(w[2]))); return;
+                case "drag": Touch(TouchPhase.Moved, new Vector2(F(w[1]), F(w[2]))); return;
+                case "release": Touch(TouchPhase.Ended, finger); return;
+                case "stage": SelectStage((DCGameMode)Enum.Parse(typeof(DCGameMode), w[1], true), int.Parse(w[2]), int.Parse(w[3])); EngineHost.Frame(); return;
+                case "fsm":
+                    PlayMakerFSM fsm = Need(w[1]).GetComponent<PlayMakerFSM>();
+                    if (w.Length < 3) { output.WriteLine("= " + fsm.ActiveStateName); return; }
+                    if (w[2] == "event") fsm.SendEvent(w[3]); else fsm.SetState(w[3]);
+                    EngineHost.Frame();
+                    return;
+            }
+            object result = Call(Need(w[0]), w[1], w.Skip(2).ToArray(), line.Trim());
+            if (result != null) output.WriteLine("= " + result);
+            EngineHost.Frame();
+        }
+        catch (Exception e)
+        {
+            if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+            output.WriteLine("! " + line.Trim() + ": " + e.Message);
+        }
+    }
+
+    // What a stage button does: the mode, season and stage of the next round.
+    public static void SelectStage(DCGameMode mode, int season, int stage)
+    {
+        UserData ud = DataClass.Instance.userData;
+        SeasonData seasonData = ud.GetSeasonData(mode)[season];
+        StageData stageData = seasonData.stageList[stage];
+        DataClass.Instance.SelectGameMode((int)mode);
+        GameData gd = DataClass.Instance.gameData;
+        gd.selectedSeason = season;
+        ud.SetRecentSeasonNum(mode, season);
+        ud.SetRecentStageNum(mode, stage);
+        gd.currentSeasonStatic = SeasonStatic.GetSeasonStatic(mode, season);
+        gd.currentSeasonData = seasonData;
+        gd.currentStageData = stageData;
+    }
+
+    static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    // An object by name, else the object of an active component of that type.
+    static GameObject Need(string name)
+    {
+        GameObject go = Scenes.Find(name);
+        if (go == null) go = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == name).Select(c => c.gameObject).FirstOrDefault();
+        if (go == null) throw new ArgumentException("no object named " + name);
+        return go;
+    }
+
+    // A finger (and the mouse) through the engine's input, then one frame.
+    static void Touch(TouchPhase phase, Vector2 pos)
+    {
+        finger = pos;
+        EngineHost.SetTouches(new UnityEngine.Touch { fingerId = 0, position = pos, phase = phase });
+        EngineHost.SetMouse(pos, phase != TouchPhase.Ended);
+        EngineHost.Frame();
+    }
+
+    // Calls the first public method of that name, on any component of the object, whose parameters
+    // take the arguments (each parsed to its parameter's type), or else take the rest of the line as one.
+    static object Call(GameObject go, string method, string[] args, string line)
+    {
+        string rest = args.Length == 0 ? null : line.Substring(line.IndexOf(args[0], line.IndexOf(method) + method.Length));
+        foreach (bool split in new[] { true, false })
+        {
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(x => x.Name == method)
+                    .OrderBy(x => x.GetParameters().Length > 0 && x.GetParameters()[0].ParameterType == typeof(string) ? 0 : 1))
+                {
+                    ParameterInfo[] ps = m.GetParameters();
+                    string[] given = split ? args : new[] { rest };
+                    if (ps.Length < given.Length || ps.Count(p => !p.IsOptional) > given.Length || !split && args.Length < 2) continue;
+                    object[] values;
+                    try { values = ps.Select((p, i) => i < given.Length ? Parse(given[i], p.ParameterType) : p.DefaultValue).ToArray(); }
+                    catch (Exception) { continue; }
+                    object r = m.Invoke(c, values);
+                    return m.ReturnType == typeof(void) ? null : r ?? "null";
+                }
+            }
+        }
+        throw new ArgumentException("no public method " + method + " on " + go.name + " for " + args.Length + " argument(s)");
+    }
+
+    static object Parse(string s, Type t)
+    {
+        if (t == typeof(string) || t == typeof(object)) return s;
+        if (t.IsEnum) return Enum.Parse(t, s, true);
+        if (t == typeof(GameObject)) return Need(s);
+        if (typeof(Component).IsAssignableFrom(t)) return Need(s).GetComponent(t);
+        return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+    }
+
+    // Every active Text on screen: its object path and text.
+    static void Texts(TextWriter output)
+    {
+        foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
+        {
+            if (string.IsNullOrEmpty(t.text)) continue;
+            string path = t.name;
+            for (Transform p = t.transform.parent; p != null; p = p.parent) path = p.name + "/" + path;
+            output.WriteLine(path + ": " + t.text.Replace("\n", "\\n"));
+        }
+    }
+}
