@@ -43,6 +43,8 @@ public static class Program
         ItemOptionStatic.dict = null;
         DCResourceProvider.preparedDict = null;
         DCResourceProvider.preparedList = null;
+        Firebase.Database.FirebaseDatabase.StandInReset();
+        TapjoyUnity.Tapjoy.StandInReset();
         Scenes.RegisterAll();
         EngineHost.LoadScene(0);
         EngineHost.Run(1.5f);
