@@ -45,6 +45,13 @@ public static class Program
         DCResourceProvider.preparedList = null;
         Firebase.Database.FirebaseDatabase.StandInReset();
         TapjoyUnity.Tapjoy.StandInReset();
+        GooglePlayGames.PlayGamesPlatform.StandInReset();
+        // The statics the game keeps for the process (store controller, ad counters) start as first set.
+        foreach (Type t in new[] { typeof(PurchaseHandler), typeof(ADSController) })
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue(null, null);
+            t.TypeInitializer.Invoke(null, null);
+        }
         Scenes.RegisterAll();
         EngineHost.LoadScene(0);
         EngineHost.Run(1.5f);
@@ -77,7 +84,8 @@ public static class Program
                     EngineHost.Frame();
                     return;
             }
-            object result = Call(Need(w[0]), w[1], w.Skip(2).ToArray(), line.Trim());
+            object result = null;
+            EngineHost.RunOnLoop(() => result = Call(Need(w[0]), w[1], w.Skip(2).ToArray(), line.Trim()));
             if (result != null) output.WriteLine("= " + result);
             EngineHost.Frame();
         }

@@ -176,12 +176,17 @@ public static class Scenes
 
     static DCCost Cost(DCCostType type, int amount) { return new DCCost(type, amount); }
 
-    // An FSM with named states (the first is the start state) and events that lead to a state from anywhere.
-    static PlayMakerFSM Fsm(GameObject go, string[] states, params string[] eventToState)
+    // An FSM whose states (the first is the start state) call methods of its own object on entering
+    // ("state:Method,Method"), with transitions "state EVENT next".
+    static PlayMakerFSM Fsm(GameObject go, string[] states, params string[] transitions)
     {
         PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
-        foreach (string s in states) fsm.Fsm.AddState(s);
-        for (int i = 0; i + 1 < eventToState.Length; i += 2) fsm.Fsm.AddGlobalTransition(eventToState[i], eventToState[i + 1]);
+        foreach (string s in states)
+        {
+            string[] p = s.Split(':');
+            fsm.Fsm.AddState(p[0], p.Length < 2 ? new FsmStateAction[0] : new FsmStateAction[] { new Message(p[1].Split(',')) });
+        }
+        foreach (string t in transitions) { string[] p = t.Split(' '); fsm.Fsm.AddTransition(p[0], p[1], p[2]); }
         return fsm;
     }
 
@@ -194,6 +199,14 @@ public static class Scenes
         readonly Action action;
         public Call(Action action) { this.action = action; }
         public override void OnEnter() { action(); Finish(); }
+    }
+
+    // An FSM state action that sends messages to the FSM's own object (an instantiated copy's to the copy).
+    class Message : FsmStateAction
+    {
+        readonly string[] methods;
+        public Message(string[] methods) { this.methods = methods; }
+        public override void OnEnter() { foreach (string m in methods) Owner.SendMessage(m); Finish(); }
     }
 
     // ---------- scene 0: managers, configuration, title ----------
@@ -233,7 +246,7 @@ public static class Scenes
         toast.AddComponent<RectTransform>();
         Add<ToasterMessage>(toast, t =>
         {
-            t.messageObj = O("message", toast);
+            t.messageObj = O("message", toast, false);
             t.messageText = O("text", t.messageObj).AddComponent<Text>();
             t.iconImage = O("icon", t.messageObj).AddComponent<Image>();
         });
@@ -283,6 +296,7 @@ public static class Scenes
             Label("text", l.interect.transform.GetChild(0).gameObject, "start");
             Label("text", l.interect.transform.GetChild(1).gameObject, "loading");
         });
+        loader.AddComponent<BackToQuit>();
     }
 
     static ItemOption.OptionType ItemOptionOf(DCItemType type)
@@ -369,7 +383,8 @@ public static class Scenes
         return Asset("targetAirgun", a =>
         {
             TargetAirControl t = a.AddComponent<TargetAirControl>();
-            t.fsm = Fsm(a, new[] { "waitForStart", "move", "end" });
+            t.fsm = Fsm(a, new[] { "waitForStart:TargetInit", "move:TargetSetMode,TargetMove", "end:TargetEnd", "return:TargetReturn" },
+                "waitForStart START move", "move SHOT end", "end NEXT return", "return END waitForStart");
             t.easeCurve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 1));
             t.xMoveAnchor = O("xMove", a).transform;
             t.yMoveAnchor = O("yMove", t.xMoveAnchor.gameObject).transform;
@@ -401,6 +416,7 @@ public static class Scenes
             Asset("pointPop", a => Add<PointPopUI>(a, p => { p.scoreText = Many<Text>("score", a, 1); p.localPos = new[] { Vector3.zero }; }), true),
             Asset("bonusHitMessage", a => Add<BonusHitMessageUI>(a, b => b.markTab = new[] { Tab("mark", a, "hit", "miss") }), true),
             Asset("randomBattleInfo", a => Add<RandomBattleInfoUI>(a), true),
+            Asset("dlgUnlockSeason", a => Add<DlgUnlockSeason>(a), true),
         };
     }
 
@@ -428,6 +444,7 @@ public static class Scenes
     // GameControl with its FSM, and the provider that registers the panels under "Panels".
     static GameObject Common(bool menu)
     {
+        O("JumpTo0Scene").AddComponent<JumpTo0Scene>();
         GameObject canvas = Canvas();
         GameObject gc = O("GameControl");
         PlayMakerFSM fsm = gc.AddComponent<PlayMakerFSM>();
@@ -476,6 +493,7 @@ public static class Scenes
             GameObject btn = O(key, title);
             Label("name", btn, key);
             Add<SeasonPlayInfoUI>(btn, s => { s.gameMode = mode; s.postfixString = "point"; });
+            Add<ButtonToMainFsm>(btn, b => b.eventName = key.ToUpper());
         }
         UI<RandomBattleTimerUI>("randomBattle", title, r => { r.activeBtnColor = Color.white; r.deactiveBtnColor = Color.gray; });
 
@@ -572,7 +590,7 @@ public static class Scenes
         Add<SubGameControl>(sub, s => s.fsm = sfsm);
 
         // Gameplay, ahead of the UI that talks to it.
-        Add<GunControl>(O("GunControl"), g => { g.gameStyle = style; g.shotgunSpeed = 2000f; g.angularSpeed = 0.05f; });
+        Add<GunControl>(O("GunControl"), g => { g.gameStyle = style; g.shotgunSpeed = 2000f; g.angularSpeed = 20f; });
         Add<TouchHandler>(O("TouchHandler"), t => t.camUI = GameObject.FindWithTag("UICamera").GetComponent<Camera>());
         if (style == DCGameStyle.ShotGun)
         {

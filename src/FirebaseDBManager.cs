@@ -380,10 +380,9 @@ public class FirebaseDBManager : MonoBehaviour
         // The old room listener is removed before roomName changes, because removal uses roomName
         // to find the reference it was added on.
         RoomListenerRemove();
-        // Only AirGun uses the air path; every other mode, AirPistol included, writes under shot,
-        // while CheckRoom searches air for everything but ShotGun, so AirPistol rooms are created
-        // in one place and searched in another.
-        if (DataClass.Instance.gameData.selectedGameMode == DCGameMode.AirGun)
+        // ShotGun rooms go under shot and the air modes (AirGun, AirPistol) under air, where
+        // CheckRoom searches for them.
+        if (DataClass.Instance.gameData.selectedGameMode != DCGameMode.ShotGun)
             roomName = "/room/air/room_" + userID;
         else
             roomName = "/room/shot/room_" + userID;
@@ -428,7 +427,7 @@ public class FirebaseDBManager : MonoBehaviour
 
         coroutingData = DelayBooleanData(callback);
         StartCoroutine(coroutingData);
-        if (DataClass.Instance.gameData.selectedGameMode == DCGameMode.AirGun)
+        if (DataClass.Instance.gameData.selectedGameMode != DCGameMode.ShotGun)
             roomName = "/room/air/" + room;
         else
             roomName = "/room/shot/" + room;

@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One clay: thrown from its pad along its yaw, rising value units and falling back to its launch
-/// height. A hit breaks it; one that comes down unhit while the player still shoots at the pair
-/// times out (after the pair's last shot or a reload it just goes).
+/// height. A hit breaks it; one that comes down unhit times out.
 /// </summary>
 public class TargetClayMove : MonoBehaviour
 {
@@ -40,11 +39,7 @@ public class TargetClayMove : MonoBehaviour
         if (time >= flightTime)
         {
             End();
-            string state = SubGameControl.Instance.fsm.ActiveStateName;
-            if (state == "clayShooting1" || state == "clayShooting2")
-            {
-                DataClass.Instance.ClayIsTimeOut();
-            }
+            DataClass.Instance.ClayIsTimeOut();
             return;
         }
         transform.position = startPos + dir * speed * time + Vector3.up * (upSpeed * time - 0.5f * gravity * time * time);

@@ -39,6 +39,9 @@ namespace GooglePlayGames
 
         public static void InitializeInstance(PlayGamesClientConfiguration config) { }
 
+        // Test knob: a fresh process starts signed out.
+        public static void StandInReset() { Instance.authenticated = false; }
+
         public static PlayGamesPlatform Activate()
         {
             Social.Active = Instance;
@@ -129,7 +132,7 @@ namespace GooglePlayGames
         public void ShowLeaderboardUI(string leaderboardId)
         {
             Load();
-            Debug.Log("Play Games leaderboard UI: " + string.Join("; ", scores.Where(b => leaderboardId == null || b.Key == leaderboardId)
+            Debug.Log("Play Games leaderboard UI" + (leaderboardId == null ? "" : " " + leaderboardId) + ": " + string.Join("; ", scores.Where(b => leaderboardId == null || b.Key == leaderboardId)
                 .Select(b => b.Key + " " + string.Join(", ", b.Value.OrderByDescending(kv => kv.Value).Select(kv => kv.Key + "=" + kv.Value)))));
         }
 

@@ -92,7 +92,8 @@ namespace UnityEngine
         public static void SetKey(KeyCode k, bool down) { Input.SetKey(k, down); }
         public static void SetScreen(int w, int h) { Screen.width = w; Screen.height = h; }
 
-        static void RunOnLoop(Action a)
+        // Work done as the loop does it (a tap between frames): continuations of tasks started there queue to the loop.
+        public static void RunOnLoop(Action a)
         {
             if (inLoop && Thread.CurrentThread == loopThread) { a(); return; }
             loopThread = Thread.CurrentThread;
