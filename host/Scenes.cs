@@ -217,7 +217,7 @@ public static class Scenes
         root.AddComponent<StartFlag>();
         root.AddComponent<DCPersist>();
         Add<SettingData>(O("SettingData", root));
-        Add<DataClass>(O("DataClass", root), d => d.gameData = new GameData());
+        Add<DataClass>(O("DataClass", root));
         Add<AppData>(O("AppData", root), SetAppData);
         Add<PrefabProvider>(O("PrefabProvider", root), p => p.prefabObject = Prefabs());
         Add<SpriteProvider>(O("SpriteProvider", root), p => p.preparedSprite =
@@ -590,6 +590,8 @@ public static class Scenes
         Add<SubGameControl>(sub, s => s.fsm = sfsm);
 
         // Gameplay, ahead of the UI that talks to it.
+        // Finger offsets are in world units on the UI camera's near plane: shotgunSpeed turns them into
+        // canvas units, angularSpeed into the rifle's degrees a second (half a screen: 3.5 a second).
         Add<GunControl>(O("GunControl"), g => { g.gameStyle = style; g.shotgunSpeed = 2000f; g.angularSpeed = 20f; });
         Add<TouchHandler>(O("TouchHandler"), t => t.camUI = GameObject.FindWithTag("UICamera").GetComponent<Camera>());
         if (style == DCGameStyle.ShotGun)

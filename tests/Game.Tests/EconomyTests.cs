@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // Boosts, credit shop, licence shop, daily gift, ads and the review prompt (issue 10).
@@ -32,7 +31,7 @@ public class EconomyTests
 
     static Dialogue TopDialog() { return Active<Dialogue>(); }
 
-    // A qualify round of the mode chosen and started from the menu (boosts reset there), optionally after buying in the boost shop.
+    // A qualify round chosen and started in the menu (this resets boosts), before the boost shop.
     static void SelectQualify(string mode)
     {
         Session.Run("stage " + mode + " 0 0", "DataClass GameQualifyStart");

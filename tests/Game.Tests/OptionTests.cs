@@ -154,6 +154,9 @@ public class OptionTests
     public void CloudSaveWritesTheProfile_CloudLoadReadsItBackAndSavesLocally()
     {
         Session.BootToMenu();
+        Session.Run("playService ButtonAct_CloudLoad", "Dialogue ButtonActSelect 0", "wait 0.5");
+        Assert.Equal("No cloud save found.", ToasterMessage.Instance.messageText.text);
+        Assert.False(Scenes.Find("loading").activeSelf);
         Session.Data.userData.Coin = 500;
         Session.Run("playService ButtonAct_CloudSave");
         Session.Run("Dialogue ButtonActSelect 0", "wait 0.5");
@@ -172,8 +175,15 @@ public class OptionTests
         Session.Restart();
         Assert.Equal(500, Session.Data.userData.Coin);
 
+        // A damaged cloud save is refused and changes nothing.
+        string bin = Directory.GetFiles(Path.Combine(Session.DataDir, "SavedGames"), "*.bin").Single();
+        File.WriteAllBytes(bin, new byte[] { 1, 2, 3 });
+        Session.Run("LoadSceneUI ButtonAct_Start", "wait 2", "playService ButtonAct_CloudLoad", "Dialogue ButtonActSelect 0", "wait 0.5");
+        Assert.Equal("Cloud load failed.", ToasterMessage.Instance.messageText.text);
+        Assert.Equal(500, Session.Data.userData.Coin);
+
         // Signed out, neither runs.
-        Session.Run("LoadSceneUI ButtonAct_Start", "wait 2", "playService ButtonAct_Logout", "playService ButtonAct_CloudLoad");
+        Session.Run("playService ButtonAct_Logout", "playService ButtonAct_CloudLoad");
         Assert.Null(UnityEngine.Object.FindObjectOfType<Dialogue>());
         Assert.Equal("Please sign in first.", ToasterMessage.Instance.messageText.text);
     }
@@ -182,7 +192,13 @@ public class OptionTests
     public void RoundEndReportsScoreAndAchievement_ResultPanelsOpenTheirBoards()
     {
         Session.BootToMenu();
-        Session.Run("stage AirGun 0 0");
+        // Signed out, a round's best score and unlock are not reported; signed in, a better one is.
+        Session.Run("playService ButtonAct_Logout", "stage AirGun 0 0");
+        Session.Data.GameQualifyStart();
+        for (int i = 0; i < 5; i++) Session.Data.gameData.SetPlayerScore(10f);
+        Session.Data.GameQualifyEnd();
+        Assert.False(File.Exists(Path.Combine(Session.DataDir, "playgames.txt")));
+        Session.Run("playService ButtonAct_LogIn");
         Session.Data.GameQualifyStart();
         for (int i = 0; i < 6; i++) Session.Data.gameData.SetPlayerScore(10.5f);
         Session.Data.GameQualifyEnd();
@@ -236,7 +252,8 @@ public class OptionTests
             {
                 data.UpdateDiffToPDTTime();
                 Assert.False(NTPTime.Instance.isReady);
-                for (int i = 0; i < 500 && !NTPTime.Instance.isReady; i++) { EngineHost.Frame(); Thread.Sleep(2); }
+                // Frames at real pace: NTPTime gives up after 5 s of frames.
+                for (int i = 0; i < 400 && !NTPTime.Instance.isReady; i++) { Thread.Sleep(16); EngineHost.Frame(); }
             }
             finally { EngineHost.UrlRedirects.Remove("nist.time.gov"); }
             Assert.Equal("/actualtime.cgi?lzbc=siqm9b", asked);

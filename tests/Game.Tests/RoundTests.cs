@@ -150,10 +150,14 @@ public class RoundTests : IDisposable
         Do("SubGameControl QualifyStart", "DataClass GameQualifyStart", "GameObjectProvider StartupObject scoreboard");
         Transform face = G.currentTargetObj[1].transform;
         float ring = face.GetComponent<TargetScore>().ringWidth * face.lossyScale.x;
+        // A tap (let go within half a second) reloads instead of firing.
+        Do("SubGameControl GameShotInfo", "fsm SubGameControl state aim-ready", "press 640 360", "release");
+        Assert.Equal("reload", State());
+        Assert.Equal(0, G.scoreboardList[0].shotCount);
         // Five at the centre, the last in the middle of the ring that scores the mission's value.
         for (int shot = 0; shot < 6; shot++)
         {
-            Vector3 at = shot < 5 ? face.position : face.position + face.right * ring * (10.5f - spec);
+            Vector3 at = shot < 5 ? face.position : face.position - face.up * ring * (10.5f - spec);
             PaperShot(() => RifleShot(at, "SubGameControl GameAim", "SubGameControl CamZoomIn"));
             Do("SubGameControl CamZoomOut");
             if (shot == 0)
@@ -207,10 +211,13 @@ public class RoundTests : IDisposable
         bool moved = false;
         for (int shot = 0; shot < 6; shot++)
         {
-            PaperShot(() => SightShot(() => face.position, (t, x, d) => (moved |= face.position.y != y) & OnTarget(t, x, d), true, "SubGameControl GameAim"));
+            // The last is held on: the scope's time runs out and fires it; letting go then does nothing.
+            PaperShot(() => SightShot(() => face.position, (t, x, d) => (moved |= face.position.y != y) & (shot < 5 ? OnTarget(t, x, d) : t > 7f), true, "SubGameControl GameAim"));
             Assert.True(G.lastPlayerScore >= 10f, "shot " + shot + " scored " + G.lastPlayerScore);
         }
         Assert.True(moved);
+        Assert.Equal(6, G.scoreboardList[0].shotCount);
+        Assert.Equal(1, Session.Find<DCTabSelect>("infoTab").currentTab);
         QualifyEnd(true);
         Assert.Equal(coin + 50, U.Coin);
         Assert.True(G.currentSeasonData.stageList[3].isPlayable);
@@ -294,7 +301,7 @@ public class RoundTests : IDisposable
             Do("SubGameControl BonusStart", "DataClass GameBonusStart", "GameObjectProvider StartupObject scoreboard", "GameObjectProvider StartupObject bonusTime",
                 "SubGameControl GameShotInfo", "fsm SubGameControl state aim-ready");
             Assert.Equal(run, G.currentStageData.tryNum);
-            Assert.StartsWith("30.", Text("bonusTime/timeText"));
+            Assert.StartsWith("29.", Text("bonusTime/timeText"));
             bool end = false;
             // The first try hits twice, then misses until no heart is left; the second hits once
             // and lets the 30 s run out.
@@ -359,6 +366,13 @@ public class RoundTests : IDisposable
     {
         Session.BootToMenu();
         int bucks = U.Bucks, coin = U.Coin;
+        Load(DCGameMode.AirGun, 9, "airgun");
+        // Out in the first block: no medal, nothing paid or opened, the failed panel.
+        Assert.Equal(2, Final(false, i => 10.9f));
+        Do("DataClass GameFinalEnd", "fsm SubGameControl state finalResult", "GameObjectProvider StartupObject resultFinalFailed");
+        Assert.Equal(new[] { 0, bucks, coin, 0, 10 }, new[] { G.currentStageData.finalRank, U.Bucks, U.Coin, U.MedalScoreAirGun, G.currentSeasonData.stageList.Count });
+        Assert.Equal("Final Round 1", Text("resultFinalFailed/titleText"));
+
         Load(DCGameMode.AirGun, 9, "airgun");
         // Aimed shots beat every bot: the last one in, gold.
         Assert.Equal(1, Final(true, i => 8f + i * 0.1f));

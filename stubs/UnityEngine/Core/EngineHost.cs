@@ -209,21 +209,29 @@ namespace UnityEngine
         internal static Component NewComponent(GameObject go, Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
-            // As the engine's serializer does: serialized fields of [Serializable] classes, lists and arrays are never null.
-            if (type.Assembly != typeof(Object).Assembly)
-                for (var t = type; t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
-                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        var ft = f.FieldType;
-                        if (f.GetValue(c) != null || f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
-                        if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-                        else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft != typeof(string) && ft.GetConstructor(Type.EmptyTypes) != null)
-                            f.SetValue(c, Activator.CreateInstance(ft));
-                    }
+            if (type.Assembly != typeof(Object).Assembly) FillSerialized(c, type, 0);
             c.go = go;
             go.comps.Add(c);
             components.Add(c);
             return c;
+        }
+
+        // As the engine's serializer does: serialized fields of [Serializable] classes (nested, to its depth limit) and arrays are never null.
+        static void FillSerialized(object o, Type type, int depth)
+        {
+            for (var t = type; t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    var ft = f.FieldType;
+                    if (f.GetValue(o) != null || f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+                    if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft != typeof(string))
+                    {
+                        var v = ft.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(ft) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(ft);
+                        f.SetValue(o, v);
+                        if (!ft.IsGenericType) FillSerialized(v, ft, depth + 1);
+                    }
+                }
         }
 
         internal static void Wake(Component c)
