@@ -25,7 +25,12 @@ public class DCAudioControl : MonoBehaviour
         if (isPlaying && endWithSoundOver && !src.isPlaying)
         {
             isPlaying = false;
-            Destroy(gameObject);
+            SoundOver();
         }
+    }
+
+    protected virtual void SoundOver()
+    {
+        Destroy(gameObject);
     }
 }

@@ -1,32 +1,10 @@
 using UnityEngine;
 
-// On the pooled "audioPrefab": plays its AudioSource; with endWithSoundOver it goes back to the
-// "audio" pool when the sound ends.
-public class DCAudioControlPoolSpawner : MonoBehaviour
+// On the pooled "audioPrefab": as DCAudioControl, but it goes back to the "audio" pool when the sound ends.
+public class DCAudioControlPoolSpawner : DCAudioControl
 {
-    public bool endWithSoundOver;
-
-    AudioSource src;
-    bool isPlaying;
-
-    public void init()
+    protected override void SoundOver()
     {
-        src = GetComponent<AudioSource>();
-        isPlaying = false;
-    }
-
-    public void Startup()
-    {
-        src.Play();
-        isPlaying = true;
-    }
-
-    void Update()
-    {
-        if (isPlaying && endWithSoundOver && !src.isPlaying)
-        {
-            isPlaying = false;
-            PathologicalGames.PoolManager.Pools["audio"].Despawn(transform);
-        }
+        PathologicalGames.PoolManager.Pools["audio"].Despawn(transform);
     }
 }

@@ -1,22 +1,6 @@
 using UnityEngine;
 
-// Switches between child objects (tabs or frames of a sequence): child n shown, the others hidden,
-// -1 hides all.
-public class DCTabSelect : MonoBehaviour
+// Switches between child objects (tabs or frames of a sequence), as DCTab does.
+public class DCTabSelect : DCTab
 {
-    public int currentTab = -1;
-
-    public int tabLength
-    {
-        get { return transform.childCount; }
-    }
-
-    public void TabSelect(int tabNum)
-    {
-        currentTab = tabNum;
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            transform.GetChild(i).gameObject.SetActive(i == tabNum);
-        }
-    }
 }

@@ -31,13 +31,14 @@ public class RoundTests : IDisposable
     }
 
     static string State() { return Do("fsm SubGameControl").Trim().Substring(2); }
-    static string Text(string path)
+    static Transform At(string path)
     {
         string[] p = path.Split(new[] { '/' }, 2);
         Transform t = Scenes.Find(p[0]).transform;
-        return (p.Length > 1 ? t.Find(p[1]) : t).GetComponent<Text>().text;
+        return p.Length > 1 ? t.Find(p[1]) : t;
     }
-    static bool Active(string name) { return Scenes.Find(name).activeInHierarchy; }
+    static string Text(string path) { return At(path).GetComponent<Text>().text; }
+    static bool Active(string path) { return At(path).gameObject.activeInHierarchy; }
     static string F(float v) { return v.ToString("0.###", CultureInfo.InvariantCulture); }
 
     // The stage (earlier clears having opened it) and its game scene, as the stage button and the
@@ -177,7 +178,7 @@ public class RoundTests : IDisposable
             Assert.Equal(i < 5 ? "10" : spec.ToString(), t.text);
             Assert.Equal(i < 5 ? Color.yellow : Color.white, t.color);
         }
-        Assert.True(stage.missionClearFlag[1] && Active("spec5"));
+        Assert.True(stage.missionClearFlag[1] && Active("scoreboard/spec/spec5"));
         Assert.False(stage.missionClearFlag[2]);
         Assert.Equal((50 + spec) + "<color=yellow><size=30>/48</size></color>", Text("scoreboard/totalScoreText"));
 
@@ -187,7 +188,7 @@ public class RoundTests : IDisposable
         Assert.Equal((50 + spec) + "<size=72><color=yellow>/48</color></size>", Text("result/scoreResultText"));
         Assert.Equal("Qualified!", Text("result/resultText"));
         Assert.Equal("50", Text("result/rewardText"));
-        Assert.True(Active("nextBtnObj") && Active("newRecordMarkObj"));
+        Assert.True(Active("result/nextBtnObj") && Active("result/newRecordMarkObj"));
 
         // The next start reads the save back.
         Session.Restart();
@@ -276,7 +277,7 @@ public class RoundTests : IDisposable
         Assert.Single(G.currentSeasonData.stageList);
         Assert.Equal("Not qualified", Text("result/resultText"));
         Assert.Equal("0", Text("result/rewardText"));
-        Assert.False(Active("nextBtnObj"));
+        Assert.False(Active("result/nextBtnObj"));
     }
 
     // Aims at the first target up (waiting for one), or at a miss point, and fires when on it.
@@ -385,7 +386,7 @@ public class RoundTests : IDisposable
         Assert.True(G.currentSeasonData.stageList[10].isPlayable);
         Assert.Equal(G.GetTotalScore().ToString("0.0"), Text("rank0"));
         Assert.Equal("+3", Text("medalScoreText"));
-        Assert.True(Active("nextBtn") && Session.Find<DCTab>("medalTab").currentTab == 0);
+        Assert.True(Active("resultFinal/nextBtn") && Session.Find<DCTab>("medalTab").currentTab == 0);
 
         // The season's last stage: two bots stay ahead, the player is out of the last three:
         // bronze, the rank reward, and the next season opens.
@@ -396,7 +397,7 @@ public class RoundTests : IDisposable
         Assert.True(U.GetSeasonData(DCGameMode.AirGun)[1].isPlayable);
         Assert.Equal("+1", Text("medalScoreText"));
         Assert.Equal(2, Session.Find<DCTab>("medalTab").currentTab);
-        Assert.False(Active("nextBtn"));
+        Assert.False(Active("resultFinal/nextBtn"));
     }
 
     [Fact]
