@@ -10,9 +10,9 @@ using UnityEngine.UI;
 // for what a scene's FSM graph would do:
 //   <object> <method> [args]   calls a public method of one of the object's components (object by
 //                              name, else by component type); args parsed to the parameters
-//   wait <seconds>             runs frames          load <scene|index>   loads a scene
+//   wait <seconds>             runs frames          load <scene>         loads a scene
 //   fsm <object> [event <E> | state <S>]   sends an event, sets a state, or prints the state
-//   press x y / drag x y / release         a finger (and the mouse) at screen coordinates
+//   press x y / drag x y / release         a finger at screen coordinates
 //   stage <mode> <season> <stage>          the next round, as a stage button sets it
 //   texts                      prints every active Text: object path and text;  # a comment
 public static class Program
@@ -36,21 +36,14 @@ public static class Program
     {
         Directory.CreateDirectory(dir);
         EngineHost.Reset(dir);
-        // A new process starts with empty registries.
-        SeasonStatic.dict = null;
-        ItemStatic.dict = null;
-        BoostStatic.dict = null;
-        ItemOptionStatic.dict = null;
-        DCResourceProvider.preparedDict = null;
-        DCResourceProvider.preparedList = null;
         Firebase.Database.FirebaseDatabase.StandInReset();
         TapjoyUnity.Tapjoy.StandInReset();
         GooglePlayGames.PlayGamesPlatform.StandInReset();
-        // The statics the game keeps for the process (store controller, ad counters) start as first set.
-        foreach (Type t in new[] { typeof(PurchaseHandler), typeof(ADSController) })
+        // The statics the game keeps for the process (registries, store controller, ad counters) start as in a new process.
+        foreach (Type t in new[] { typeof(SeasonStatic), typeof(ItemStatic), typeof(BoostStatic), typeof(DCResourceProvider), typeof(PurchaseHandler), typeof(ADSController) })
         {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue(null, null);
-            t.TypeInitializer.Invoke(null, null);
+            t.TypeInitializer?.Invoke(null, null);
         }
         Scenes.RegisterAll();
         EngineHost.LoadScene(0);
@@ -67,11 +60,7 @@ public static class Program
             switch (w[0])
             {
                 case "wait": EngineHost.Run(F(w[1])); return;
-                case "load":
-                    int index;
-                    if (int.TryParse(w[1], out index)) EngineHost.LoadScene(index); else EngineHost.LoadScene(w[1]);
-                    EngineHost.Frame();
-                    return;
+                case "load": EngineHost.LoadScene(w[1]); EngineHost.Frame(); return;
                 case "texts": Texts(output); return;
                 case "press": Touch(TouchPhase.Began, new Vector2(F(w[1]), F(w[2]))); return;
                 case "drag": Touch(TouchPhase.Moved, new Vector2(F(w[1]), F(w[2]))); return;
@@ -85,7 +74,7 @@ public static class Program
                     return;
             }
             object result = null;
-            EngineHost.RunOnLoop(() => result = Call(Need(w[0]), w[1], w.Skip(2).ToArray(), line.Trim()));
+            EngineHost.RunOnLoop(() => result = Call(Need(w[0]), w[1], w.Skip(2).ToArray()));
             if (result != null) output.WriteLine("= " + result);
             EngineHost.Frame();
         }
@@ -97,7 +86,7 @@ public static class Program
     }
 
     // What a stage button does: the mode, season and stage of the next round.
-    public static void SelectStage(DCGameMode mode, int season, int stage)
+    static void SelectStage(DCGameMode mode, int season, int stage)
     {
         UserData ud = DataClass.Instance.userData;
         SeasonData seasonData = ud.GetSeasonData(mode)[season];
@@ -123,48 +112,32 @@ public static class Program
         return go;
     }
 
-    // A finger (and the mouse) through the engine's input, then one frame.
+    // A finger through the engine's input, then one frame.
     static void Touch(TouchPhase phase, Vector2 pos)
     {
         finger = pos;
         EngineHost.SetTouches(new UnityEngine.Touch { fingerId = 0, position = pos, phase = phase });
-        EngineHost.SetMouse(pos, phase != TouchPhase.Ended);
         EngineHost.Frame();
     }
 
     // Calls the first public method of that name, on any component of the object, whose parameters
-    // take the arguments (each parsed to its parameter's type), or else take the rest of the line as one.
-    static object Call(GameObject go, string method, string[] args, string line)
+    // take the arguments, each parsed to its parameter's type.
+    static object Call(GameObject go, string method, string[] args)
     {
-        string rest = args.Length == 0 ? null : line.Substring(line.IndexOf(args[0], line.IndexOf(method) + method.Length));
-        foreach (bool split in new[] { true, false })
+        foreach (Component c in go.GetComponents<Component>())
         {
-            foreach (Component c in go.GetComponents<Component>())
+            foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(x => x.Name == method))
             {
-                foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(x => x.Name == method)
-                    .OrderBy(x => x.GetParameters().Length > 0 && x.GetParameters()[0].ParameterType == typeof(string) ? 0 : 1))
-                {
-                    ParameterInfo[] ps = m.GetParameters();
-                    string[] given = split ? args : new[] { rest };
-                    if (ps.Length < given.Length || ps.Count(p => !p.IsOptional) > given.Length || !split && args.Length < 2) continue;
-                    object[] values;
-                    try { values = ps.Select((p, i) => i < given.Length ? Parse(given[i], p.ParameterType) : p.DefaultValue).ToArray(); }
-                    catch (Exception) { continue; }
-                    object r = m.Invoke(c, values);
-                    return m.ReturnType == typeof(void) ? null : r ?? "null";
-                }
+                ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length < args.Length || ps.Count(p => !p.IsOptional) > args.Length) continue;
+                object[] values;
+                try { values = ps.Select((p, i) => i < args.Length ? Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray(); }
+                catch (Exception) { continue; }
+                object r = m.Invoke(c, values);
+                return m.ReturnType == typeof(void) ? null : r ?? "null";
             }
         }
         throw new ArgumentException("no public method " + method + " on " + go.name + " for " + args.Length + " argument(s)");
-    }
-
-    static object Parse(string s, Type t)
-    {
-        if (t == typeof(string) || t == typeof(object)) return s;
-        if (t.IsEnum) return Enum.Parse(t, s, true);
-        if (t == typeof(GameObject)) return Need(s);
-        if (typeof(Component).IsAssignableFrom(t)) return Need(s).GetComponent(t);
-        return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 
     // Every active Text on screen: its object path and text.

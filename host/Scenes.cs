@@ -10,11 +10,9 @@ using UnityEngine.UI;
 // up or binds. Art is blank. Configuration values are plain and few, and written here.
 public static class Scenes
 {
-    public const string StartScene = "start", MenuScene = "main";
-    public static readonly string[] GameScenes = { "airgun", "shotgun", "airpistol", "bonus" };
+    public const string MenuScene = "main";
 
     static readonly List<GameObject> roots = new List<GameObject>();
-    static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
     static readonly HashSet<string> optional = new HashSet<string> { "effectObject", "endEffectbject", "effectLable", "autoText", "anim", "targetTrackingObj", "fullGaugeBack", "upEffectPrefab",
         "camControlPrefab", "playablePrefab", "playablePrefab2", "showcasePrefab" };
 
@@ -25,9 +23,9 @@ public static class Scenes
     {
         if (registered) return;
         registered = true;
-        EngineHost.RegisterScene(StartScene, BuildStart);
+        EngineHost.RegisterScene("start", BuildStart);
         EngineHost.RegisterScene(MenuScene, BuildMenu);
-        foreach (string s in GameScenes) EngineHost.RegisterScene(s, () => BuildGame(s));
+        foreach (string s in new[] { "airgun", "shotgun", "airpistol", "bonus" }) EngineHost.RegisterScene(s, () => BuildGame(s));
     }
 
     // An object by name (or path): an active one first, else any object of the loaded scenes.
@@ -36,23 +34,7 @@ public static class Scenes
         GameObject go = GameObject.Find(name);
         if (go != null) return go;
         roots.RemoveAll(r => r == null);
-        foreach (GameObject r in roots.ToArray())
-        {
-            GameObject hit = Search(r.transform, name);
-            if (hit != null) return hit;
-        }
-        return null;
-    }
-
-    static GameObject Search(Transform t, string name)
-    {
-        if (t.name == name) return t.gameObject;
-        foreach (Transform c in t)
-        {
-            GameObject hit = Search(c, name);
-            if (hit != null) return hit;
-        }
-        return null;
+        return roots.SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Where(t => t.name == name).Select(t => t.gameObject).FirstOrDefault();
     }
 
     // ---------- building blocks ----------
@@ -71,10 +53,9 @@ public static class Scenes
         return go;
     }
 
-    static T Add<T>(GameObject go, Action<T> set = null, Type type = null) where T : Component
+    static T Add<T>(GameObject go, Action<T> set = null) where T : Component
     {
-        type = type ?? typeof(T);
-        T c = (T)(type == typeof(RectTransform) && go.transform is RectTransform || type == typeof(Transform) ? go.transform : go.AddComponent(type));
+        T c = go.GetComponent<T>() ?? go.AddComponent<T>();
         if (set != null) set(c);
         Fill(c);
         return c;
@@ -102,8 +83,7 @@ public static class Scenes
 
     static GameObject[] Objs(string name, GameObject parent, int n)
     {
-        GameObject holder = O(name, parent);
-        return Enumerable.Range(0, n).Select(i => { GameObject g = O(name + i, holder); g.AddComponent<Image>(); return g; }).ToArray();
+        return Many<Image>(name, parent, n).Select(i => i.gameObject).ToArray();
     }
 
     // Unset public references become child objects: widgets get a child, tab groups get tabs.
@@ -116,12 +96,11 @@ public static class Scenes
             if (cur != null && !(cur is UnityEngine.Object o && o == null)) continue;
             Type t = f.FieldType;
             if (t == typeof(GameObject)) f.SetValue(c, O(f.Name, c.gameObject));
-            else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(c, Add<Transform>(O(f.Name, c.gameObject), null, t));
-            else if (depth < 2 && (t.Namespace == "UnityEngine.UI" || t == typeof(Animator) || Widget(t)))
+            else if (typeof(Transform).IsAssignableFrom(t) || depth < 2 && (t.Namespace == "UnityEngine.UI" || t == typeof(Animator) || Widget(t)))
             {
-                Component k = O(f.Name, c.gameObject).AddComponent(t);
-                if (t == typeof(DCTab) || t == typeof(DCTabSelect)) Tabs(k.gameObject, 4);
-                if (t == typeof(DCSelect)) for (int i = 0; i < 12; i++) O("mark", O("slot" + i, k.gameObject));
+                GameObject g = O(f.Name, c.gameObject);
+                Component k = g.GetComponent(t) ?? g.AddComponent(t);
+                if (t == typeof(DCTab) || t == typeof(DCTabSelect)) for (int i = 0; i < 4; i++) O("tab" + i, g);
                 Fill(k, depth + 1);
                 f.SetValue(c, k);
             }
@@ -134,11 +113,6 @@ public static class Scenes
             || t == typeof(DCNumberCounting) || t == typeof(CircleGauge);
     }
 
-    static void Tabs(GameObject tab, int n)
-    {
-        for (int i = 0; i < n; i++) O("tab" + i, tab);
-    }
-
     static DCTab Tab(string name, GameObject parent, params string[] tabs)
     {
         DCTab t = O(name, parent).AddComponent<DCTab>();
@@ -146,22 +120,13 @@ public static class Scenes
         return t;
     }
 
-    // A prefab asset, built once a run; later loads reuse it until EngineHost.Reset destroys it.
-    static GameObject Asset(string name, Action<GameObject> build, bool rect = false)
-    {
-        GameObject a;
-        if (assets.TryGetValue(name, out a) && a != null) return a;
-        a = EngineHost.Prefab(name);
-        if (rect) a.AddComponent<RectTransform>();
-        build(a);
-        return assets[name] = a;
-    }
-
-    static GameObject Resource(string path, Action<GameObject> build = null)
+    // A prefab asset, built once a process and kept as what Resources.Load(path) returns.
+    static GameObject Asset(string path, Action<GameObject> build = null, bool rect = false)
     {
         GameObject a = Resources.Load<GameObject>(path);
         if (a != null) return a;
         a = EngineHost.Prefab(path.Substring(path.LastIndexOf('/') + 1));
+        if (rect) a.AddComponent<RectTransform>();
         if (build != null) build(a);
         EngineHost.RegisterResource(path, a);
         return a;
@@ -184,7 +149,7 @@ public static class Scenes
         foreach (string s in states)
         {
             string[] p = s.Split(':');
-            fsm.Fsm.AddState(p[0], p.Length < 2 ? new FsmStateAction[0] : new FsmStateAction[] { new Message(p[1].Split(',')) });
+            fsm.Fsm.AddState(p[0], p.Length < 2 ? new FsmStateAction[0] : new FsmStateAction[] { new Call(o => { foreach (string m in p[1].Split(',')) o.SendMessage(m); }) });
         }
         foreach (string t in transitions) { string[] p = t.Split(' '); fsm.Fsm.AddTransition(p[0], p[1], p[2]); }
         return fsm;
@@ -193,20 +158,13 @@ public static class Scenes
     static readonly DCGameMode[] Modes = { DCGameMode.AirGun, DCGameMode.ShotGun, DCGameMode.AirPistol };
     static string SeasonName(DCGameMode mode, int i) { return mode.ToString().ToLower() + "-" + i; }
 
-    // An FSM state action: does what the scene's graph does on entering its first state.
+    // An FSM state action: does on entering what the scene's graph does, given the FSM's own object
+    // (an instantiated copy's is the copy).
     class Call : FsmStateAction
     {
-        readonly Action action;
-        public Call(Action action) { this.action = action; }
-        public override void OnEnter() { action(); Finish(); }
-    }
-
-    // An FSM state action that sends messages to the FSM's own object (an instantiated copy's to the copy).
-    class Message : FsmStateAction
-    {
-        readonly string[] methods;
-        public Message(string[] methods) { this.methods = methods; }
-        public override void OnEnter() { foreach (string m in methods) Owner.SendMessage(m); Finish(); }
+        readonly Action<GameObject> action;
+        public Call(Action<GameObject> action) { this.action = action; }
+        public override void OnEnter() { action(Owner); Finish(); }
     }
 
     // ---------- scene 0: managers, configuration, title ----------
@@ -221,7 +179,7 @@ public static class Scenes
         Add<AppData>(O("AppData", root), SetAppData);
         Add<PrefabProvider>(O("PrefabProvider", root), p => p.prefabObject = Prefabs());
         Add<SpriteProvider>(O("SpriteProvider", root), p => p.preparedSprite =
-            new[] { "bucks", "coin", "free", "notAvailable", "star-big", "icon-unlock", "sample-icon1", "license-00", "license-01", "license-02" }.Select(Art).ToArray());
+            new[] { "bucks", "coin", "star-big", "icon-unlock", "sample-icon1", "license-00", "license-01", "license-02" }.Select(Art).ToArray());
         // Season showcase sprites, loaded by name (DlgUnlockSeason).
         Add<DCResourceProvider>(O("DCResourceProvider", root), p =>
         {
@@ -231,15 +189,15 @@ public static class Scenes
             foreach (var e in p.resourcesList) if (Resources.Load<Sprite>(e.path) == null) EngineHost.RegisterResource(e.path, Art(e.name));
         });
         Add<AudioProvider>(O("AudioProvider", root), p => p.audioList =
-            new[] { "click", "pop", "pop_yes", "pop_no", "buy", "clap", "ready", "win", "win2", "lose", "failed", "skeetShot" }
+            new[] { "click", "pop", "pop_yes", "pop_no", "buy", "clap", "ready", "win", "win2", "lose", "failed", "skeetShot", "airgunShot" }
                 .Select(n => new DCAudioData { name = n, clip = AudioClip.Create(n, 441, 1, 44100, false) }).ToList());
-        Resource("audioPrefab", a => { a.AddComponent<AudioSource>(); a.AddComponent<DCAudioControlPoolSpawner>(); });
+        Asset("audioPrefab", a => { a.AddComponent<AudioSource>(); a.AddComponent<DCAudioControlPoolSpawner>(); });
         Add<GameServiceManager>(O("GameServiceManager", root));
         Add<FirebaseDBManager>(O("FirebaseDBManager", root));
         Add<NTPTime>(O("NTPTime", root));
-        Add<PurchaseHandler>(O("PurchaseHandler", root), p => p.price = new[] { "$0.99", "$2.99", "$4.99", "$9.99", "$19.99", "$49.99" });
+        Add<PurchaseHandler>(O("PurchaseHandler", root), p => p.price = new string[6]);
         Add<AdmobHandler>(O("AdmobHandler", root));
-        Add<UnityAdsHandler>(O("UnityAdsHandler", root), u => { u.android_game_id = "1000000"; u.ios_game_id = "1000001"; });
+        Add<UnityAdsHandler>(O("UnityAdsHandler", root), u => u.android_game_id = "1000000");
         Add<TapjoyHandler>(O("TapjoyHandler", root));
 
         GameObject toast = O("Toaster", root);
@@ -264,13 +222,11 @@ public static class Scenes
             Add<ItemStatic>(O(id, items), it =>
             {
                 it.itemType = type;
-                it.itemName = id;
-                it.cost = Cost(DCCostType.coin, type == DCItemType.License ? 0 : 100);
                 it.itemOption = new ItemOption { optionType = ItemOptionOf(type), optionValue = 0.1f };
-                it.playablePrefabPath = "item/" + id;
-                it.playablePrefab2Path = "item/" + id + "-barrel";
-                Resource(it.playablePrefabPath);
-                Resource(it.playablePrefab2Path, a => O("firePoint", a));
+                // The shotgun character loads the equipped gun's body and barrel.
+                if (type != DCItemType.Shotgun) return;
+                Asset(it.playablePrefabPath = "item/" + id);
+                Asset(it.playablePrefab2Path = "item/" + id + "-barrel", a => O("firePoint", a));
             });
         }
 
@@ -280,9 +236,7 @@ public static class Scenes
 
         GameObject options = O("ItemOptionStatic", root);
         foreach (ItemOption.OptionType type in Enum.GetValues(typeof(ItemOption.OptionType)))
-        {
-            Add<ItemOptionStatic>(O(type.ToString(), options), o => { o.optionType = type; o.showcaseSprite = Art(type.ToString()); o.descString = type.ToString(); });
-        }
+            Add<ItemOptionStatic>(O(type.ToString(), options), o => { o.optionType = type; o.descString = type.ToString(); });
 
         // Title screen
         GameObject canvas = Canvas();
@@ -291,7 +245,6 @@ public static class Scenes
         Add<LoadSceneUI>(loader, l =>
         {
             l.sceneName = MenuScene;
-            l.gaugeObj = O("gauge", loader);
             l.interect = Tab("interect", loader, "startBtn", "loading");
             Label("text", l.interect.transform.GetChild(0).gameObject, "start");
             Label("text", l.interect.transform.GetChild(1).gameObject, "loading");
@@ -320,18 +273,12 @@ public static class Scenes
         a.char1stShotgun = Character("char1stShotgun", true, false);
         a.charAirpistol = Character("charAirpistol", false, false);
         a.char1stAirpistol = Character("char1stAirpistol", false, false);
-        a.airgunSeasonBtnColor = a.airgunStageBtnColor = Color.green;
-        a.shotgunSeasonBtnColor = a.shotgunStageBtnColor = Color.yellow;
-        a.airpistolSeasonBtnColor = a.airpistolStageBtnColor = new Color(0f, 1f, 1f);
         a.targetAirgun = PaperTarget();
-        a.finalRankReward = new[] { Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 200), Cost(DCCostType.coin, 300) };
-        a.firstGoldReward = Cost(DCCostType.bucks, 10);
         a.matchRewardCost = new[] { Cost(DCCostType.coin, 50), Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 200), Cost(DCCostType.coin, 500) };
         a.randomBattleMatchReward = Cost(DCCostType.coin, 100);
         a.randomBattleCost = Cost(DCCostType.coin, 50);
         a.vsRewardUnlockCost = new[] { Cost(DCCostType.free, 0), Cost(DCCostType.bucks, 10), Cost(DCCostType.bucks, 20), Cost(DCCostType.bucks, 30) };
         a.medalScore = new[] { 1, 2, 3 };
-        a.localData = new[] { "english", "korean", "japanese", "chinaSimple" }.Select(c => new LocalData { localCode = c }).ToArray();
     }
 
     static void SetSeason(SeasonStatic s, DCGameMode mode, int num)
@@ -339,7 +286,6 @@ public static class Scenes
         int low = mode == DCGameMode.ShotGun ? 12 : 48, high = mode == DCGameMode.ShotGun ? 20 : 56;
         s.gameMode = mode;
         s.showcaseSpriteName = s.name;
-        s.backgroundSceneName = mode == DCGameMode.ShotGun ? "shotgun" : mode == DCGameMode.AirPistol ? "airpistol" : "airgun";
         s.targetScoreCurve = new AnimationCurve(new Keyframe(0, low + num * 2), new Keyframe(99, high + num * 2));
         s.finalStarLimit = Enumerable.Repeat(6, 10).ToArray();
         s.finalRankReward = new[] { Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 200), Cost(DCCostType.coin, 300) };
@@ -369,8 +315,8 @@ public static class Scenes
                 o.anim = anim;
                 o.gunBodyPoint = O("gunBody", a).transform;
                 o.gunBarrelPoint = O("gunBarrel", a).transform;
-                o.gunFireFxPrefab = Asset("gunFireFx", g => { });
-                o.popOutBulletPrefab = Asset("popOutBullet", g => { });
+                o.gunFireFxPrefab = Asset("gunFireFx");
+                o.popOutBulletPrefab = Asset("popOutBullet");
             }
             else a.AddComponent<CharOutfit>().anim = anim;
             if (scope) O("scopeCam", a).AddComponent<Camera>().fieldOfView = 10f;
@@ -425,8 +371,7 @@ public static class Scenes
     static GameObject Canvas()
     {
         GameObject cam = O("UICamera", tag: "UICamera");
-        Camera c = cam.AddComponent<Camera>();
-        c.nearClipPlane = 0.3f;
+        cam.AddComponent<Camera>();
         // A world-space canvas 10 m in front of the field cameras, sized to their view, so a UI
         // point lies on the line of sight through it.
         GameObject canvas = O("UICanvas", tag: "UICanvas");
@@ -450,7 +395,7 @@ public static class Scenes
         PlayMakerFSM fsm = gc.AddComponent<PlayMakerFSM>();
         if (menu)
         {
-            fsm.Fsm.AddState("init", new Call(() => DataClass.Instance.DataInit()));
+            fsm.Fsm.AddState("init", new Call(_ => DataClass.Instance.DataInit()));
             fsm.Fsm.AddTransition("init", "FINISHED", "title");
         }
         foreach (string s in new[] { "game", "title", "airgun", "shotgun", "airpistol", "vs", "shop" }) fsm.Fsm.AddState(s);
@@ -466,7 +411,6 @@ public static class Scenes
         {
             p.grabAnchor = new[] { panels.transform };
             p.preparedFSM = new[] { fsm };
-            p.preparedObjects = new GameObject[0];
         });
         O("loading", panels, false).AddComponent<LoadingEvent>();
         UI<CreditShopUI>("creditShop", panels, c =>
@@ -486,7 +430,6 @@ public static class Scenes
         GameObject panels = Common(true);
 
         GameObject title = O("titleMenu", panels);
-        UI<GameSelectUI>("gameSelect", title);
         foreach (DCGameMode mode in Modes)
         {
             string key = mode.ToString().ToLower();
@@ -510,8 +453,8 @@ public static class Scenes
             UI<ChangeRivalSlotUI>("slot" + i, rival.gameObject, s => { s.activator = rival; s.vsRewardIndex = n; s.rewardTab = Tab("rewardTab", s.gameObject, "select", "unlock", "lock"); });
         }
         GameObject boost = O("boost", panels, false);
-        UI<BoostUI>("zoom", boost, b => { b.boostId = "zoom"; b.upgradeMarkObj = Many<Image>("mark", b.gameObject, 2); b.upEffectPrefab = Asset("upEffect", a => { }); });
-        UI<BoostUI>("slow", boost, b => { b.boostId = "slow"; b.upgradeMarkObj = Many<Image>("mark", b.gameObject, 2); b.upEffectPrefab = Asset("upEffect", a => { }); });
+        UI<BoostUI>("zoom", boost, b => { b.boostId = "zoom"; b.upgradeMarkObj = Many<Image>("mark", b.gameObject, 2); });
+        UI<BoostUI>("slow", boost, b => { b.boostId = "slow"; b.upgradeMarkObj = Many<Image>("mark", b.gameObject, 2); });
         UI<BoostBadgeUI>("boostBadge", boost, b =>
         {
             b.boostId = new[] { "zoom", "slow" };
@@ -524,7 +467,6 @@ public static class Scenes
         Add<ShopUI>(shop, s => s.itemTab = Tab("itemTab", shop, Enum.GetNames(typeof(DCItemType))));
         Add<BottomMenuShopUI>(shop);
         UI<CreditShop>("bucksShop", shop);
-        UI<ItemOptionUI>("itemOption", shop);
 
         GameObject option = O("option", panels, false);
         Add<OptionUI>(option).sensitiveSlider.maxValue = 2f;
@@ -533,7 +475,7 @@ public static class Scenes
         UI<LanSelectUI>("lanSelect", panels, l => l.lanEntity = new[] { "english", "korean", "japanese", "chinaSimple" }
             .Select(c => new LanSelectUI.LanEntity { id = c, bgImage = O(c, l.gameObject).AddComponent<Image>() }).ToArray(), false);
         UI<FlagSelectUI>("flagSelect", panels, f => f.flagSelect = Many<FlagSelectSlot>("flag", f.gameObject, Enum.GetValues(typeof(FlagCodeEnum)).Length), false);
-        UI<HelpPage>("help", panels, h => h.pageAnim = h.gameObject.AddComponent<Animator>(), false);
+        UI<HelpPage>("help", panels, null, false);
         UI<AttendanceGift>("attendanceGift", panels, null, false);
     }
 
@@ -567,7 +509,7 @@ public static class Scenes
         // The sub-game FSM: its first state sets the round's field up, as the scene's graph does.
         GameObject sub = O("SubGameControl");
         PlayMakerFSM sfsm = sub.AddComponent<PlayMakerFSM>();
-        sfsm.Fsm.AddState("init", new Call(() =>
+        sfsm.Fsm.AddState("init", new Call(_ =>
         {
             SubGameControl s = SubGameControl.Instance;
             if (style == DCGameStyle.AirGun) s.GameInitAirgun();
@@ -689,7 +631,7 @@ public static class Scenes
     {
         return Asset("clay", a =>
         {
-            a.AddComponent<TargetClayMove>().breakPrefab = Asset("clayBreak", b => { });
+            a.AddComponent<TargetClayMove>().breakPrefab = Asset("clayBreak");
             GameObject anchor = O("anchor", a);
             GameObject body = O("body", anchor, tag: "target");
             body.AddComponent<SphereCollider>().radius = 0.3f;
@@ -704,12 +646,7 @@ public static class Scenes
         {
             GameObject t = O("target" + i, tab);
             t.transform.localPosition = new Vector3((i - 2) * 2f, 1.6f, 12f);
-            PlayMakerFSM fsm = t.AddComponent<PlayMakerFSM>();
-            fsm.Fsm.AddState("hide");
-            fsm.Fsm.AddState("show");
-            fsm.Fsm.AddTransition("hide", "START", "show");
-            fsm.Fsm.AddTransition("show", "HIT", "hide");
-            fsm.Fsm.AddTransition("show", "TIMEOUT", "hide");
+            PlayMakerFSM fsm = Fsm(t, new[] { "hide", "show" }, "hide START show", "show HIT hide", "show TIMEOUT hide");
             GameObject body = O("body", t, false, "target");
             body.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 0.1f);
             body.AddComponent<TriggerLink>();

@@ -8,37 +8,20 @@ public class AudioProvider : MonoBehaviour
 
     public List<DCAudioData> audioList;
 
-    Dictionary<string, DCAudioData> audioDict;
-    Dictionary<DCAudioData, float> lastPlayTime = new Dictionary<DCAudioData, float>();
-
     void Awake()
     {
         Instance = this;
-        audioDict = new Dictionary<string, DCAudioData>();
-        foreach (DCAudioData data in audioList)
-        {
-            // The first entry of a name wins.
-            if (!audioDict.ContainsKey(data.name)) audioDict[data.name] = data;
-        }
     }
 
     // Null for an unknown name.
     public DCAudioData GetAudioData(string audioName)
     {
-        DCAudioData data;
-        if (audioName == null || !audioDict.TryGetValue(audioName, out data)) return null;
-        return data;
+        return audioList.Find(data => data.name == audioName);
     }
 
-    // A sound can play when it has a clip and was not already started in this frame, so hits at
-    // the same moment do not stack the same sound. Answering true counts as starting it.
     public bool GetSoundIsAvailable(DCAudioData data)
     {
-        float last;
-        if (data == null || data.clip == null) return false;
-        if (lastPlayTime.TryGetValue(data, out last) && last == Time.unscaledTime) return false;
-        lastPlayTime[data] = Time.unscaledTime;
-        return true;
+        return data.clip != null;
     }
 
     public void PlayAudioSource(AudioSource src, string audioName)

@@ -8,26 +8,14 @@ public class CircleGauge : MonoBehaviour
     public Color fullColor = Color.green;
     public Color emptyColor = Color.red;
 
-    float mFill;
-    float mColor;
-
     public float fillAmt
     {
-        get { return mFill; }
-        set
-        {
-            mFill = value;
-            gaugeImage.fillAmount = value;
-        }
+        get { return gaugeImage.fillAmount; }
+        set { gaugeImage.fillAmount = value; }
     }
 
     public float colorAmt
     {
-        get { return mColor; }
-        set
-        {
-            mColor = value;
-            gaugeImage.color = Color.Lerp(fullColor, emptyColor, value);
-        }
+        set { gaugeImage.color = Color.Lerp(fullColor, emptyColor, value); }
     }
 }

@@ -2,13 +2,12 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // Runs ButtonAct when the Button on this object is clicked.
+[RequireComponent(typeof(Button))]
 public abstract class DCButtonToAction : MonoBehaviour
 {
-    protected virtual void Awake()
+    void Awake()
     {
-        Button button = GetComponent<Button>();
-        if (button == null) button = gameObject.AddComponent<Button>();
-        button.onClick.AddListener(ButtonAct);
+        GetComponent<Button>().onClick.AddListener(ButtonAct);
     }
 
     public abstract void ButtonAct();

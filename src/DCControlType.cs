@@ -1,5 +1,3 @@
 public enum DCControlType
 {
-    Drag,
-    Gyro,
 }

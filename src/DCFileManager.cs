@@ -17,11 +17,7 @@ public static class DCFileManager
     public static DCFileData getFileData(string name)
     {
         DCFileData data;
-        if (!cache.TryGetValue(GetPath(name), out data))
-        {
-            data = new DCFileData();
-            cache[GetPath(name)] = data;
-        }
+        if (!cache.TryGetValue(name, out data)) cache[name] = data = new DCFileData();
         return data;
     }
 
@@ -36,9 +32,7 @@ public static class DCFileManager
 
     public static void writeCacheFile(string name)
     {
-        string path = GetPath(name);
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.WriteAllBytes(path, ToByteArray(getFileData(name).FileBody));
+        File.WriteAllBytes(GetPath(name), ToByteArray(getFileData(name).FileBody));
     }
 
     public static byte[] ToByteArray(object obj)

@@ -12,9 +12,7 @@ public class DCSelect : MonoBehaviour
         selected = index;
         for (int i = 0; i < transform.childCount; i++)
         {
-            Transform child = transform.GetChild(i);
-            if (child.childCount == 0) continue;
-            GameObject mark = child.GetChild(0).gameObject;
+            GameObject mark = transform.GetChild(i).GetChild(0).gameObject;
             if (i == index) mark.SetActive(true);
             else if (!keepOthers) mark.SetActive(false);
         }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 // Switches between child objects (tabs or frames of a sequence), as DCTab does.
 public class DCTabSelect : DCTab
 {

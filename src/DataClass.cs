@@ -691,7 +691,7 @@ public class DataClass : MonoBehaviour
             else
             {
                 //다음 시즌의 예선 1라운드를 플레이 가능 상황으로
-                if (userData.GetRecentSeasonNum() < SeasonStatic.list.Count - 1)
+                if (userData.GetRecentSeasonNum() < SeasonStatic.list.Count(s => s.gameMode == gameData.selectedGameMode) - 1)
                 {
                     if (userData.GetRecentSeasonNum() >= userData.GetSeasonData().Count - 1)
                     {

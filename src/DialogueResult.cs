@@ -2,5 +2,4 @@
 public enum DialogueResult
 {
     Yes = 0,
-    No = 1,
 }

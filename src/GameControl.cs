@@ -15,7 +15,6 @@ public class GameControl : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        if (fsm == null) fsm = GetComponent<PlayMakerFSM>();
     }
 
     // Asks before quitting; yes (0) quits, any other answer closes the dialog.

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 // "Not enough currency" dialog; yes opens the credit shop on the tab of that currency.
 public static class NotEnoughCredit
 {

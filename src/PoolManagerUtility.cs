@@ -5,7 +5,7 @@ public static class PoolManagerUtility
 {
     public static GameObject Spawn(string poolName, GameObject prefab, string parentTag)
     {
-        GameObject parent = GameObject.FindGameObjectWithTag(parentTag);
-        return PathologicalGames.PoolManager.Pools[poolName].Spawn(prefab, parent != null ? parent.transform : null).gameObject;
+        if (!PathologicalGames.PoolManager.Pools.ContainsKey(poolName)) PathologicalGames.PoolManager.Pools.Create(poolName);
+        return PathologicalGames.PoolManager.Pools[poolName].Spawn(prefab, GameObject.FindGameObjectWithTag(parentTag).transform).gameObject;
     }
 }

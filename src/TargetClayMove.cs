@@ -49,10 +49,7 @@ public class TargetClayMove : MonoBehaviour
     {
         if (!isFly) return;
         End();
-        if (breakPrefab != null)
-        {
-            Instantiate(breakPrefab, transform.position, transform.rotation);
-        }
+        Instantiate(breakPrefab, transform.position, transform.rotation);
     }
 
     void End()

@@ -26,7 +26,7 @@ public class TimeLimitUI : MonoBehaviour
     {
         if (isOver) return;
         remainTime = Mathf.Max(0f, remainTime - Time.deltaTime);
-        if (timeText != null) timeText.text = Mathf.CeilToInt(remainTime).ToString();
+        timeText.text = Mathf.CeilToInt(remainTime).ToString();
         if (remainTime == 0f)
         {
             isOver = true;

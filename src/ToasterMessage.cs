@@ -32,11 +32,8 @@ public class ToasterMessage : MonoBehaviour
     void Show(Sprite sprite, string message, string soundName)
     {
         messageText.text = message;
-        if (iconImage != null)
-        {
-            iconImage.sprite = sprite;
-            iconImage.gameObject.SetActive(sprite != null);
-        }
+        iconImage.sprite = sprite;
+        iconImage.gameObject.SetActive(sprite != null);
         // A new message replaces the one on screen and restarts the time.
         messageObj.SetActive(true);
         remainTime = showTime;

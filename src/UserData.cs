@@ -102,19 +102,16 @@ public class UserData
         foreach (DCGameMode mode in new[] { DCGameMode.AirGun, DCGameMode.ShotGun, DCGameMode.AirPistol })
         {
             List<SeasonData> seasons = GetSeasonData(mode);
-            int count = SeasonStatic.dict == null ? 1 : Mathf.Max(1, SeasonStatic.dict.Values.Count(s => s.gameMode == mode));
+            int count = SeasonStatic.dict.Values.Count(s => s.gameMode == mode);
             for (int i = seasons.Count; i < count; i++)
             {
                 seasons.Add(new SeasonData(mode, i, i == 0));
             }
         }
 
-        if (ItemStatic.dict != null)
+        foreach (KeyValuePair<string, ItemStatic> pair in ItemStatic.dict.OrderBy(p => p.Key))
         {
-            foreach (KeyValuePair<string, ItemStatic> pair in ItemStatic.dict.OrderBy(p => p.Key))
-            {
-                if (GetEquippedItemOf(pair.Value.itemType) == null) equippedItemList.Add(pair.Key);
-            }
+            if (GetEquippedItemOf(pair.Value.itemType) == null) equippedItemList.Add(pair.Key);
         }
     }
 
@@ -206,25 +203,17 @@ public class UserData
     // Name of the equipped item of that kind, or null.
     public string GetEquippedItemOf(DCItemType itemType)
     {
-        ItemStatic item;
-        foreach (string id in equippedItemList)
-        {
-            if (ItemStatic.dict != null && ItemStatic.dict.TryGetValue(id, out item) && item.itemType == itemType) return id;
-        }
-        return null;
+        return equippedItemList.Find(id => ItemStatic.dict[id].itemType == itemType);
     }
 
     // Sum of that option over the equipped items.
     public float GetEquippedItemOptionOf(ItemOption.OptionType optionType)
     {
         float sum = 0f;
-        ItemStatic item;
         foreach (string id in equippedItemList)
         {
-            if (ItemStatic.dict != null && ItemStatic.dict.TryGetValue(id, out item) && item.itemOption != null && item.itemOption.optionType == optionType)
-            {
-                sum += item.itemOption.optionValue;
-            }
+            ItemOption option = ItemStatic.dict[id].itemOption;
+            if (option.optionType == optionType) sum += option.optionValue;
         }
         return sum;
     }

@@ -15,7 +15,6 @@ public class ZoomCamera : MonoBehaviour
 
     void Awake()
     {
-        if (cam == null) cam = GetComponent<Camera>();
         targetFov = normalFov;
         cam.fieldOfView = normalFov;
     }

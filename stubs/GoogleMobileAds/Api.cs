@@ -97,9 +97,6 @@ namespace GoogleMobileAds.Api
 
     public class RewardBasedVideoAd : StandInAd
     {
-        // Test knob: whether a shown video is watched to the end and rewarded.
-        public static bool StandInRewarded = true;
-
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
         public event EventHandler<EventArgs> OnAdStarted;
@@ -112,7 +109,7 @@ namespace GoogleMobileAds.Api
         internal override void Watched()
         {
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            if (StandInRewarded) OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
         }
     }
 }

@@ -1,18 +1,17 @@
 // Stand-in for iTween (tween plug-in): MoveTo/RotateTo/Stop/Hash with the arguments the game passes; the component
-// added to the target moves it over frames (straight segments through a path, simple eases, loop and pingPong).
+// added to the target moves it over frames (straight segments through a path, linear, pingPong).
 using System;
 using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { easeInQuad, easeOutQuad, easeInOutQuad, linear }
-    public enum LoopType { none, loop, pingPong }
+    public enum EaseType { linear }
+    public enum LoopType { none, pingPong }
 
     Hashtable args;
     bool rotate, local, stopped, reverse;
     float time, elapsed, length;
-    EaseType ease;
     LoopType loop;
     Vector3[] points;
 
@@ -42,7 +41,6 @@ public class iTween : MonoBehaviour
         tween.rotate = rotate;
         tween.local = a["islocal"] is bool l && l;
         tween.time = Num(a["time"], 1f);
-        tween.ease = a["easetype"] is EaseType et ? et : EaseType.linear;
         tween.loop = a["looptype"] is LoopType lt ? lt : LoopType.none;
     }
 
@@ -80,25 +78,14 @@ public class iTween : MonoBehaviour
         if (points == null) Begin();
         elapsed += Time.deltaTime;
         float p = time > 0f ? Mathf.Clamp01(elapsed / time) : 1f;
-        Apply(At(Ease(reverse ? 1f - p : p)));
+        Apply(At(reverse ? 1f - p : p));
         if (p < 1f) return;
         if (loop == LoopType.none) Halt();
-        else { elapsed = 0f; if (loop == LoopType.pingPong) reverse = !reverse; }
+        else { elapsed = 0f; reverse = !reverse; }
         if (args["oncomplete"] is string method)
         {
             var receiver = args["oncompletetarget"] as GameObject ?? gameObject;
             receiver.SendMessage(method, SendMessageOptions.DontRequireReceiver);
-        }
-    }
-
-    float Ease(float p)
-    {
-        switch (ease)
-        {
-            case EaseType.easeInQuad: return p * p;
-            case EaseType.easeOutQuad: return p * (2f - p);
-            case EaseType.easeInOutQuad: return p < 0.5f ? 2f * p * p : 1f - 2f * (1f - p) * (1f - p);
-            default: return p;
         }
     }
 

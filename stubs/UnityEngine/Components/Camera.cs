@@ -3,12 +3,10 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, orthographicSize = 5f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+        public float fieldOfView = 60f, orthographicSize = 5f, nearClipPlane = 0.3f, farClipPlane = 1000f;
         public bool orthographic;
-        public int cullingMask = -1;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public RenderTexture targetTexture;
-        float m_Aspect = -1f;
 
         public static Camera main
         {
@@ -25,11 +23,7 @@ namespace UnityEngine
         float ScreenW => targetTexture != null ? targetTexture.width : Screen.width;
         float ScreenH => targetTexture != null ? targetTexture.height : Screen.height;
         public Rect pixelRect => new Rect(rect.x * ScreenW, rect.y * ScreenH, rect.width * ScreenW, rect.height * ScreenH);
-        public float aspect
-        {
-            get => m_Aspect > 0f ? m_Aspect : (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f);
-            set => m_Aspect = value;
-        }
+        public float aspect => pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f;
         public void Render() { }
 
         public Matrix4x4 worldToCameraMatrix =>

@@ -5,10 +5,9 @@ namespace UnityEngine
 {
     public struct RaycastHit
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public float distance;
         public Collider collider;
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public static class Physics
@@ -30,17 +29,13 @@ namespace UnityEngine
             }
             return found;
         }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-            Raycast(ray, out _, maxDistance, layerMask);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
             Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-            Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
     }
 
     public class Collider : Component
     {
-        public bool enabled = true, isTrigger;
+        public bool enabled = true;
         internal virtual bool Cast(Ray ray, out RaycastHit hit) { hit = default; return false; }
     }
 
@@ -55,7 +50,6 @@ namespace UnityEngine
             Vector3 o = toLocal.MultiplyPoint3x4(ray.origin), d = toLocal.MultiplyVector(ray.direction);
             Vector3 min = center - size * 0.5f, max = center + size * 0.5f;
             float tIn = float.NegativeInfinity, tOut = float.PositiveInfinity;
-            int axis = -1;
             for (int i = 0; i < 3; i++)
             {
                 if (Math.Abs(d[i]) < 1e-12f)
@@ -65,15 +59,12 @@ namespace UnityEngine
                 }
                 float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
                 if (t1 > t2) (t1, t2) = (t2, t1);
-                if (t1 > tIn) { tIn = t1; axis = i; }
+                if (t1 > tIn) tIn = t1;
                 if (t2 < tOut) tOut = t2;
             }
-            if (tIn > tOut || tIn < 0f || axis < 0) return false;
-            Vector3 n = Vector3.zero;
-            n[axis] = d[axis] > 0f ? -1f : 1f;
+            if (tIn > tOut || tIn < 0f) return false;
             hit.distance = tIn;
             hit.point = ray.GetPoint(tIn);
-            hit.normal = toLocal.transpose.MultiplyVector(n).normalized;
             return true;
         }
     }
@@ -95,7 +86,6 @@ namespace UnityEngine
             if (t < 0f) return false;
             hit.distance = t;
             hit.point = ray.GetPoint(t);
-            hit.normal = (hit.point - c).normalized;
             return true;
         }
     }
@@ -103,7 +93,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
     }
 
     public class BoxCollider2D : Collider2D
@@ -114,19 +103,11 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public float mass = 1f;
         public bool isKinematic;
 
-        // No simulation: a force acts for one 0.02 s physics step as a change of velocity.
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
-        {
-            Vector3 d = transform.position - explosionPosition;
-            float dist = d.magnitude;
-            if (isKinematic || dist > explosionRadius) return;
-            velocity += (dist > 0f ? d / dist : Vector3.up) * (explosionForce * (1f - dist / explosionRadius) / mass * 0.02f);
-        }
-        // Likewise for a torque, with a unit inertia per unit of mass.
-        public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque / mass * 0.02f; }
+        // No physics is simulated: forces move nothing.
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
+        public void AddTorque(Vector3 torque) { }
     }
 
     public class Cloth : Component

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
     public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Korean = 23, ChineseSimplified = 40 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -15,7 +15,6 @@ namespace UnityEngine
         public static bool isEditor { get { return false; } }
         public static string version { get { return "1.0.0"; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static string persistentDataPath
         {
@@ -25,8 +24,6 @@ namespace UnityEngine
         public static bool isLoadingLevel { get { return EngineHost.Loading; } }
 
         public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
-        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        public static AsyncOperation LoadLevelAsync(int index) { return EngineHost.QueueLoad(index); }
         public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.QueueLoad(EngineHost.SceneIndex(name)); }
         public static void Quit() { Debug.Log("Application.Quit"); EngineHost.QuitRequested = true; }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
@@ -35,16 +32,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public int buildIndex { get; internal set; }
-        public string name { get { return EngineHost.SceneNameOf(buildIndex); } }
-    }
-
     public static class SceneManager
     {
-        public static void LoadScene(string name) { EngineHost.QueueLoad(EngineHost.SceneIndex(name)); }
         public static void LoadScene(int index) { EngineHost.QueueLoad(index); }
-        public static Scene GetActiveScene() { return new Scene { buildIndex = EngineHost.activeScene }; }
     }
 }

@@ -1,7 +1,6 @@
-// Stand-in for UnityEngine (engine): Component, Behaviour and MonoBehaviour (coroutines, Invoke).
+// Stand-in for UnityEngine (engine): Component, Behaviour and MonoBehaviour (coroutines).
 using System;
 using System.Collections;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -13,16 +12,12 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public string tag { get { return go.tag; } }
         internal virtual bool EnabledFlag { get { return true; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
     }
 
     public class Behaviour : Component
@@ -64,11 +59,6 @@ namespace UnityEngine
         void Stop(Func<Coroutine, bool> which)
         {
             foreach (var c in EngineHost.routines.ToArray()) if (c.owner == (object)this && which(c)) c.done = true;
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            EngineHost.invokes.Add(new EngineHost.Timed { target = this, method = methodName, time = Time.time + time, frame = Time.frameCount });
         }
     }
 }

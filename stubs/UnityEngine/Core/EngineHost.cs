@@ -13,8 +13,6 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        internal class Timed { public Object target; public string method; public float time; public int frame; }
-
         sealed class LoopScheduler : TaskScheduler
         {
             protected override void QueueTask(Task task) { queue.Enqueue(task); }
@@ -26,8 +24,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Component> components = new List<Component>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
-        internal static readonly List<Timed> invokes = new List<Timed>();
-        static readonly List<Timed> delayedDestroys = new List<Timed>();
+        static readonly List<(Object target, float time)> delayedDestroys = new List<(Object, float)>();
         static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly List<Component> pendingWake = new List<Component>();
         static readonly List<(int index, AsyncOperation op)> pendingLoads = new List<(int, AsyncOperation)>();
@@ -38,9 +35,8 @@ namespace UnityEngine
         static readonly LoopScheduler scheduler = new LoopScheduler();
         static Thread loopThread;
         static bool inLoop;
-        internal static int defer, activeScene = -1;
+        internal static int defer;
 
-        public static TaskScheduler MainThread { get { return scheduler; } }
         public static Dictionary<string, string> UrlRedirects { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         public static bool QuitRequested { get; set; }
 
@@ -60,11 +56,10 @@ namespace UnityEngine
                 foreach (var c in components.ToArray()) if (c.awoken && !c.destroyed) Call(c, "OnApplicationQuit");
                 var keep = new HashSet<GameObject>(resources.Values.OfType<GameObject>());
                 foreach (var go in objects.ToArray()) if (go.transform.parent == null && !keep.Contains(go)) DestroyNow(go);
-                routines.Clear(); invokes.Clear(); delayedDestroys.Clear(); pendingDestroys.Clear(); pendingLoads.Clear(); pendingWake.Clear();
+                routines.Clear(); delayedDestroys.Clear(); pendingDestroys.Clear(); pendingLoads.Clear(); pendingWake.Clear();
                 while (queue.TryDequeue(out _)) { }
                 Time.Reset();
                 Input.Reset();
-                activeScene = -1;
                 QuitRequested = false;
                 Application.persistentDataPath = dataFolder;
             });
@@ -87,10 +82,8 @@ namespace UnityEngine
         }
         public static void Frame(float dt = 1f / 60f) { RunOnLoop(() => FrameBody(dt)); }
 
-        public static void SetMouse(Vector3 position, bool buttonDown) { Input.SetMouse(position, buttonDown); }
         public static void SetTouches(params Touch[] t) { Input.touchList = t.ToArray(); }
         public static void SetKey(KeyCode k, bool down) { Input.SetKey(k, down); }
-        public static void SetScreen(int w, int h) { Screen.width = w; Screen.height = h; }
 
         // Work done as the loop does it (a tap between frames): continuations of tasks started there queue to the loop.
         public static void RunOnLoop(Action a)
@@ -112,7 +105,7 @@ namespace UnityEngine
                 if (item is Task t) scheduler.Run(t);
                 else try { ((Action)item)(); } catch (Exception e) { Debug.LogException(e); }
             }
-            if (Input.Pressed(out var at) && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(at), out var hit))
+            if (Input.GetMouseButtonDown(0) && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out var hit))
                 hit.collider.gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
             foreach (var c in components.ToArray())
                 if (!c.started && c.enabledState && !c.destroyed && !c.destroyPending && !c.go.destroyPending)
@@ -121,15 +114,6 @@ namespace UnityEngine
                     if (Call(c, "Start") is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
                 }
             Each("Update");
-            foreach (var i in invokes.ToArray())
-            {
-                if (!invokes.Contains(i)) continue;
-                if (i.target == null) { invokes.Remove(i); continue; }
-                if (Time.frameCount <= i.frame || Time.time < i.time) continue;
-                invokes.Remove(i);
-                var m = Method(i.target.GetType(), i.method, false);
-                if (m != null) Invoke(m, i.target, null);
-            }
             Resume(false);
             Each("LateUpdate");
             Resume(true);
@@ -225,7 +209,7 @@ namespace UnityEngine
                     var ft = f.FieldType;
                     if (f.GetValue(o) != null || f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
                     if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft != typeof(string))
+                    else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft != typeof(string) && ft.Assembly != typeof(Object).Assembly)
                     {
                         var v = ft.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(ft) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(ft);
                         f.SetValue(o, v);
@@ -271,7 +255,7 @@ namespace UnityEngine
 
         internal static void QueueDestroy(Object o, float t)
         {
-            if (t > 0f) { delayedDestroys.Add(new Timed { target = o, time = Time.time + t }); return; }
+            if (t > 0f) { delayedDestroys.Add((o, Time.time + t)); return; }
             if (o.destroyPending) return;
             o.destroyPending = true;
             pendingDestroys.Add(o);
@@ -299,7 +283,6 @@ namespace UnityEngine
                 c.destroyed = true;
                 if (!(c is Transform)) Drop(c.go.comps, c);
                 Drop(components, c);
-                invokes.RemoveAll(i => ReferenceEquals(i.target, c));
             }
             else o.destroyed = true;
         }
@@ -314,7 +297,6 @@ namespace UnityEngine
             if (i < 0) Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
             return i;
         }
-        public static string SceneNameOf(int i) { return i >= 0 && i < scenes.Count ? scenes[i].Key : ""; }
         internal static bool Loading { get { return pendingLoads.Count > 0; } }
 
         internal static AsyncOperation QueueLoad(int index)
@@ -330,7 +312,6 @@ namespace UnityEngine
             if (index < 0 || index >= scenes.Count) return;
             foreach (var go in objects.ToArray())
                 if (go.transform.parent == null && !go.keepOnLoad && !go.isAsset && !go.destroyed) DestroyNow(go);
-            activeScene = index;
             defer++;
             try { scenes[index].Value(); }
             finally { EndDefer(); }

@@ -5,7 +5,7 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public struct Touch
     {
@@ -14,34 +14,21 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
+    // As on the device (Input.simulateMouseWithTouches), the first finger also acts as mouse button 0.
     public static class Input
     {
         internal static Touch[] touchList = new Touch[0];
-        static bool mouse, mouseDown, mouseUp;
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 
-        public static Vector3 mousePosition { get; private set; }
+        public static Vector3 mousePosition { get { return touchList.Length > 0 ? touchList[0].position : Vector2.zero; } }
         public static Touch[] touches { get { return touchList.ToArray(); } }
         public static int touchCount { get { return touchList.Length; } }
-        public static bool GetMouseButton(int button) { return button == 0 && mouse; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
+        public static bool GetMouseButton(int button) { return MouseIn(button, TouchPhase.Began, TouchPhase.Moved, TouchPhase.Stationary); }
+        public static bool GetMouseButtonDown(int button) { return MouseIn(button, TouchPhase.Began); }
+        public static bool GetMouseButtonUp(int button) { return MouseIn(button, TouchPhase.Ended, TouchPhase.Canceled); }
+        static bool MouseIn(int button, params TouchPhase[] phases) { return button == 0 && touchList.Length > 0 && phases.Contains(touchList[0].phase); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
-        internal static bool Pressed(out Vector3 at)
-        {
-            at = mousePosition;
-            if (mouseDown) return true;
-            foreach (var t in touchList) if (t.phase == TouchPhase.Began) { at = t.position; return true; }
-            return false;
-        }
-        internal static void SetMouse(Vector3 position, bool down)
-        {
-            mousePosition = position;
-            if (down && !mouse) mouseDown = true;
-            if (!down && mouse) mouseUp = true;
-            mouse = down;
-        }
         internal static void SetKey(KeyCode k, bool down)
         {
             if (down && keys.Add(k)) keysDown.Add(k);
@@ -49,23 +36,20 @@ namespace UnityEngine
         }
         internal static void EndFrame()
         {
-            mouseDown = mouseUp = false;
             keysDown.Clear();
             touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
                 .Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToArray();
         }
         internal static void Reset()
         {
-            EndFrame();
             touchList = new Touch[0];
-            mouse = false; keys.Clear();
-            mousePosition = Vector3.zero;
+            keys.Clear(); keysDown.Clear();
         }
     }
 
     public static class Screen
     {
-        public static int width { get; internal set; } = 1280;
-        public static int height { get; internal set; } = 720;
+        public static int width { get; } = 1280;
+        public static int height { get; } = 720;
     }
 }

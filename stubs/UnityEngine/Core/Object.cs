@@ -48,15 +48,10 @@ namespace UnityEngine
             return r.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, true, position, rotation); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, null); }
-        public static Object Instantiate(Object original) { return Clone(original, null, false, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, position, rotation); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, true, position, rotation); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }
 
-        static Object Clone(Object original, Transform parent, bool place, Vector3? pos, Quaternion rot = default)
+        static Object Clone(Object original, Vector3? pos, Quaternion rot = default)
         {
             if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -76,8 +71,7 @@ namespace UnityEngine
                 foreach (var kv in map.ToArray())
                     if (kv.Key is Component oc && !(oc is Transform)) CopyFields(oc, kv.Value, map);
                 root.name = src.name + "(Clone)";
-                if (parent != null) root.transform.SetParent(parent, false);
-                if (place) { root.transform.position = pos.Value; root.transform.rotation = rot; }
+                if (pos != null) { root.transform.position = pos.Value; root.transform.rotation = rot; }
                 if (root.activeInHierarchy) EngineHost.Activate(root);
             }
             finally { EngineHost.EndDefer(); }

@@ -9,7 +9,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { data = bytes; }
         public string text { get { using (var r = new StreamReader(new MemoryStream(data), Encoding.UTF8, true)) return r.ReadToEnd(); } }
     }
@@ -27,7 +26,7 @@ namespace UnityEngine
             if (o != null) return type.IsInstanceOfType(o) ? o : null;
             if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
             if (texts.TryGetValue(path, out var t)) return t;
-            foreach (var ext in new[] { ".txt", ".csv", ".json", ".bytes", ".xml" })
+            foreach (var ext in new[] { ".txt", ".csv", ".json", ".bytes" })
             {
                 var f = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
                 if (File.Exists(f)) return texts[path] = new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };

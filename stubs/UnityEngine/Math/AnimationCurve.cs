@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (engine): AnimationCurve and Keyframe (Hermite between keys, clamped outside).
+// Stand-in for UnityEngine (engine): AnimationCurve and Keyframe (flat tangents: smooth between keys, clamped outside).
 using System;
 using System.Collections.Generic;
 
@@ -7,23 +7,16 @@ namespace UnityEngine
     [Serializable]
     public struct Keyframe
     {
-        public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
     [Serializable]
     public class AnimationCurve
     {
         readonly List<Keyframe> m_Keys = new List<Keyframe>();
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
+        public AnimationCurve(params Keyframe[] keys) { m_Keys.AddRange(keys); m_Keys.Sort((p, q) => p.time.CompareTo(q.time)); }
 
-        public Keyframe[] keys
-        {
-            get => m_Keys.ToArray();
-            set { m_Keys.Clear(); m_Keys.AddRange(value); m_Keys.Sort((p, q) => p.time.CompareTo(q.time)); }
-        }
         public int length => m_Keys.Count;
         public Keyframe this[int i] => m_Keys[i];
 
@@ -36,17 +29,8 @@ namespace UnityEngine
             int i = 1;
             while (m_Keys[i].time < t) i++;
             Keyframe a = m_Keys[i - 1], b = m_Keys[i];
-            float dt = b.time - a.time;
-            if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent) || dt <= 0f) return a.value;
-            float s = (t - a.time) / dt, s2 = s * s, s3 = s2 * s;
-            return (2f * s3 - 3f * s2 + 1f) * a.value + (s3 - 2f * s2 + s) * dt * a.outTangent
-                 + (-2f * s3 + 3f * s2) * b.value + (s3 - s2) * dt * b.inTangent;
-        }
-
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-        {
-            float k = t1 == t0 ? 0f : (v1 - v0) / (t1 - t0);
-            return new AnimationCurve(new Keyframe(t0, v0, 0f, k), new Keyframe(t1, v1, k, 0f));
+            float s = (t - a.time) / (b.time - a.time);
+            return a.value + (b.value - a.value) * s * s * (3f - 2f * s);
         }
     }
 }
