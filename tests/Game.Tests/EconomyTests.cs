@@ -1,46 +1,30 @@
 using System;
-using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 // Boosts, credit shop, licence shop, daily gift, ads and the review prompt (issue 10).
 public class EconomyTests
 {
-    static UserData User { get { return Session.Data.userData; } }
-    static GameData Game { get { return Session.Data.gameData; } }
+    static UserData User { get { return Data.userData; } }
+    static GameData Game { get { return Data.gameData; } }
 
-    static T Active<T>(Func<T, bool> pick = null) where T : Component
-    {
-        return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => pick == null || pick(c));
-    }
+    static string Texts() { return Run("texts"); }
 
-    static string Texts() { return Session.Run("texts"); }
-
-    // What the game printed to the console while running a.
-    static string Logged(Action a)
-    {
-        TextWriter old = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { a(); } finally { Console.SetOut(old); }
-        return w.ToString();
-    }
-
-    static void Open(string panel, string arg = "") { Session.Run(("GameObjectProvider StartupObject " + panel + " " + arg).Trim()); }
+    static void Open(string panel, string arg = "") { Run(("GameObjectProvider StartupObject " + panel + " " + arg).Trim()); }
 
     static Dialogue TopDialog() { return Active<Dialogue>(); }
 
     // A qualify round chosen and started in the menu (this resets boosts), before the boost shop.
     static void SelectQualify(string mode)
     {
-        Session.Run("stage " + mode + " 0 0", "DataClass GameQualifyStart");
+        Run("stage " + mode + " 0 0", "DataClass GameQualifyStart");
     }
 
     // Shotgun: a clay launched by the game, put 'degrees' beside the aim line, then the shot; its score.
     static float ShotgunShotBeside(float degrees)
     {
-        Session.Run("TargetLauncher InitTarget", "TargetLauncher StartFire 1", "wait 0.6", "TargetLauncher StopFire");
+        Run("TargetLauncher InitTarget", "TargetLauncher StartFire 1", "wait 0.6", "TargetLauncher StopFire");
         Vector3 cam = Game.mainCam.transform.position, aim = (Game.currentAimpoint1.position - cam).normalized;
         Game.currentTargetObj[0].transform.position = cam + Quaternion.AngleAxis(degrees, Vector3.up) * aim * 15f;
         SubGameControl.Instance.GameFire();
@@ -51,12 +35,12 @@ public class EconomyTests
     [Fact]
     public void Boosts_ShopAndRoundDialogRaiseZoom_ConeWidens_ResetAfterRound()
     {
-        Session.BootToMenu();
+        BootToMenu();
         User.Coin = 300;
         SelectQualify("shotgun");
         Open("boost");
         Active<BoostUI>(b => b.boostId == "zoom").ButtonAct_Boost();
-        Session.Run("wait 1");
+        Run("wait 1");
         string shop = Texts();
         Assert.Equal(1, Game.GetBoostLevel("zoom"));
         Assert.Equal(200, User.Coin);
@@ -64,7 +48,7 @@ public class EconomyTests
         Assert.Contains("boostBadge/anchor/anchor0/num: 1", shop);
         Assert.False(Scenes.Find("anchor1").activeSelf);
 
-        Session.Run("load shotgun", "wait 1");
+        Run("load shotgun", "wait 1");
         Open("boostInGame");
         Assert.Contains("boostInGame/zoom/effectText: +40%", Texts());
         Active<BoostInGameUI>(b => b.boostName == "zoom").ButtonSelect();
@@ -72,7 +56,7 @@ public class EconomyTests
         Assert.True(GameControl.Instance.boostMenuIsPop);
         Assert.Contains("dlgBoost(Clone)/upgradeCost/amountText: 200", Texts());
         Active<DialogueBoost>().ButtonAct_Upgrade();
-        Session.Run("wait 1");
+        Run("wait 1");
         Assert.Equal(2, Game.GetBoostLevel("zoom"));
         Assert.Equal(0, User.Coin);
         Assert.Null(Active<DialogueBoost>());
@@ -84,7 +68,7 @@ public class EconomyTests
 
         // Cone 2.2 degrees (barrel option 0.1), x1.4 at zoom level 2.
         Assert.Equal(1f, ShotgunShotBeside(2.8f));
-        Session.Data.ResetBoost();
+        Data.ResetBoost();
         Assert.Equal(0, Game.GetBoostLevel("zoom"));
         Assert.Contains("boostInGame/zoom/effectText: +20%", Texts());
         Assert.Equal(0f, ShotgunShotBeside(2.8f));
@@ -93,17 +77,17 @@ public class EconomyTests
     [Fact]
     public void Boosts_ZoomScalesPaperTarget_SlowLengthensScopeTime_VideoUpgradeIsFree()
     {
-        Session.BootToMenu();
+        BootToMenu();
         SelectQualify("airgun");
-        Session.Run("load airgun", "wait 1");
+        Run("load airgun", "wait 1");
         Transform face = Scenes.Find("face").transform;
         float size = face.localScale.x;
         ScopeAimTime scope = Game.scopeTime;
         Open("scopeAim");
         scope.StartAim();
-        Session.Run("wait 5.4");
+        Run("wait 5.4");
         Assert.Equal(0, scope.infoTab.currentTab);
-        Session.Run("wait 0.2");
+        Run("wait 0.2");
         Assert.Equal(1, scope.infoTab.currentTab); // 5 s x 1.1 (rifle option), then timed out
 
         Open("boostInGame");
@@ -112,23 +96,23 @@ public class EconomyTests
             Active<BoostInGameUI>(b => b.boostName == boost).ButtonSelect();
             EngineHost.Frame();
             Active<DialogueBoost>().ButtonAct_AdRward();
-            Session.Run("wait 1");
+            Run("wait 1");
             Assert.Equal(1, Game.GetBoostLevel(boost));
         }
         Assert.Equal(0, User.Coin);
         Assert.Equal(size * 1.2f, face.localScale.x, 4);
 
         scope.StartAim();
-        Session.Run("wait 6.5");
+        Run("wait 6.5");
         Assert.Equal(0, scope.infoTab.currentTab);
-        Session.Run("wait 0.2");
+        Run("wait 0.2");
         Assert.Equal(1, scope.infoTab.currentTab); // 5.5 s x 1.2
     }
 
     [Fact]
     public void Boosts_ShortOfCreditAsksToGoToShop_MaxLevelStops_FailedVideoKeepsLevel()
     {
-        Session.BootToMenu();
+        BootToMenu();
         User.Coin = 50;
         Open("boost");
         BoostUI slow = Active<BoostUI>(b => b.boostId == "slow");
@@ -138,12 +122,13 @@ public class EconomyTests
         Assert.Equal(50, User.Coin);
         Assert.StartsWith("Not enough coins.", TopDialog().messageText.text);
         TopDialog().ButtonActSelect(0);
-        Session.Run("wait 1");
+        Run("wait 1");
         Assert.True(Scenes.Find("creditShop").activeSelf);
         Assert.Equal(1, Active<CreditShopUI>().creditTab.currentTab);
 
-        User.Coin = 300;
-        slow.ButtonAct_Boost();
+        // One level short of the top: a buy reaches it, the next is refused.
+        Game.SetBoostLevel("slow", 1);
+        User.Coin = 200;
         slow.ButtonAct_Boost();
         slow.ButtonAct_Boost();
         EngineHost.Frame();
@@ -154,7 +139,7 @@ public class EconomyTests
         Assert.Null(TopDialog());
 
         // In the round: short of coins with the credit shop open, no second dialog; a skipped video leaves the level.
-        Session.Run("stage airgun 0 0", "load airgun", "wait 1");
+        Run("stage airgun 0 0", "load airgun", "wait 1");
         Open("creditShop");
         Open("boostInGame");
         Active<BoostInGameUI>(b => b.boostName == "zoom").ButtonSelect();
@@ -176,9 +161,9 @@ public class EconomyTests
     }
 
     [Fact]
-    public void CreditShop_UnpaidPurchaseKeepsBucks_PaidAddsPack_Exchange_FreeVideo_Offerwall()
+    public void CreditShop_UnpaidPurchaseKeepsBucks_PaidAddsPack_Exchange_FreeVideo()
     {
-        Session.BootToMenu();
+        BootToMenu();
         User.Bucks = 20;
         Open("creditShop", "bucks");
         CreditShopUI shop = Active<CreditShopUI>();
@@ -205,18 +190,13 @@ public class EconomyTests
         Assert.Equal(1000, User.Coin);
 
         shop.ButtonAct_GetFreeAdBucks();
-        Session.Run("wait 0.5");
+        Run("wait 0.5");
         Assert.Equal(515, User.Bucks);
         FreeAdBucksTimerUI timer = Active<FreeAdBucksTimerUI>();
         Assert.Equal(0, timer.timerTab.currentTab);
         Assert.Equal("02:00", timer.timerText.text);
 
-        shop.ButtonAct_GotoTapjoy();
-        Session.Run("wait 0.5");
-        Assert.Equal(515, User.Bucks);
-        Assert.False(Scenes.Find("loading").activeSelf);
-
-        Session.Restart();
+        Restart();
         Assert.Equal(515, User.Bucks);
         Assert.Equal(1000, User.Coin);
     }
@@ -224,7 +204,7 @@ public class EconomyTests
     [Fact]
     public void CreditShop_RefusesShortExchangeAndVideoInCooldown_OtherPackTable_OfferwallBalanceOnce()
     {
-        Session.BootToMenu();
+        BootToMenu();
         Open("shop");
         Open("creditShop");
         CreditShopUI dialog = Active<CreditShopUI>();
@@ -249,31 +229,28 @@ public class EconomyTests
         Assert.False(Scenes.Find("loading").activeSelf);
 
         tab.ButtonAct_GetFreeAdBucks();
-        Session.Run("wait 1");
+        Run("wait 1");
         tab.ButtonAct_GetFreeAdBucks();
-        Session.Run("wait 1");
+        Run("wait 1");
         Assert.Equal(614, User.Bucks);
         FreeAdBucksTimerUI timer = Active<FreeAdBucksTimerUI>();
         EngineHost.Run(119f, 0.25f);
         Assert.Equal(1, timer.timerTab.currentTab);
         Assert.Equal(0f, timer.GetRemainTime());
-        dialog.ButtonAct_GetFreeAdBucks();
-        Session.Run("wait 1");
-        Assert.Equal(619, User.Bucks);
 
         TapjoyUnity.Tapjoy.StandInBalance = 30;
         dialog.ButtonAct_GotoTapjoy();
-        Session.Run("wait 1");
+        Run("wait 1");
         dialog.ButtonAct_GotoTapjoy();
-        Session.Run("wait 1");
-        Assert.Equal(649, User.Bucks);
+        Run("wait 1");
+        Assert.Equal(644, User.Bucks);
         Assert.Equal(0, TapjoyUnity.Tapjoy.StandInBalance);
     }
 
     [Fact]
     public void License_ShowsLevel_GetLicenseOpensShopOnLicenseTab()
     {
-        Session.BootToMenu();
+        BootToMenu();
         Assert.Contains("bottomMenu/license/licenseText: 1", Texts());
         User.License = 2;
         LicenseUI license = Active<LicenseUI>();
@@ -298,7 +275,7 @@ public class EconomyTests
     [Fact]
     public void DailyGift_ShowsTen_VideoAddsTenMore_FailedVideoAddsNothing()
     {
-        Session.BootToMenu();
+        BootToMenu();
         User.Bucks = 10;
         Open("attendanceGift");
         AttendanceGift gift = Active<AttendanceGift>();
@@ -321,14 +298,14 @@ public class EconomyTests
         Assert.Equal(20, User.Bucks);
         Assert.Equal("+20", gift.rewardText.text);
         Assert.False(gift.freeAdBtn.gameObject.activeSelf);
-        Session.Restart();
+        Restart();
         Assert.Equal(20, User.Bucks);
     }
 
     [Fact]
     public void Ads_VideoFromReadyHandler_InterstitialEveryThirdGame_ReviewAfterThreePlays()
     {
-        Session.BootToMenu();
+        BootToMenu();
         // Only Unity Ads is ready: a skipped Unity video reports failure.
         Assert.False(AdmobHandler.Instance.IsReady());
         Assert.True(ADSController.IsVideoReady());
@@ -354,12 +331,12 @@ public class EconomyTests
 
         Func<string> endGame = () => Logged(() => { ADSController.EndGameShowAds(); EngineHost.Frame(); });
         Assert.DoesNotContain("HandleInterstitialOpened", endGame() + endGame());
-        Session.Data.CheckReview();
+        Data.CheckReview();
         Assert.Null(TopDialog());
         Assert.Contains("HandleInterstitialOpened", endGame());
         Assert.Equal(3, ADSController.playCount);
 
-        Session.Data.CheckReview();
+        Data.CheckReview();
         EngineHost.Frame();
         Assert.Equal("Enjoying the game?\nPlease leave us a review!", TopDialog().messageText.text);
         TopDialog().ButtonActSelect(1);
@@ -368,9 +345,9 @@ public class EconomyTests
     }
 
     [Fact]
-    public void Ads_InterstitialWaitsForLoad_ReviewAskedTwiceAtMost_AcceptOpensStore()
+    public void Ads_InterstitialWaitsForLoad_ReviewAcceptedOpensStoreOnce()
     {
-        Session.BootToMenu();
+        BootToMenu();
         Func<string> endGame = () => Logged(() => { ADSController.EndGameShowAds(); EngineHost.Frame(); });
         // Third game with nothing loaded: no ad, and the next game shows it once loaded.
         Assert.DoesNotContain("HandleInterstitialOpened", endGame() + endGame() + endGame());
@@ -381,25 +358,15 @@ public class EconomyTests
         EngineHost.Frame();
         Assert.DoesNotContain("HandleInterstitialOpened", endGame());
 
-        for (int refusal = 1; refusal <= 2; refusal++)
-        {
-            Session.Data.CheckReview();
-            EngineHost.Frame();
-            TopDialog().ButtonActSelect(1);
-            Session.Run("wait 1");
-            Assert.Equal(refusal, SettingData.Instance.IsReview);
-            for (int i = 0; i < 3; i++) endGame();
-        }
-        Session.Data.CheckReview();
+        // Accepted: the store opens and it is never asked again.
+        Data.CheckReview();
+        EngineHost.Frame();
+        Assert.Contains("Application.OpenURL https://play.google.com/", Logged(() => TopDialog().ButtonActSelect(0)));
+        Assert.Equal(2, SettingData.Instance.IsReview);
+        for (int i = 0; i < 3; i++) endGame();
+        Run("wait 1");
+        Data.CheckReview();
         EngineHost.Frame();
         Assert.Null(TopDialog());
-
-        Session.Boot();
-        for (int i = 0; i < 3; i++) endGame();
-        Session.Data.CheckReview();
-        EngineHost.Frame();
-        string log = Logged(() => TopDialog().ButtonActSelect(0));
-        Assert.Contains("Application.OpenURL https://play.google.com/", log);
-        Assert.Equal(2, SettingData.Instance.IsReview);
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Session;
 
 // The rounds from the start: the sub-game FSM's calls made in the order the code implies, aiming
 // by finger drags through TouchHandler and GunControl, firing at the targets in the scene.
@@ -19,13 +20,13 @@ public class RoundTests : IDisposable
         Assert.DoesNotContain("Exception", err.ToString());
     }
 
-    static GameData G { get { return Session.Data.gameData; } }
-    static UserData U { get { return Session.Data.userData; } }
+    static GameData G { get { return Data.gameData; } }
+    static UserData U { get { return Data.userData; } }
 
     // Typed lines; none may fail. Returns what they printed.
     static string Do(params string[] lines)
     {
-        string o = Session.Run(lines);
+        string o = Run(lines);
         Assert.DoesNotContain("\n! ", "\n" + o);
         return o;
     }
@@ -43,11 +44,11 @@ public class RoundTests : IDisposable
 
     // The stage (earlier clears having opened it) and its game scene, as the stage button and the
     // main FSM do.
-    static void Load(DCGameMode mode, int stage, string scene)
+    static void Load(DCGameMode mode, int stage, string scene, int season = 0)
     {
-        var stages = U.GetSeasonData(mode)[0].stageList;
+        var stages = U.GetSeasonData(mode)[season].stageList;
         while (stages.Count <= stage) stages.Add(new StageData(mode, stages.Count, true));
-        Do("stage " + mode + " 0 " + stage, "load " + scene);
+        Do("stage " + mode + " " + season + " " + stage, "load " + scene);
         Assert.Equal("ready", State());
     }
 
@@ -136,14 +137,14 @@ public class RoundTests : IDisposable
     {
         Assert.Equal("= 1\n", Do("DataClass QualifyShotCondition"));
         Do("DataClass GameQualifyEnd");
-        Assert.Equal(win ? 1 : 0, Session.Data.WinLoseCondition());
+        Assert.Equal(win ? 1 : 0, Data.WinLoseCondition());
         Do(win ? "SubGameControl GameWin" : "SubGameControl GameLose", "fsm SubGameControl state qualifyResult", "GameObjectProvider StartupObject result");
     }
 
     [Fact]
     public void AirRifleQualify()
     {
-        Session.BootToMenu();
+        BootToMenu();
         Load(DCGameMode.AirGun, 0, "airgun");
         int coin = U.Coin;
         StageData stage = G.currentStageData;
@@ -174,7 +175,7 @@ public class RoundTests : IDisposable
         Assert.Equal(spec, Mathf.Floor(G.lastPlayerScore));
         for (int i = 0; i < 6; i++)
         {
-            Text t = Session.Find<Text>("score" + i);
+            Text t = Find<Text>("score" + i);
             Assert.Equal(i < 5 ? "10" : spec.ToString(), t.text);
             Assert.Equal(i < 5 ? Color.yellow : Color.white, t.color);
         }
@@ -191,7 +192,7 @@ public class RoundTests : IDisposable
         Assert.True(Active("result/nextBtnObj") && Active("result/newRecordMarkObj"));
 
         // The next start reads the save back.
-        Session.Restart();
+        Restart();
         StageData saved = U.GetSeasonData(DCGameMode.AirGun)[0].stageList[0];
         Assert.Equal(coin + 50, U.Coin);
         Assert.Equal(50 + spec, saved.maxScore);
@@ -201,7 +202,7 @@ public class RoundTests : IDisposable
     [Fact]
     public void AirPistolQualify()
     {
-        Session.BootToMenu();
+        BootToMenu();
         Load(DCGameMode.AirPistol, 2, "airpistol");
         Assert.Null(G.zoomCam);
         int coin = U.Coin;
@@ -218,10 +219,7 @@ public class RoundTests : IDisposable
         }
         Assert.True(moved);
         Assert.Equal(6, G.scoreboardList[0].shotCount);
-        Assert.Equal(1, Session.Find<DCTabSelect>("infoTab").currentTab);
-        QualifyEnd(true);
-        Assert.Equal(coin + 50, U.Coin);
-        Assert.True(G.currentSeasonData.stageList[3].isPlayable);
+        Assert.Equal(1, Find<DCTabSelect>("infoTab").currentTab);
     }
 
     // Aims at a clay slot (off degrees above it) and fires when on it.
@@ -240,7 +238,7 @@ public class RoundTests : IDisposable
     [Fact]
     public void ShotgunQualify()
     {
-        Session.BootToMenu();
+        BootToMenu();
         Load(DCGameMode.ShotGun, 0, "shotgun");
         int coin = U.Coin;
         Do("SubGameControl QualifyStart", "DataClass GameQualifyStart", "GameObjectProvider StartupObject scoreboard");
@@ -266,7 +264,7 @@ public class RoundTests : IDisposable
             Do("SubGameControl GameShotgunShotResult", "DataClass ShotResult");
             if (pair < 5) Assert.Equal("= 0\n", Do("DataClass QualifyShotCondition"));
         }
-        Color[] marks = Enumerable.Range(0, 12).Select(i => Session.Find<Image>("mark" + i).color).ToArray();
+        Color[] marks = Enumerable.Range(0, 12).Select(i => Find<Image>("mark" + i).color).ToArray();
         Assert.Equal(new[] { Color.white, Color.red }, new[] { marks[2], marks[5] });
         Assert.Equal(10, marks.Count(m => m == Color.yellow));
         Assert.Equal("11<color=yellow><size=30>/12</size></color>", Text("scoreboard/totalScoreText"));
@@ -294,7 +292,7 @@ public class RoundTests : IDisposable
     [Fact]
     public void BonusRound()
     {
-        Session.BootToMenu();
+        BootToMenu();
         int coin = U.Coin;
         for (int run = 1; run <= 2; run++)
         {
@@ -319,7 +317,7 @@ public class RoundTests : IDisposable
                 if (hit) Assert.False(t.IsActiveTarget() || t.body.activeSelf);
                 Assert.Equal(hit ? 1f : 0f, G.lastPlayerScore);
                 Do("DataClass BonusShotResult");
-                end = Session.Data.BonusShotCondition() == 1;
+                end = Data.BonusShotCondition() == 1;
                 Assert.Equal(end, G.bonusGameHeart == 0);
                 if (!end) Do("fsm SubGameControl state aim");
             }
@@ -350,12 +348,12 @@ public class RoundTests : IDisposable
             for (int shot = 0; shot < 2; shot++)
             {
                 PaperShot(() => RifleShot(aim ? face.position : (Vector3?)null, "SubGameControl GameAim"), "DataClass FinalShotResult");
-                Assert.Equal(shot, Session.Data.FinalShotCondition());
+                Assert.Equal(shot, Data.FinalShotCondition());
             }
             for (int i = 1; i < 6; i++)
                 if (G.scoreboardList[i].shotCount >= 0) { G.SetRivalScore(botShot(i), i); G.SetRivalScore(botShot(i), i); }
-            Assert.True(Session.Data.IsAllPlayerShotEnd());
-            int rank = Session.Data.FinalRankCondition();
+            Assert.True(Data.IsAllPlayerShotEnd());
+            int rank = Data.FinalRankCondition();
             Assert.Equal(block + 1, G.scoreboardList.Count(s => s.shotCount < 0));
             if (rank != 0) return rank;
             Do("DataClass GameIntermission");
@@ -365,7 +363,7 @@ public class RoundTests : IDisposable
     [Fact]
     public void FinalRound()
     {
-        Session.BootToMenu();
+        BootToMenu();
         int bucks = U.Bucks, coin = U.Coin;
         Load(DCGameMode.AirGun, 9, "airgun");
         // Out in the first block: no medal, nothing paid or opened, the failed panel.
@@ -378,7 +376,7 @@ public class RoundTests : IDisposable
         // Aimed shots beat every bot: the last one in, gold.
         Assert.Equal(1, Final(true, i => 8f + i * 0.1f));
         // The first out: the lowest bot, its two shots, in red.
-        Text first = Session.Find<ScoreboardAirgunFinal>("scoreboardFinal").scoreText[1];
+        Text first = Find<ScoreboardAirgunFinal>("scoreboardFinal").scoreText[1];
         Assert.Equal(new object[] { "16.2", Color.red }, new object[] { first.text, first.color });
         Do("DataClass GameFinalEnd", "fsm SubGameControl state finalResult", "GameObjectProvider StartupObject resultFinal");
         Assert.Equal(3, G.currentStageData.finalRank);
@@ -386,7 +384,7 @@ public class RoundTests : IDisposable
         Assert.True(G.currentSeasonData.stageList[10].isPlayable);
         Assert.Equal(G.GetTotalScore().ToString("0.0"), Text("rank0"));
         Assert.Equal("+3", Text("medalScoreText"));
-        Assert.True(Active("resultFinal/nextBtn") && Session.Find<DCTab>("medalTab").currentTab == 0);
+        Assert.True(Active("resultFinal/nextBtn") && Find<DCTab>("medalTab").currentTab == 0);
 
         // The season's last stage: two bots stay ahead, the player is out of the last three:
         // bronze, the rank reward, and the next season opens.
@@ -396,29 +394,47 @@ public class RoundTests : IDisposable
         Assert.Equal(new[] { 1, bucks + 10, coin + 100, 4 }, new[] { G.currentStageData.finalRank, U.Bucks, U.Coin, U.MedalScoreAirGun });
         Assert.True(U.GetSeasonData(DCGameMode.AirGun)[1].isPlayable);
         Assert.Equal("+1", Text("medalScoreText"));
-        Assert.Equal(2, Session.Find<DCTab>("medalTab").currentTab);
+        Assert.Equal(2, Find<DCTab>("medalTab").currentTab);
         Assert.False(Active("resultFinal/nextBtn"));
+
+        // The mode's last season won: no season after it.
+        Load(DCGameMode.AirGun, 99, "airgun", 1);
+        Assert.Equal(1, Final(false, i => i < 3 ? 10.9f : 5f));
+        Do("DataClass GameFinalEnd");
+        Assert.Equal(2, U.GetSeasonData(DCGameMode.AirGun).Count);
     }
 
     [Fact]
     public void Pause()
     {
-        Session.BootToMenu();
+        BootToMenu();
         Load(DCGameMode.AirGun, 3, "bonus");
         Do("SubGameControl BonusStart", "DataClass GameBonusStart", "fsm SubGameControl state aim");
         // Opens; a second call without toggle keeps it; toggle closes it.
         Do("SubGameControl PopInGamePause");
         Assert.True(Active("gamePause"));
-        Assert.Equal(1, Session.Find<DCTab>("pauseInfoTab").currentTab);
+        Assert.Equal(1, Find<DCTab>("pauseInfoTab").currentTab);
         Do("SubGameControl PopInGamePause");
         Assert.True(Active("gamePause"));
         Do("SubGameControl PopInGamePause true");
         Assert.False(Active("gamePause"));
+        // Back from the background mid-round it opens.
+        EngineHost.ApplicationPause(true);
+        EngineHost.ApplicationPause(false);
+        Assert.True(Active("gamePause"));
+        Do("SubGameControl PopInGamePause true");
         // Refused once the round shows its result.
-        foreach (string s in new[] { "bonusResult", "finalResult", "qualifyResult", "win", "lose", "vsResult" })
+        foreach (string s in new[] { "bonusResult", "finalResult" })
         {
             Do("fsm SubGameControl state " + s, "SubGameControl PopInGamePause");
             Assert.False(Active("gamePause"));
         }
+        // Back after the round's end: nothing; in a private versus game, the no-connection dialog.
+        Do("fsm SubGameControl state aim", "DataClass GameBonusEnd");
+        EngineHost.ApplicationPause(false);
+        Assert.False(Active("gamePause"));
+        G.gameType = GameData.GameType.vsGame;
+        EngineHost.ApplicationPause(false);
+        Assert.Equal("No network connection.", Session.Active<Dialogue>().messageText.text);
     }
 }

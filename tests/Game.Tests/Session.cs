@@ -40,4 +40,20 @@ public static class Session
     public static T Find<T>(string name) where T : Component { return Scenes.Find(name).GetComponent<T>(); }
 
     public static DataClass Data { get { return DataClass.Instance; } }
+
+    // The first active component of type T (that pick accepts).
+    public static T Active<T>(Func<T, bool> pick = null) where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => pick == null || pick(c));
+    }
+
+    // What the game printed to the console while a ran.
+    public static string Logged(Action a)
+    {
+        TextWriter old = Console.Out;
+        var w = new StringWriter();
+        Console.SetOut(w);
+        try { a(); } finally { Console.SetOut(old); }
+        return w.ToString();
+    }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using Firebase.Database;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 // Versus play through FirebaseDBManager and the database stand-in; the rival's device is played by
 // writing to the shared tree what its client would write. Random battle and the reward tiers.
@@ -18,21 +19,20 @@ public class VersusTests
         EngineHost.Frame();
     }
 
-    static GameData Gd { get { return Session.Data.gameData; } }
-    static UserData Ud { get { return Session.Data.userData; } }
+    static GameData Gd { get { return Data.gameData; } }
+    static UserData Ud { get { return Data.userData; } }
     static FirebaseDBManager Db { get { return FirebaseDBManager.Instance; } }
-    static T Active<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(); }
 
     // The rival "host" opened an air room; this device joins it, loads its profile, and both get
     // ready in the air rifle scene. Returns the battle path.
     static string JoinMatch(Action before = null)
     {
-        Session.BootToMenu();
+        BootToMenu();
         if (before != null) before();
         Write("/user/host", new UserInfo("Host", "", "", "kr").ToDictionary());
         Write("/room/air/room_host", new RoomInfo(false, "host", "").ToDictionary());
         Write("/battle/room/air/room_host", new BattleInfo().ToDictionary());
-        Session.Run("stage airgun 0 0", "gameTypeSelect ButtonAct_Select", "FirebaseDBManager EnterRoom", "wait 0.1",
+        Run("stage airgun 0 0", "gameTypeSelect ButtonAct_Select", "FirebaseDBManager EnterRoom", "wait 0.1",
             "FirebaseDBManager LoadUserData", "wait 0.1", "load airgun", "DataClass GameVSStart", "FirebaseDBManager BattleReady", "wait 0.1");
         return "/battle/room/air/room_host";
     }
@@ -40,8 +40,8 @@ public class VersusTests
     [Fact]
     public void Matching_AirPistolPlayersMeetAndExchangeScores()
     {
-        Session.BootToMenu();
-        Session.Run("stage airpistol 0 0", "gameTypeSelect ButtonAct_Select", "FirebaseDBManager EnterRoom", "wait 0.1");
+        BootToMenu();
+        Run("stage airpistol 0 0", "gameTypeSelect ButtonAct_Select", "FirebaseDBManager EnterRoom", "wait 0.1");
         string me = Gd.playerData.id, room = "/room/air/room_" + me, battle = "/battle" + room;
         Assert.Equal("A", Db.teamType);
         Assert.Equal(room, Db.roomName);
@@ -53,24 +53,24 @@ public class VersusTests
         // the room sat under shot) ...
         string found = null;
         EngineHost.RunOnLoop(() => Db.CheckRoom(r => found = r));
-        Session.Run("wait 0.1");
+        Run("wait 0.1");
         Assert.Equal("room_" + me, found);
         // ... and joins it: its profile, then the room full with it as B.
         Write("/user/rival", new UserInfo("Rival", "", "", "kr").ToDictionary());
         Write(room, new RoomInfo(true, me, "rival").ToDictionary());
         Assert.Equal("rival", Db.vsPlayerID);
-        Session.Run("FirebaseDBManager LoadUserData", "wait 0.1");
+        Run("FirebaseDBManager LoadUserData", "wait 0.1");
         Assert.Equal("Rival", Gd.vsPlayerData.name);
         Assert.Equal("kr", Gd.vsPlayerData.flagCode);
         Assert.False(Gd.vsPlayerData.isBot);
 
         // In the game: ready once the rival is, then shots go both ways.
-        Session.Run("load airpistol", "DataClass GameVSStart", "FirebaseDBManager BattleReady", "wait 0.1");
+        Run("load airpistol", "DataClass GameVSStart", "FirebaseDBManager BattleReady", "wait 0.1");
         Assert.Equal(1L, Get(battle + "/A/isReady"));
         Assert.False(Gd.isVSReady);
         Write(battle + "/B/isReady", 1);
         Assert.True(Gd.isVSReady);
-        Session.Run("GameObjectProvider StartupObject scoreboardVS", "SubGameControl GameAim", "SubGameControl GameFire", "wait 0.1");
+        Run("GameObjectProvider StartupObject scoreboardVS", "SubGameControl GameAim", "SubGameControl GameFire", "wait 0.1");
         Assert.Equal(Gd.scoreboardList[0].scoreList[0].ToString(), Get(battle + "/A/current"));
         Write(battle + "/B/current", "9.5,10.2");
         Assert.Equal(new[] { 9.5f, 10.2f }, Gd.scoreboardList[1].scoreList);
@@ -111,22 +111,22 @@ public class VersusTests
     [Fact]
     public void Matching_CreatorCleansUp_LeftoverBattleRemovedAtNextStart()
     {
-        Session.BootToMenu();
-        Session.Run("stage airgun 0 0", "gameTypeSelect ButtonAct_Select", "FirebaseDBManager EnterRoom", "wait 0.1");
+        BootToMenu();
+        Run("stage airgun 0 0", "gameTypeSelect ButtonAct_Select", "FirebaseDBManager EnterRoom", "wait 0.1");
         string me = Gd.playerData.id, room = "/room/air/room_" + me;
         Assert.Equal(room, Ud.roomName);
-        Session.Run("FirebaseDBManager RemoveRoomPart", "wait 0.1", "FirebaseDBManager RemoveBattlePart", "wait 0.1");
+        Run("FirebaseDBManager RemoveRoomPart", "wait 0.1", "FirebaseDBManager RemoveBattlePart", "wait 0.1");
         Assert.Null(Get(room));
         Assert.Null(Get("/user/" + me));
         Assert.Null(Get("/battle"));
         Assert.Equal("", Ud.roomName);
 
         // Killed mid-match: the saved room name makes the next start delete the battle left behind.
-        Session.Run("FirebaseDBManager EnterRoom", "wait 0.1");
-        Session.Data.SaveUserData();
-        Session.Restart();
+        Run("FirebaseDBManager EnterRoom", "wait 0.1");
+        Data.SaveUserData();
+        Restart();
         Write("/battle" + room, new BattleInfo().ToDictionary());
-        Session.Run("LoadSceneUI ButtonAct_Start", "wait 2");
+        Run("LoadSceneUI ButtonAct_Start", "wait 2");
         Assert.Null(Get("/battle"));
         Assert.Equal("", Ud.roomName);
     }
@@ -137,18 +137,18 @@ public class VersusTests
         // No pings: after 5 seconds the simulated rival takes over.
         string battle = JoinMatch();
         Write(battle + "/A/isReady", 1);
-        Session.Run("wait 4.5");
+        Run("wait 4.5");
         Assert.False(Gd.vsPlayerData.isBot);
         Assert.True(Db.pingNumber > 2);
         Assert.Equal((long)Db.pingNumber, Get(battle + "/B/isReady"));
-        Session.Run("wait 1");
+        Run("wait 1");
         Assert.True(Gd.vsPlayerData.isBot);
         Assert.False(Gd.isVSReady);
         Assert.True(Scenes.Find("simulation-airgunRivalVS").activeSelf);
         Assert.Equal("B", Db.teamType);
 
         // The match goes on locally: shots stay off the database, the rival's late writes are not applied.
-        Session.Run("SubGameControl GameAim", "SubGameControl GameFire", "wait 0.1");
+        Run("SubGameControl GameAim", "SubGameControl GameFire", "wait 0.1");
         Assert.Equal(1, Gd.scoreboardList[0].shotCount);
         Assert.Equal("", Get(battle + "/B/current"));
         Write(battle + "/A/current", "10.9");
@@ -160,7 +160,7 @@ public class VersusTests
         for (int i = 1; i <= 15; i++)
         {
             Write(battle + "/A/isReady", i);
-            Session.Run("wait 1");
+            Run("wait 1");
             Assert.Equal(i > 13, Gd.vsPlayerData.isBot);
         }
     }
@@ -169,7 +169,7 @@ public class VersusTests
     static int Shots(int n)
     {
         string r = "";
-        for (int i = 0; i < n; i++) r = Session.Run("SubGameControl GameFire", "DataClass VSShotCondition");
+        for (int i = 0; i < n; i++) r = Run("SubGameControl GameFire", "DataClass VSShotCondition");
         return int.Parse(r.Trim().Substring(2));
     }
 
@@ -178,32 +178,32 @@ public class VersusTests
     {
         string battle = JoinMatch();
         Write(battle + "/A/isReady", 1);
-        Session.Run("SubGameControl GameShotInfo", "SubGameControl GameAim", "GameObjectProvider StartupObject scoreboardVS");
+        Run("SubGameControl GameShotInfo", "SubGameControl GameAim", "GameObjectProvider StartupObject scoreboardVS");
         Assert.Equal(0, Shots(5));
         Assert.Equal(1, Shots(1));
         float shot = Gd.scoreboardList[0].scoreList[0];
-        Assert.Equal("= False", Session.Run("DataClass IsAllPlayerShotEnd").Trim());
+        Assert.Equal("= False", Run("DataClass IsAllPlayerShotEnd").Trim());
         Write(battle + "/A/current", string.Join(",", Enumerable.Repeat(shot, 6)));
-        Assert.Equal("= True", Session.Run("DataClass IsAllPlayerShotEnd").Trim());
-        Assert.Equal("= 0", Session.Run("DataClass VSRankCondition").Trim());
+        Assert.Equal("= True", Run("DataClass IsAllPlayerShotEnd").Trim());
+        Assert.Equal("= 0", Run("DataClass VSRankCondition").Trim());
         Assert.True(Gd.IsShootOffMode);
         Assert.True(Active<ScoreboardAirgunVS>().shootOffModeMark.activeSelf);
 
         // Shoot-off by twos, on top of the stacked totals.
-        Session.Run("DataClass GameVSIntermission", "GameObjectProvider StartupObject vsStep");
+        Run("DataClass GameVSIntermission", "GameObjectProvider StartupObject vsStep");
         Assert.Contains("SHOT", Active<VSStepUI>().shotCountText.text);
         Assert.Equal(0, Shots(1));
         Assert.Equal(1, Shots(1));
         Write(battle + "/A/current", string.Join(",", Enumerable.Repeat(shot, 6)) + ",9,9");
         Assert.Equal(2, Gd.scoreboardList[1].shotCount);
-        Assert.Equal("= True", Session.Run("DataClass IsAllPlayerShotEnd").Trim());
-        Assert.Equal("= 1", Session.Run("DataClass VSRankCondition").Trim());
+        Assert.Equal("= True", Run("DataClass IsAllPlayerShotEnd").Trim());
+        Assert.Equal("= 1", Run("DataClass VSRankCondition").Trim());
 
         // The winner gets twice the tier's entry cost, added to the air rifle total.
         int coin = Ud.Coin;
-        DCCost reward = Session.Data.GetCurrentMatchReward();
+        DCCost reward = Data.GetCurrentMatchReward();
         Assert.Equal(AppData.Instance.matchRewardCost[0].amount * 2, reward.amount);
-        Session.Run("DataClass GameVSEnd", "GameObjectProvider StartupObject resultVS");
+        Run("DataClass GameVSEnd", "GameObjectProvider StartupObject resultVS");
         Assert.Equal(coin + reward.amount, Ud.Coin);
         Assert.Equal(reward.amount, Ud.airgunVSTotalReward);
         Assert.Equal(0, Ud.airpistolVSTotalReward + Ud.shotgunVSTotalReward);
@@ -213,21 +213,21 @@ public class VersusTests
         Assert.Equal("Host", result.vsNameText.text);
         Assert.Equal(reward.amount.ToString(), result.totalMatchReward.text);
         Assert.False(result.freeAdBtn.gameObject.activeSelf);
-        Session.Restart();
+        Restart();
         Assert.Equal(reward.amount, Ud.airgunVSTotalReward);
     }
 
     [Fact]
     public void VersusEnd_LoserGetsNothing()
     {
-        Session.BootToMenu();
-        Session.Run("stage airpistol 0 0", "gameTypeSelect ButtonAct_Select");
+        BootToMenu();
+        Run("stage airpistol 0 0", "gameTypeSelect ButtonAct_Select");
         Gd.vsPlayerData = new CharacterData(true);
-        Session.Run("load airpistol", "DataClass GameVSStart", "SubGameControl GameAim");
+        Run("load airpistol", "DataClass GameVSStart", "SubGameControl GameAim");
         Shots(6);
         for (int i = 0; i < 6; i++) Gd.SetRivalScore(10.95f, 1);
-        Assert.Equal("= 2", Session.Run("DataClass VSRankCondition").Trim());
-        Session.Run("DataClass GameVSEnd", "GameObjectProvider StartupObject resultVS");
+        Assert.Equal("= 2", Run("DataClass VSRankCondition").Trim());
+        Run("DataClass GameVSEnd", "GameObjectProvider StartupObject resultVS");
         Assert.Equal(0, Ud.Coin);
         Assert.Equal(0, Ud.airpistolVSTotalReward);
         ResultVSUI result = Active<ResultVSUI>();
@@ -240,22 +240,22 @@ public class VersusTests
     [Fact]
     public void RandomBattle_EntryByCoinOrVideo_RefusedWhenShort()
     {
-        Session.BootToMenu();
-        Session.Run("bottomMenu ButtonAct_RandomBattle");
+        BootToMenu();
+        Run("bottomMenu ButtonAct_RandomBattle");
         RandomBattleInfoUI info = Active<RandomBattleInfoUI>();
         Assert.Equal("x" + AppData.Instance.randomBattleMatchReward.amount, info.matchRewardText.text);
         Assert.Equal(AppData.Instance.randomBattleCost.amount.ToString(), info.costControl.amountText.text);
         // Short of coins: the not-enough dialog, the panel closes, no battle.
-        Session.Run("RandomBattleInfoUI ButtonAct_CoinPlay");
+        Run("RandomBattleInfoUI ButtonAct_CoinPlay");
         Assert.Null(Active<RandomBattleInfoUI>());
         Assert.StartsWith(Localization.Get("notEnoughCoin"), Active<Dialogue>().messageText.text);
         Assert.False(Gd.isRandomBattleMode);
-        Assert.Equal("= title", Session.Run("Dialogue ButtonActSelect 1", "wait 1", "fsm GameControl").Trim());
+        Assert.Equal("= title", Run("Dialogue ButtonActSelect 1", "wait 1", "fsm GameControl").Trim());
 
         Ud.Coin = AppData.Instance.randomBattleCost.amount + 20;
-        Session.Run("bottomMenu ButtonAct_RandomBattle");
+        Run("bottomMenu ButtonAct_RandomBattle");
         UnityEngine.Random.InitState(1);
-        Session.Run("RandomBattleInfoUI ButtonAct_CoinPlay");
+        Run("RandomBattleInfoUI ButtonAct_CoinPlay");
         Assert.Equal(20, Ud.Coin);
         Assert.True(Gd.isRandomBattleMode);
         Assert.Equal(GameData.GameType.vsGame, Gd.gameType);
@@ -263,40 +263,40 @@ public class VersusTests
         Assert.Equal(0, Gd.selectedSeason);
         Assert.True(Gd.vsPlayerData.isBot && Gd.vsPlayerData.isAIBot);
         Assert.Null(Active<RandomBattleInfoUI>());
-        Assert.Equal("= vs", Session.Run("fsm GameControl").Trim());
+        Assert.Equal("= vs", Run("fsm GameControl").Trim());
 
         // By video: no coins taken.
-        Session.Run("DataClass RandomBattleEnd", "fsm GameControl event BACK", "bottomMenu ButtonAct_RandomBattle", "RandomBattleInfoUI ButtonAct_Play", "wait 1");
+        Run("DataClass RandomBattleEnd", "fsm GameControl event BACK", "bottomMenu ButtonAct_RandomBattle", "RandomBattleInfoUI ButtonAct_Play", "wait 1");
         Assert.True(Gd.isRandomBattleMode);
         Assert.Equal(20, Ud.Coin);
-        Assert.Equal("= vs", Session.Run("fsm GameControl").Trim());
-        Session.Restart();
+        Assert.Equal("= vs", Run("fsm GameControl").Trim());
+        Restart();
         Assert.Equal(20, Ud.Coin);
     }
 
     [Fact]
     public void RandomBattle_TenMinuteCooldown()
     {
-        Session.BootToMenu();
+        BootToMenu();
         Ud.Coin = 100;
-        RandomBattleTimerUI timer = Session.Find<RandomBattleTimerUI>("randomBattle");
+        RandomBattleTimerUI timer = Find<RandomBattleTimerUI>("randomBattle");
         Assert.False(timer.timerAnchor.activeSelf);
         // The last battle was 9:57 ago.
         Ud.LastRandomBattleTime = DateTime.Now.AddMinutes(-10).AddSeconds(3).ToOADate();
         Assert.True(timer.timerAnchor.activeSelf);
         Assert.Equal(timer.deactiveBtnColor, timer.buttonImage.color);
-        Session.Run("bottomMenu ButtonAct_RandomBattle", "wait 2");
+        Run("bottomMenu ButtonAct_RandomBattle", "wait 2");
         Assert.Null(Active<RandomBattleInfoUI>());
         Assert.NotEmpty(timer.timerText.text);
-        Session.Run("wait 1.5");
+        Run("wait 1.5");
         Assert.False(timer.timerAnchor.activeSelf);
         Assert.Equal(timer.activeBtnColor, timer.buttonImage.color);
-        Session.Run("bottomMenu ButtonAct_RandomBattle");
+        Run("bottomMenu ButtonAct_RandomBattle");
         Assert.NotNull(Active<RandomBattleInfoUI>());
         // A battle just now closes it again; the open panel refuses entry.
         Ud.LastRandomBattleTime = DateTime.Now.ToOADate();
         Assert.True(timer.GetRemainTime() > 590);
-        Session.Run("RandomBattleInfoUI ButtonAct_CoinPlay");
+        Run("RandomBattleInfoUI ButtonAct_CoinPlay");
         Assert.Equal(100, Ud.Coin);
         Assert.False(Gd.isRandomBattleMode);
     }
@@ -304,26 +304,26 @@ public class VersusTests
     [Fact]
     public void RandomBattle_BotMatch_PaysMatchRewardOutsideTotals()
     {
-        Session.BootToMenu();
+        BootToMenu();
         Ud.Coin = AppData.Instance.randomBattleCost.amount;
-        Session.Run("bottomMenu ButtonAct_RandomBattle");
+        Run("bottomMenu ButtonAct_RandomBattle");
         UnityEngine.Random.InitState(1);
-        Session.Run("RandomBattleInfoUI ButtonAct_CoinPlay", "load airgun", "DataClass GameVSStart", "SubGameControl GameShotInfo", "SubGameControl GameAim");
+        Run("RandomBattleInfoUI ButtonAct_CoinPlay", "load airgun", "DataClass GameVSStart", "SubGameControl GameShotInfo", "SubGameControl GameAim");
         Assert.True(Scenes.Find("simulation-airgunRivalVS").activeSelf);
         Assert.Equal(1, Shots(6));
         Assert.Null(Get("/battle"));
         // The simulated rival's shots.
         for (int i = 0; i < 6; i++) Gd.SetRivalScore(9f, 1);
-        Assert.Equal("= 1", Session.Run("DataClass VSRankCondition").Trim());
+        Assert.Equal("= 1", Run("DataClass VSRankCondition").Trim());
         int reward = AppData.Instance.randomBattleMatchReward.amount;
-        Session.Run("DataClass GameVSEnd", "GameObjectProvider StartupObject resultVS");
+        Run("DataClass GameVSEnd", "GameObjectProvider StartupObject resultVS");
         Assert.Equal(reward, Ud.Coin);
         Assert.Equal(0, Ud.airgunVSTotalReward);
         ResultVSUI result = Active<ResultVSUI>();
         Assert.False(result.totalMatchRewardAnchor.activeSelf);
         Assert.True(result.freeAdBtn.gameObject.activeSelf);
         // A video doubles it.
-        Session.Run("resultVS ButtonAct_AdRward", "wait 1");
+        Run("resultVS ButtonAct_AdRward", "wait 1");
         Assert.Equal(2 * reward, Ud.Coin);
         Assert.False(result.freeAdBtn.gameObject.activeSelf);
     }
@@ -331,9 +331,9 @@ public class VersusTests
     [Fact]
     public void RewardTiers_SelectUnlockedAndUnlockNext()
     {
-        Session.BootToMenu();
-        Session.Run("GameObjectProvider StartupObject changeRival");
-        ChangeRivalUI rival = Session.Find<ChangeRivalUI>("changeRival");
+        BootToMenu();
+        Run("GameObjectProvider StartupObject changeRival");
+        ChangeRivalUI rival = Find<ChangeRivalUI>("changeRival");
         ChangeRivalSlotUI[] slots = rival.GetComponentsInChildren<ChangeRivalSlotUI>();
         Func<string> tabs = () => string.Join("", slots.Select(x => x.rewardTab.currentTab));
         Assert.Equal("0122", tabs());
@@ -348,16 +348,16 @@ public class VersusTests
 
         // Short of bucks: yes leads to the not-enough dialog.
         slots[1].ButtonAct_Unlock();
-        Session.Run("DialogueCost ButtonActSelect 0", "wait 1");
+        Run("DialogueCost ButtonActSelect 0", "wait 1");
         Assert.StartsWith(Localization.Get("notEnoughBucks"), Active<Dialogue>().messageText.text);
-        Session.Run("Dialogue ButtonActSelect 1", "wait 1");
+        Run("Dialogue ButtonActSelect 1", "wait 1");
         int cost = AppData.Instance.vsRewardUnlockCost[1].amount;
         Ud.Bucks = cost + 5;
         slots[1].ButtonAct_Unlock();
-        Session.Run("DialogueCost ButtonActSelect 1", "wait 1");
+        Run("DialogueCost ButtonActSelect 1", "wait 1");
         Assert.Equal(0, Ud.MaxVsReward);
         slots[1].ButtonAct_Unlock();
-        Session.Run("DialogueCost ButtonActSelect 0", "wait 1");
+        Run("DialogueCost ButtonActSelect 0", "wait 1");
         Assert.Equal(1, Ud.MaxVsReward);
         Assert.Equal(5, Ud.Bucks);
         Assert.Equal("0012", tabs());
@@ -365,31 +365,31 @@ public class VersusTests
         EngineHost.Run(1);
         Assert.Equal(1, Gd.MatchRewardIndex);
         Assert.False(rival.gameObject.activeSelf);
-        Session.Restart();
+        Restart();
         Assert.Equal(1, Ud.MaxVsReward);
     }
 
     [Fact]
     public void RestoreCost_UnstartedVersusGameGetsEntryAndBoostsBack()
     {
-        Session.BootToMenu();
+        BootToMenu();
         Ud.Coin = 1000;
-        Session.Run("stage airgun 0 0", "gameTypeSelect ButtonAct_Select", "GameObjectProvider StartupObject boost", "zoom ButtonAct_Boost", "zoom ButtonAct_Boost");
+        Run("stage airgun 0 0", "gameTypeSelect ButtonAct_Select", "GameObjectProvider StartupObject boost", "zoom ButtonAct_Boost", "zoom ButtonAct_Boost");
         // The versus screen takes the tier's entry cost.
         Assert.True(Ud.ConsumeCost(AppData.Instance.matchRewardCost[Gd.MatchRewardIndex]));
         int spent = 1000 - Ud.Coin;
         Assert.Equal(AppData.Instance.matchRewardCost[0].amount + 300, spent);
         Gd.vsPlayerData = new CharacterData(true);
-        Session.Run("load airgun", "DataClass GameVSStart", "load main", "DataClass CheckGameConfirmAndRestoreCost");
+        Run("load airgun", "DataClass GameVSStart", "load main", "DataClass CheckGameConfirmAndRestoreCost");
         Assert.Equal(1000, Ud.Coin);
-        Session.Restart();
+        Restart();
         Assert.Equal(1000, Ud.Coin);
 
         // Once aimed, the game counts as played: nothing back.
-        Session.Run("LoadSceneUI ButtonAct_Start", "wait 2", "stage airgun 0 0", "gameTypeSelect ButtonAct_Select");
+        Run("LoadSceneUI ButtonAct_Start", "wait 2", "stage airgun 0 0", "gameTypeSelect ButtonAct_Select");
         Ud.ConsumeCost(AppData.Instance.matchRewardCost[0]);
         Gd.vsPlayerData = new CharacterData(true);
-        Session.Run("load airgun", "DataClass GameVSStart", "SubGameControl GameAim", "load main", "DataClass CheckGameConfirmAndRestoreCost");
+        Run("load airgun", "DataClass GameVSStart", "SubGameControl GameAim", "load main", "DataClass CheckGameConfirmAndRestoreCost");
         Assert.Equal(1000 - AppData.Instance.matchRewardCost[0].amount, Ud.Coin);
     }
 }

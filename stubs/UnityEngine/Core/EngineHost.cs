@@ -84,6 +84,15 @@ namespace UnityEngine
 
         public static void SetTouches(params Touch[] t) { Input.touchList = t.ToArray(); }
         public static void SetKey(KeyCode k, bool down) { Input.SetKey(k, down); }
+        // The app goes to the background (true) or comes back (false).
+        public static void ApplicationPause(bool paused)
+        {
+            RunOnLoop(() =>
+            {
+                foreach (var c in components.ToArray())
+                    if (c is MonoBehaviour && c.enabledState && !c.destroyed && Method(c.GetType(), "OnApplicationPause", true) is MethodInfo m) Invoke(m, c, new object[] { paused });
+            });
+        }
 
         // Work done as the loop does it (a tap between frames): continuations of tasks started there queue to the loop.
         public static void RunOnLoop(Action a)
