@@ -40,7 +40,7 @@ public static class Program
         TapjoyUnity.Tapjoy.StandInReset();
         GooglePlayGames.PlayGamesPlatform.StandInReset();
         // The statics the game keeps for the process (registries, store controller, ad counters) start as in a new process.
-        foreach (Type t in new[] { typeof(SeasonStatic), typeof(ItemStatic), typeof(BoostStatic), typeof(DCResourceProvider), typeof(PurchaseHandler), typeof(ADSController) })
+        foreach (Type t in new[] { typeof(SeasonStatic), typeof(ItemStatic), typeof(BoostStatic), typeof(ItemOptionStatic), typeof(DCResourceProvider), typeof(PurchaseHandler), typeof(ADSController) })
         {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue(null, null);
             t.TypeInitializer?.Invoke(null, null);
