@@ -97,6 +97,9 @@ public class DataClass : MonoBehaviour
         if (userData.CheckLastAttendanceDate())
         {
             userData.UpdateLastAttendanceDate();
+            // The daily gift: its bucks are paid with the new day, saved at once.
+            userData.Bucks += DCConst.attendanceGiftBucks;
+            SaveUserData();
             return true;
         }
         return false;
@@ -1259,6 +1262,8 @@ public class DataClass : MonoBehaviour
                 userData.AddCost(BoostStatic.dict["slow"].boostCost[i - 1]);
             }
         }
+        // A refunded boost is gone, so its cost comes back once.
+        gameData.ResetBoostLevel();
 
         return isSave;
     }

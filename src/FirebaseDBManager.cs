@@ -121,6 +121,11 @@ public class FirebaseDBManager : MonoBehaviour
         // Flow: save the profile, look for an open room, then create one as team A or join one as
         // team B. The callback always gets the team, or an empty string when any step fails.
         var gd = DataClass.Instance.gameData;
+        // The tier's entry cost is lent to the match: short of it, no match; given back when no
+        // room is had, and by CheckGameConfirmAndRestoreCost when the match is left before aiming.
+        DCCost cost = AppData.Instance.matchRewardCost[gd.MatchRewardIndex];
+        if (!DataClass.Instance.userData.ConsumeCost(cost)) { NotEnoughCredit.PopNotEnoughDlg(cost); if (callback != null) callback(string.Empty); return; }
+        callback += team => { if (string.IsNullOrEmpty(team)) DataClass.Instance.userData.AddCost(cost); DataClass.Instance.SaveUserData(); };
         SaveUserData((success) =>
         {
             teamType = string.Empty;

@@ -73,6 +73,8 @@ public class RandomBattleInfoUI : MonoBehaviour {
         Debug.Log("StartRandomBattle");
         // The mode flag and battle data are set before the state event, which may read them.
         DataClass.Instance.gameData.isRandomBattleMode = true;
+        // Starts the ten-minute cooldown that RandomBattleTimerUI counts.
+        DataClass.Instance.userData.LastRandomBattleTime = System.DateTime.Now.ToOADate();
         DataClass.Instance.MakeRandomBattleData();
         GameControl.Instance.fsm.SendEvent("RANDOM_BATTLE");
         GameObjectProvider.Instance.KillObject(myObject);

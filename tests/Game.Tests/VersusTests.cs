@@ -28,6 +28,7 @@ public class VersusTests
     static string JoinMatch(Action before = null)
     {
         BootToMenu();
+        Ud.Coin = AppData.Instance.matchRewardCost[0].amount;
         if (before != null) before();
         Write("/user/host", new UserInfo("Host", "", "", "kr").ToDictionary());
         Write("/room/air/room_host", new RoomInfo(false, "host", "").ToDictionary());
@@ -41,6 +42,7 @@ public class VersusTests
     public void Matching_AirPistolPlayersMeetAndExchangeScores()
     {
         BootToMenu();
+        Ud.Coin = AppData.Instance.matchRewardCost[0].amount;
         Run("stage airpistol 0 0", "gameTypeSelect ButtonAct_Select", "FirebaseDBManager EnterRoom", "wait 0.1");
         string me = Gd.playerData.id, room = "/room/air/room_" + me, battle = "/battle" + room;
         Assert.Equal("A", Db.teamType);
@@ -112,6 +114,7 @@ public class VersusTests
     public void Matching_CreatorCleansUp_LeftoverBattleRemovedAtNextStart()
     {
         BootToMenu();
+        Ud.Coin = 2 * AppData.Instance.matchRewardCost[0].amount;
         Run("stage airgun 0 0", "gameTypeSelect ButtonAct_Select", "FirebaseDBManager EnterRoom", "wait 0.1");
         string me = Gd.playerData.id, room = "/room/air/room_" + me;
         Assert.Equal(room, Ud.roomName);
@@ -265,8 +268,14 @@ public class VersusTests
         Assert.Null(Active<RandomBattleInfoUI>());
         Assert.Equal("= vs", Run("fsm GameControl").Trim());
 
-        // By video: no coins taken.
-        Run("DataClass RandomBattleEnd", "fsm GameControl event BACK", "bottomMenu ButtonAct_RandomBattle", "RandomBattleInfoUI ButtonAct_Play", "wait 1");
+        // The battle started the ten-minute cooldown: no entry until it has run out.
+        Run("DataClass RandomBattleEnd", "fsm GameControl event BACK", "bottomMenu ButtonAct_RandomBattle");
+        Assert.Null(Active<RandomBattleInfoUI>());
+        RandomBattleTimerUI timer = Find<RandomBattleTimerUI>("randomBattle");
+        Assert.True(timer.timerAnchor.activeSelf && timer.GetRemainTime() > 590);
+        // By video, once it has: no coins taken.
+        Ud.LastRandomBattleTime = DateTime.Now.AddMinutes(-10).ToOADate();
+        Run("bottomMenu ButtonAct_RandomBattle", "RandomBattleInfoUI ButtonAct_Play", "wait 1");
         Assert.True(Gd.isRandomBattleMode);
         Assert.Equal(20, Ud.Coin);
         Assert.Equal("= vs", Run("fsm GameControl").Trim());
@@ -370,26 +379,37 @@ public class VersusTests
     }
 
     [Fact]
-    public void RestoreCost_UnstartedVersusGameGetsEntryAndBoostsBack()
+    public void EntryCost_TakenOnMatching_BackIfLeftBeforeAiming_BoostsRefundedOnce()
     {
         BootToMenu();
+        int entry = AppData.Instance.matchRewardCost[0].amount;
+        Ud.Coin = entry - 1;
+        // Short of the tier's cost: the shortage dialog, no room.
+        Run("stage airgun 0 0", "gameTypeSelect ButtonAct_Select", "FirebaseDBManager EnterRoom", "wait 0.1");
+        Assert.StartsWith(Localization.Get("notEnoughCoin"), Active<Dialogue>().messageText.text);
+        Assert.Null(Get("/room"));
+        Assert.Equal(entry - 1, Ud.Coin);
+
+        // Matching takes it; a rival met, the game left before aiming gives it and the boosts back.
         Ud.Coin = 1000;
-        Run("stage airgun 0 0", "gameTypeSelect ButtonAct_Select", "GameObjectProvider StartupObject boost", "zoom ButtonAct_Boost", "zoom ButtonAct_Boost");
-        // The versus screen takes the tier's entry cost.
-        Assert.True(Ud.ConsumeCost(AppData.Instance.matchRewardCost[Gd.MatchRewardIndex]));
-        int spent = 1000 - Ud.Coin;
-        Assert.Equal(AppData.Instance.matchRewardCost[0].amount + 300, spent);
-        Gd.vsPlayerData = new CharacterData(true);
-        Run("load airgun", "DataClass GameVSStart", "load main", "DataClass CheckGameConfirmAndRestoreCost");
+        Run("Dialogue ButtonActSelect 1", "GameObjectProvider StartupObject boost", "zoom ButtonAct_Boost", "zoom ButtonAct_Boost", "FirebaseDBManager EnterRoom", "wait 0.1");
+        Assert.Equal(1000 - entry - 300, Ud.Coin);
+        Write("/user/rival", new UserInfo("Rival", "", "", "kr").ToDictionary());
+        Run("FirebaseDBManager LoadUserData rival", "wait 0.1", "load airgun", "DataClass GameVSStart", "load main", "DataClass CheckGameConfirmAndRestoreCost");
         Assert.Equal(1000, Ud.Coin);
+        Assert.Equal(0, Gd.GetBoostLevel("zoom"));
         Restart();
         Assert.Equal(1000, Ud.Coin);
 
         // Once aimed, the game counts as played: nothing back.
-        Run("LoadSceneUI ButtonAct_Start", "wait 2", "stage airgun 0 0", "gameTypeSelect ButtonAct_Select");
-        Ud.ConsumeCost(AppData.Instance.matchRewardCost[0]);
-        Gd.vsPlayerData = new CharacterData(true);
-        Run("load airgun", "DataClass GameVSStart", "SubGameControl GameAim", "load main", "DataClass CheckGameConfirmAndRestoreCost");
-        Assert.Equal(1000 - AppData.Instance.matchRewardCost[0].amount, Ud.Coin);
+        Run("LoadSceneUI ButtonAct_Start", "wait 2", "stage airgun 0 0", "gameTypeSelect ButtonAct_Select", "FirebaseDBManager EnterRoom", "wait 0.1");
+        Run("FirebaseDBManager LoadUserData rival", "wait 0.1", "load airgun", "DataClass GameVSStart", "SubGameControl GameAim", "load main", "DataClass CheckGameConfirmAndRestoreCost");
+        Assert.Equal(1000 - entry, Ud.Coin);
+
+        // Back to single play gives a bought boost's cost back once, and the boost is gone.
+        Run("GameObjectProvider StartupObject boost", "slow ButtonAct_Boost");
+        for (int i = 0; i < 4; i++) Run("gameTypeSelect ButtonAct_Select");
+        Assert.Equal(1000 - entry, Ud.Coin);
+        Assert.Equal(0, Gd.GetBoostLevel("slow"));
     }
 }
