@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -9,11 +10,16 @@ using UnityEngine.UI;
 // The start: boots scene 0, then reads typed lines until end of input, each standing for a tap or
 // for what a scene's FSM graph would do:
 //   <object> <method> [args]   calls a public method of one of the object's components (object by
-//                              name, else by component type); args parsed to the parameters
+//                              name, else by component type), of gameData or userData (DataClass's),
+//                              or a static one of a game class; args parsed to the parameters
 //   wait <seconds>             runs frames          load <scene>         loads a scene
 //   fsm <object> [event <E> | state <S>]   sends an event, sets a state, or prints the state
 //   press x y / drag x y / release         a finger at screen coordinates
 //   stage <mode> <season> <stage>          the next round, as a stage button sets it
+//   db <path> [value]          prints, or writes (null deletes; "..." is text), a value of the database
+//                              stand-in, as another device's client would write it
+//   back                       the device back key     background / foreground   the app leaves, comes back
+//   click <object>             a tap on the object's Button (every listener runs)
 //   texts                      prints every active Text: object path and text;  # a comment
 public static class Program
 {
@@ -65,6 +71,15 @@ public static class Program
                 case "press": Touch(TouchPhase.Began, new Vector2(F(w[1]), F(w[2]))); return;
                 case "drag": Touch(TouchPhase.Moved, new Vector2(F(w[1]), F(w[2]))); return;
                 case "release": Touch(TouchPhase.Ended, finger); return;
+                case "click": EngineHost.RunOnLoop(() => Need(w[1]).GetComponent<Button>().onClick.Invoke()); EngineHost.Frame(); return;
+                case "back": EngineHost.SetKey(KeyCode.Escape, true); EngineHost.Frame(); EngineHost.SetKey(KeyCode.Escape, false); EngineHost.Frame(); return;
+                case "background": case "foreground": EngineHost.ApplicationPause(w[0] == "background"); EngineHost.Frame(); return;
+                case "db":
+                    var db = Firebase.Database.FirebaseDatabase.DefaultInstance.RootReference;
+                    if (w.Length < 3) { output.WriteLine("= " + Show(db.Child(w[1]).GetValueAsync().Result.Value)); return; }
+                    EngineHost.RunOnLoop(() => db.UpdateChildrenAsync(new Dictionary<string, object> { { w[1], Value(string.Join(" ", w.Skip(2))) } }));
+                    EngineHost.Frame();
+                    return;
                 case "stage": SelectStage((DCGameMode)Enum.Parse(typeof(DCGameMode), w[1], true), int.Parse(w[2]), int.Parse(w[3])); EngineHost.Frame(); return;
                 case "fsm":
                     PlayMakerFSM fsm = Need(w[1]).GetComponent<PlayMakerFSM>();
@@ -74,7 +89,7 @@ public static class Program
                     return;
             }
             object result = null;
-            EngineHost.RunOnLoop(() => result = Call(Need(w[0]), w[1], w.Skip(2).ToArray()));
+            EngineHost.RunOnLoop(() => result = Call(Targets(w[0]), w[1], w.Skip(2).ToArray()));
             if (result != null) output.WriteLine("= " + result);
             EngineHost.Frame();
         }
@@ -103,13 +118,45 @@ public static class Program
 
     static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+    // A typed database value: null, a whole number, a number, true/false, else text ("..." is text too).
+    static object Value(string s)
+    {
+        if (s.Length > 1 && s[0] == '"' && s[s.Length - 1] == '"') return s.Substring(1, s.Length - 2);
+        if (s == "null") return null;
+        if (long.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out long l)) return l;
+        if (double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out double d)) return d;
+        return bool.TryParse(s, out bool b) ? b : (object)s;
+    }
+
+    static string Show(object v)
+    {
+        var map = v as IDictionary<string, object>;
+        return map != null ? "{" + string.Join(", ", map.Select(kv => kv.Key + ": " + Show(kv.Value))) + "}" : v == null ? "null" : v.ToString();
+    }
+
     // An object by name, else the object of an active component of that type.
-    static GameObject Need(string name)
+    static GameObject Find(string name)
     {
         GameObject go = Scenes.Find(name);
-        if (go == null) go = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == name).Select(c => c.gameObject).FirstOrDefault();
+        return go != null ? go : UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == name).Select(c => c.gameObject).FirstOrDefault();
+    }
+
+    static GameObject Need(string name)
+    {
+        GameObject go = Find(name);
         if (go == null) throw new ArgumentException("no object named " + name);
         return go;
+    }
+
+    // What a line's first word names: DataClass's gameData or userData, an object's components, or a game class.
+    static object[] Targets(string name)
+    {
+        if (name == "gameData" || name == "userData") return new object[] { typeof(DataClass).GetField(name).GetValue(DataClass.Instance) };
+        GameObject go = Find(name);
+        if (go != null) return go.GetComponents<Component>();
+        Type type = typeof(DataClass).Assembly.GetType(name);
+        if (type == null) throw new ArgumentException("no object named " + name);
+        return new object[] { type };
     }
 
     // A finger through the engine's input, then one frame.
@@ -120,24 +167,25 @@ public static class Program
         EngineHost.Frame();
     }
 
-    // Calls the first public method of that name, on any component of the object, whose parameters
-    // take the arguments, each parsed to its parameter's type.
-    static object Call(GameObject go, string method, string[] args)
+    // Calls the first public method of that name, on any of the targets (a type: its static ones), whose
+    // parameters take the arguments, each parsed to its parameter's type.
+    static object Call(object[] targets, string method, string[] args)
     {
-        foreach (Component c in go.GetComponents<Component>())
+        foreach (object c in targets)
         {
-            foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(x => x.Name == method))
+            Type type = c as Type ?? c.GetType();
+            foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Static | (c is Type ? 0 : BindingFlags.Instance)).Where(x => x.Name == method))
             {
                 ParameterInfo[] ps = m.GetParameters();
                 if (ps.Length < args.Length || ps.Count(p => !p.IsOptional) > args.Length) continue;
                 object[] values;
                 try { values = ps.Select((p, i) => i < args.Length ? Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray(); }
                 catch (Exception) { continue; }
-                object r = m.Invoke(c, values);
+                object r = m.Invoke(c is Type ? null : c, values);
                 return m.ReturnType == typeof(void) ? null : r ?? "null";
             }
         }
-        throw new ArgumentException("no public method " + method + " on " + go.name + " for " + args.Length + " argument(s)");
+        throw new ArgumentException("no public method " + method + " for " + args.Length + " argument(s)");
     }
 
     // Every active Text on screen: its object path and text.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -151,7 +152,7 @@ public static class Scenes
             string[] p = s.Split(':');
             fsm.Fsm.AddState(p[0], p.Length < 2 ? new FsmStateAction[0] : new FsmStateAction[] { new Call(o => { foreach (string m in p[1].Split(',')) o.SendMessage(m); }) });
         }
-        foreach (string t in transitions) { string[] p = t.Split(' '); fsm.Fsm.AddTransition(p[0], p[1], p[2]); }
+        Transitions(fsm, transitions);
         return fsm;
     }
 
@@ -162,9 +163,29 @@ public static class Scenes
     // (an instantiated copy's is the copy).
     class Call : FsmStateAction
     {
-        readonly Action<GameObject> action;
-        public Call(Action<GameObject> action) { this.action = action; }
+        readonly Action<GameObject> action, exit;
+        public Call(Action<GameObject> action, Action<GameObject> exit = null) { this.action = action; this.exit = exit; }
         public override void OnEnter() { action(Owner); Finish(); }
+        public override void OnExit() { if (exit != null) exit(Owner); }
+    }
+
+    // The device back key, as a scene's graph reads it every frame.
+    class OnBack : FsmStateAction
+    {
+        readonly Action action;
+        public OnBack(Action action) { this.action = action; }
+        public override void OnUpdate() { if (Input.GetKeyDown(KeyCode.Escape)) action(); }
+    }
+
+    // A branch on a DataClass bool method: event TRUE or FALSE (every frame: TRUE once it holds).
+    static PMDataClassBoolTest Test(string method, bool everyFrame = false)
+    {
+        return new PMDataClassBoolTest { methodName = method, parameters = new FsmVar[0], everyFrame = everyFrame, trueEvent = new FsmEvent("TRUE"), falseEvent = everyFrame ? null : new FsmEvent("FALSE") };
+    }
+
+    static void Transitions(PlayMakerFSM fsm, params string[] transitions)
+    {
+        foreach (string t in transitions) { string[] p = t.Split(' '); fsm.Fsm.AddTransition(p[0], p[1], p[2]); }
     }
 
     // ---------- scene 0: managers, configuration, title ----------
@@ -363,6 +384,8 @@ public static class Scenes
             Asset("bonusHitMessage", a => Add<BonusHitMessageUI>(a, b => b.markTab = new[] { Tab("mark", a, "hit", "miss") }), true),
             Asset("randomBattleInfo", a => Add<RandomBattleInfoUI>(a), true),
             Asset("dlgUnlockSeason", a => Add<DlgUnlockSeason>(a), true),
+            Asset("rankList", a => Add<RankListUI>(a, r => { r.rankSlot = Many<RankSlotUI>("slot", a, 6); foreach (RankSlotUI s in r.rankSlot) s.slotBG.AddComponent<Image>(); }), true),
+            Asset("bonusReward", a => Add<BonusRewardDisplay>(a), true),
         };
     }
 
@@ -396,17 +419,50 @@ public static class Scenes
         if (menu)
         {
             fsm.Fsm.AddState("init", new Call(_ => DataClass.Instance.DataInit()));
-            fsm.Fsm.AddTransition("init", "FINISHED", "title");
+            // A new attendance day opens the daily gift before the title.
+            fsm.Fsm.AddState("dayCheck", Test("CheckDayPass"));
+            fsm.Fsm.AddState("gift", new Call(_ => GameObjectProvider.Instance.StartupObject("attendanceGift")));
+            Transitions(fsm, "init FINISHED dayCheck", "dayCheck TRUE gift", "dayCheck FALSE title", "gift FINISHED title");
         }
         foreach (string s in new[] { "game", "title", "airgun", "shotgun", "airpistol", "vs", "shop" }) fsm.Fsm.AddState(s);
-        string[] events = { "BACK", "title", "GLOBAL_INIT", "title", "AIRGUN", "airgun", "SHOTGUN", "shotgun", "AIRPISTOL", "airpistol",
+        string[] events = { "BACK", "title", "AIRGUN", "airgun", "SHOTGUN", "shotgun", "AIRPISTOL", "airpistol",
             "BACK_AIRGUN", "airgun", "BACK_SHOTGUN", "shotgun", "BACK_AIRPISTOL", "airpistol", "VS", "vs", "RANDOM_BATTLE", "vs", "SHOP", "shop",
-            "START_AIRGUN", "game", "START_SHOTGUN", "game", "START_AIRPISTOL", "game", "EXIT_GAME", "title" };
+            "START_AIRGUN", "game", "START_SHOTGUN", "game", "START_AIRPISTOL", "game" };
         for (int i = 0; i < events.Length; i += 2) fsm.Fsm.AddGlobalTransition(events[i], events[i + 1]);
-        if (!menu) fsm.Fsm.StartState = "game";
+        if (menu)
+        {
+            // A start loads the game scene that a mode button set (a bonus stage's is "bonus"; a random
+            // battle's, its mode's); after a cloud load the menu is built again from the loaded profile.
+            FsmString scene = new FsmString { Name = "scene", Value = "" };
+            fsm.FsmVariables.Add(scene);
+            fsm.Fsm.AddState("game", new Call(_ =>
+            {
+                GameData gd = DataClass.Instance.gameData;
+                Application.LoadLevelAsync(DataClass.Instance.GetStageType() == 1 && gd.gameType == GameData.GameType.singleGame ? "bonus"
+                    : gd.isRandomBattleMode || scene.Value == "" ? gd.selectedGameMode.ToString().ToLower() : scene.Value);
+            }));
+            fsm.Fsm.AddState("reload", new Call(_ => Application.LoadLevelAsync(MenuScene)));
+            fsm.Fsm.AddGlobalTransition("GLOBAL_INIT", "reload");
+            gc.AddComponent<GameControlFsmBack>();
+        }
+        else
+        {
+            // Leaving a round: a random battle is over; then the menu.
+            fsm.Fsm.AddState("exit", Test("IsRandomBattle"));
+            fsm.Fsm.AddState("randomEnd", new Call(_ => DataClass.Instance.RandomBattleEnd()));
+            fsm.Fsm.AddState("title", new Call(_ => Application.LoadLevelAsync(MenuScene)));
+            Transitions(fsm, "exit TRUE randomEnd", "exit FALSE title", "randomEnd FINISHED title");
+            fsm.Fsm.AddGlobalTransition("EXIT_GAME", "exit");
+            fsm.Fsm.StartState = "game";
+        }
         Add<GameControl>(gc, g => g.fsm = fsm);
 
         GameObject panels = O("Panels", canvas);
+        // The back key: on the menu's title it asks to quit, elsewhere it steps the menu back; in a
+        // round it goes to the open panels (pause, or leave a result).
+        O("BackKey").AddComponent<PlayMakerFSM>().Fsm.AddState("listen", new OnBack(menu
+            ? () => { if (fsm.ActiveStateName == "title") GameControl.Instance.PopAppExitDialogue(); else gc.SendMessage("BackEvent"); }
+            : (Action)(() => { foreach (Transform t in panels.transform) if (t.gameObject.activeSelf) t.gameObject.SendMessage("BackEvent", null, SendMessageOptions.DontRequireReceiver); })));
         Add<GameObjectProvider>(O("GameObjectProvider"), p =>
         {
             p.grabAnchor = new[] { panels.transform };
@@ -437,8 +493,10 @@ public static class Scenes
             Label("name", btn, key);
             Add<SeasonPlayInfoUI>(btn, s => { s.gameMode = mode; s.postfixString = "point"; });
             Add<ButtonToMainFsm>(btn, b => b.eventName = key.ToUpper());
+            Add<PMButtonToStringVar>(btn, b => { b.fsmObjName = "GameControl"; b.varName = "scene"; b.varValue = key; });
         }
         UI<RandomBattleTimerUI>("randomBattle", title, r => { r.activeBtnColor = Color.white; r.deactiveBtnColor = Color.gray; });
+        UI<OtherGamesUI>("otherGames", title);
 
         GameObject bottom = O("bottomMenu", panels);
         Add<BottomMenuUI>(bottom);
@@ -466,6 +524,7 @@ public static class Scenes
         GameObject shop = O("shop", panels, false);
         Add<ShopUI>(shop, s => s.itemTab = Tab("itemTab", shop, Enum.GetNames(typeof(DCItemType))));
         Add<BottomMenuShopUI>(shop);
+        UI<PMButtonToBack>("shopBack", shop);
         UI<CreditShop>("bucksShop", shop);
 
         GameObject option = O("option", panels, false);
@@ -524,8 +583,14 @@ public static class Scenes
             gd.scopeTime = scope;
         }));
         foreach (string s in new[] { "ready", "aim-ready", "aim", "clayShooting1", "clayShooting2", "shot", "reload", "timeover", "gameover",
-            "win", "lose", "qualifyResult", "bonusResult", "finalResult", "vsResult" }) sfsm.Fsm.AddState(s);
-        sfsm.Fsm.AddTransition("init", "FINISHED", "ready");
+            "win", "lose", "qualifyResult", "bonusResult", "finalResult", "vsResult", "rank" }) sfsm.Fsm.AddState(s);
+        // After the player's shots of a block, the ranking waits until every rival has shot too. A final's
+        // result lists the ranking; a bonus result shows this try's reward a second later.
+        sfsm.Fsm.AddState("shotEnd", Test("IsAllPlayerShotEnd", true));
+        if (style == DCGameStyle.Bonus)
+            sfsm.Fsm.AddState("bonusResult", new PMInstanceDelay { time = 1f, parents = new FsmString[] { "UIAnchor" }, objs = new FsmString[] { "bonusReward" }, variable = new[] { new FsmGameObject() } });
+        else sfsm.Fsm.AddState("finalResult", new PMInstance { parents = new FsmString[] { "UIAnchor" }, objs = new FsmString[] { "rankList" }, variable = new FsmGameObject[0] });
+        Transitions(sfsm, "init FINISHED ready", "shotEnd TRUE rank");
         string[] events = { "AIMSTART", style == DCGameStyle.ShotGun ? "clayShooting1" : "aim", "FIRE", "shot", "RELOAD", "reload",
             "TIMEOVER", "timeover", "GAMEOVER", "gameover", "BG_LOADED", "ready" };
         for (int i = 0; i < events.Length; i += 2) sfsm.Fsm.AddGlobalTransition(events[i], events[i + 1]);
@@ -575,7 +640,10 @@ public static class Scenes
         O("perfectShot", panels, false);
         O("simulation-airgunRivalVS", panels, false);
         O("simulation-shotgunRivalVS", panels, false);
-        UI<GamePauseUI>("gamePause", panels, null, false);
+        // While the pause panel is open the round's time stands still and the sound is off.
+        UI<GamePauseUI>("gamePause", panels, null, false).gameObject.AddComponent<PlayMakerFSM>().Fsm.AddState("paused",
+            new Call(_ => Time.timeScale = 0f, _ => Time.timeScale = 1f), new PMChangeMasterVolume { volume = 0f }, new PMChangeMasterVolume { actionInStateExit = true, volume = 1f });
+        UI<ButtonToSubFsm>("reloadBtn", panels, b => b.eventName = "RELOAD");
         UI<VSPauseInfoUI>("vsPauseInfo", panels, v =>
         {
             v.rewardImage = Many<Image>("reward", v.gameObject, 2);
@@ -594,6 +662,7 @@ public static class Scenes
         if (style == DCGameStyle.ShotGun)
         {
             UI<ScoreboardShotgun>("scoreboard", panels, s => s.scoreMark = Objs("mark", s.gameObject, 12), false);
+            UI<ClayIndicator>("clayIndicator", canvas, c => { c.indicator = Many<RectTransform>("arrow", c.gameObject, 2); c.indicatorDir = c.indicator.Select(i => O("dir", i.gameObject).transform).ToArray(); });
             UI<ScoreboardShotgunFinal>("scoreboardFinal", panels, s => { s.shotCountObj = Objs("shot", s.gameObject, 24); s.nameText = Many<Text>("name", s.gameObject, 6); s.scoreText = Many<Text>("score", s.gameObject, 6); }, false);
         }
         else if (style == DCGameStyle.Bonus)
@@ -609,6 +678,18 @@ public static class Scenes
         if (style != DCGameStyle.Bonus)
         {
             UI<ScoreboardAirgunVS>("scoreboardVS", panels, s => { s.shotCountObj = Objs("shot", s.gameObject, 16); s.scoreText = Many<Text>("score", s.gameObject, 2); }, false);
+        }
+        if (style == DCGameStyle.AirGun || style == DCGameStyle.AirPistol)
+        {
+            // The versus top panel: the last shot's score, its marker (the 8 ring 100 units out).
+            UI<AirgunVSPTopStateUI>("vsTopState", panels, v =>
+            {
+                v.gameObject.AddComponent<Animator>();
+                O("line8", v.gameObject).transform.localPosition = new Vector3(100f, 0, 0);
+                v.lineOf8Point = v.transform.Find("line8");
+                v.markerObj = O("marker", v.gameObject, false);
+                v.markerObj.AddComponent<Image>();
+            }, false);
         }
         UI<QualifyStepUI>("qualifyStep", panels, null, false);
         UI<FinalStepUI>("finalStep", panels, null, false);
@@ -632,6 +713,7 @@ public static class Scenes
         return Asset("clay", a =>
         {
             a.AddComponent<TargetClayMove>().breakPrefab = Asset("clayBreak");
+            a.AddComponent<ClayPoint>();
             GameObject anchor = O("anchor", a);
             GameObject body = O("body", anchor, tag: "target");
             body.AddComponent<SphereCollider>().radius = 0.3f;

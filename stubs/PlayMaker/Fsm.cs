@@ -84,6 +84,14 @@ namespace HutongGames.PlayMaker
         }
 
         public void SetState(string name) { Go(states[name]); }
+
+        // Leaves the active state (its actions' OnExit run); the next Start begins at the start state.
+        internal void Stop()
+        {
+            if (ActiveState != null) foreach (var a in ActiveState.Actions) a.OnExit();
+            ActiveState = null;
+            started = false;
+        }
         public void GotoPreviousState() { if (PreviousActiveState != null) Go(PreviousActiveState); }
 
         FsmState Target(string eventName)

@@ -1,4 +1,5 @@
-// Stand-in for PlayMaker (PlayMakerFSM): the component that owns an Fsm, starts it in Start and updates it every frame.
+// Stand-in for PlayMaker (PlayMakerFSM): the component that owns an Fsm, starts it in Start and updates it every frame;
+// as PlayMaker's Reset On Disable, a disabled FSM leaves its state and starts over when enabled again.
 using HutongGames.PlayMaker;
 using UnityEngine;
 
@@ -22,6 +23,9 @@ public class PlayMakerFSM : MonoBehaviour
     public void SendEvent(string eventName) { Fsm.Event(eventName); }
     public void SetState(string stateName) { Fsm.SetState(stateName); }
 
+    bool stopped;
     void Start() { Fsm.Start(); }
+    void OnEnable() { if (stopped) { stopped = false; Fsm.Start(); } }
+    void OnDisable() { stopped = true; Fsm.Stop(); }
     void Update() { Fsm.Update(); }
 }

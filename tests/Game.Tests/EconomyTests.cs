@@ -273,13 +273,14 @@ public class EconomyTests
     }
 
     [Fact]
-    public void DailyGift_ShowsTen_VideoAddsTenMore_FailedVideoAddsNothing()
+    public void DailyGift_NewDayPaysTenOnce_VideoAddsTenMore_FailedVideoAddsNothing()
     {
+        // A first start is a new day: the menu opens the gift, its ten bucks paid.
         BootToMenu();
-        User.Bucks = 10;
-        Open("attendanceGift");
         AttendanceGift gift = Active<AttendanceGift>();
         Assert.Equal("+10", gift.rewardText.text);
+        Assert.Equal(10, User.Bucks);
+        Assert.Equal("title", GameControl.Instance.fsm.ActiveStateName);
         Assert.True(gift.freeAdBtn.interactable);
 
         UnityEngine.Advertisements.Advertisement.StandInResult = UnityEngine.Advertisements.ShowResult.Failed;
@@ -298,8 +299,11 @@ public class EconomyTests
         Assert.Equal(20, User.Bucks);
         Assert.Equal("+20", gift.rewardText.text);
         Assert.False(gift.freeAdBtn.gameObject.activeSelf);
+        // A second start the same day: no gift.
         Restart();
+        Run("LoadSceneUI ButtonAct_Start", "wait 2");
         Assert.Equal(20, User.Bucks);
+        Assert.Null(Active<AttendanceGift>());
     }
 
     [Fact]

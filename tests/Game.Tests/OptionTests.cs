@@ -211,8 +211,7 @@ public class OptionTests
         Assert.True(NTPTime.Instance.isReady);
         Assert.True(Math.Abs((data.timeDiffToPDT - device).TotalSeconds) < 5);
         Assert.Equal((DateTime.Now - data.timeDiffToPDT).Date.ToOADate(), data.userData.lastAttendanceDatePDT);
-        Assert.True(data.CheckDayPass());
-        Assert.False(data.CheckDayPass());
+        Assert.False(data.CheckDayPass()); // the menu's start took today's
 
         // A time server on this machine, two days ahead (microseconds since 1970, as the reply gives them).
         DateTime server = DateTime.UtcNow.AddDays(2);

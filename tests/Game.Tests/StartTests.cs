@@ -91,7 +91,7 @@ public class StartTests
         ud.Bucks = 99; // not saved
         Restart();
         Assert.Equal(321, Data.userData.Coin);
-        Assert.Equal(0, Data.userData.Bucks);
+        Assert.Equal(10, Data.userData.Bucks); // the day's gift, saved when paid
         Run("LoadSceneUI ButtonAct_Start", "wait 2");
         Assert.True(Data.userData.shotgunSeason[1].isPlayable);
         Assert.Equal(2, Data.userData.shotgunSeason.Count);

@@ -12,11 +12,11 @@ public class VersusTests
 {
     static object Get(string path) { return FirebaseDatabase.DefaultInstance.RootReference.Child(path).GetValueAsync().Result.Value; }
 
-    // The rival's device writes; one frame lets the listeners hear it.
+    // The rival's device writes, as typed database lines, one value at a time.
     static void Write(string path, object value)
     {
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(new Dictionary<string, object> { { path, value } });
-        EngineHost.Frame();
+        if (value is IDictionary<string, object> map) foreach (var kv in map) Write(path + "/" + kv.Key, kv.Value);
+        else Assert.Equal("", Run("db " + path + " " + (value is string ? "\"" + value + "\"" : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture))));
     }
 
     static GameData Gd { get { return Data.gameData; } }
@@ -341,6 +341,7 @@ public class VersusTests
     public void RewardTiers_SelectUnlockedAndUnlockNext()
     {
         BootToMenu();
+        Ud.Bucks = 0;
         Run("GameObjectProvider StartupObject changeRival");
         ChangeRivalUI rival = Find<ChangeRivalUI>("changeRival");
         ChangeRivalSlotUI[] slots = rival.GetComponentsInChildren<ChangeRivalSlotUI>();
