@@ -606,7 +606,7 @@ public static class Scenes
             for (int i = 0; i < 2; i++)
             {
                 GameObject pad = O("pad" + (i + 1), field, tag: "pad_" + (i + 1));
-                pad.transform.localPosition = new Vector3(i == 0 ? -6f : 6f, 0.5f, 18f);
+                pad.transform.localPosition = new Vector3(i == 0 ? -10f : 10f, 0.5f, 6f);
                 pad.transform.localEulerAngles = new Vector3(0, i == 0 ? 60f : -60f, 0);
             }
             Add<TargetLauncherControl>(O("TargetLauncher", field), l => l.clayPref = Clay().transform);

@@ -333,14 +333,14 @@ public class EconomyTests
         }
         finally { UnityEngine.Advertisements.Advertisement.StandInResult = UnityEngine.Advertisements.ShowResult.Finished; }
 
-        Func<string> endGame = () => Logged(() => { ADSController.EndGameShowAds(); EngineHost.Frame(); });
+        Func<string> endGame = () => Logged(() => Run("ADSController EndGameShowAds"));
         Assert.DoesNotContain("HandleInterstitialOpened", endGame() + endGame());
-        Data.CheckReview();
+        Run("DataClass CheckReview");
         Assert.Null(TopDialog());
         Assert.Contains("HandleInterstitialOpened", endGame());
         Assert.Equal(3, ADSController.playCount);
 
-        Data.CheckReview();
+        Run("DataClass CheckReview");
         EngineHost.Frame();
         Assert.Equal("Enjoying the game?\nPlease leave us a review!", TopDialog().messageText.text);
         TopDialog().ButtonActSelect(1);
@@ -352,24 +352,22 @@ public class EconomyTests
     public void Ads_InterstitialWaitsForLoad_ReviewAcceptedOpensStoreOnce()
     {
         BootToMenu();
-        Func<string> endGame = () => Logged(() => { ADSController.EndGameShowAds(); EngineHost.Frame(); });
+        Func<string> endGame = () => Logged(() => Run("ADSController EndGameShowAds"));
         // Third game with nothing loaded: no ad, and the next game shows it once loaded.
         Assert.DoesNotContain("HandleInterstitialOpened", endGame() + endGame() + endGame());
-        ADSController.RequestEndGameAds();
-        EngineHost.Frame();
+        Run("ADSController RequestEndGameAds");
         Assert.Contains("HandleInterstitialOpened", endGame());
-        ADSController.RequestEndGameAds();
-        EngineHost.Frame();
+        Run("ADSController RequestEndGameAds");
         Assert.DoesNotContain("HandleInterstitialOpened", endGame());
 
         // Accepted: the store opens and it is never asked again.
-        Data.CheckReview();
+        Run("DataClass CheckReview");
         EngineHost.Frame();
         Assert.Contains("Application.OpenURL https://play.google.com/", Logged(() => TopDialog().ButtonActSelect(0)));
         Assert.Equal(2, SettingData.Instance.IsReview);
         for (int i = 0; i < 3; i++) endGame();
         Run("wait 1");
-        Data.CheckReview();
+        Run("DataClass CheckReview");
         EngineHost.Frame();
         Assert.Null(TopDialog());
     }

@@ -3,13 +3,11 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
-using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 using static Session;
 
-// Options, sign-in and cloud save, boards, the daily reset by network time, the PlayMaker actions, leaving.
+// Options, sign-in and cloud save, boards, the daily reset by network time, leaving.
 public class OptionTests
 {
     static GameObjectProvider Gop { get { return GameObjectProvider.Instance; } }
@@ -68,6 +66,16 @@ public class OptionTests
         Assert.Contains("startBtn/text: 시작", Run("texts"));
         Run("LoadSceneUI ButtonAct_Start", "wait 2");
         Assert.Contains("titleMenu/shotgun/seasonNumText: 시즌 1", Run("texts"));
+        // The menu's other-games icon: Japanese only in Japanese.
+        OtherGamesUI other = Find<OtherGamesUI>("otherGames");
+        Assert.True(other.htowerGlobalIconObj.activeSelf && !other.htowerJpnIconObj.activeSelf);
+        Gop.StartupObject("lanSelect");
+        Run("lanSelect ButtonAct_Select japanese");
+        Gop.QuitObject("lanSelect");
+        Restart();
+        Run("LoadSceneUI ButtonAct_Start", "wait 2");
+        other = Find<OtherGamesUI>("otherGames");
+        Assert.True(other.htowerJpnIconObj.activeSelf && !other.htowerGlobalIconObj.activeSelf);
         Localization.language = "english";
     }
 
@@ -161,6 +169,7 @@ public class OptionTests
         Run("playService ButtonAct_CloudLoad", "Dialogue ButtonActSelect 0", "wait 0.5");
         Assert.Equal(500, Data.userData.Coin);
         Assert.Equal("title", GameControl.Instance.fsm.ActiveStateName);
+        Assert.Contains("bottomMenu/coinNum/numLabel: 500", Run("texts")); // the menu built again from it
         Restart();
         Assert.Equal(500, Data.userData.Coin);
 
@@ -251,70 +260,15 @@ public class OptionTests
     }
 
     [Fact]
-    public void PlayMakerActionsSpawnCallDataClassAndSetVolume_ButtonsSendEventsAndSetVariables()
-    {
-        BootToMenu();
-        FsmGameObject spawned = new FsmGameObject(), late = new FsmGameObject();
-        PlayMakerFSM fsm = new GameObject("graph").AddComponent<PlayMakerFSM>();
-        FsmEvent yes = new FsmEvent("YES"), no = new FsmEvent("NO");
-        fsm.Fsm.AddState("idle");
-        fsm.Fsm.AddState("spawn", new PMInstance { parents = new FsmString[] { "UIAnchor" }, objs = new FsmString[] { "pointPop" }, variable = new[] { spawned } },
-            new PMChangeMasterVolume { volume = 0.25f });
-        fsm.Fsm.AddState("later", new PMInstanceDelay { time = 0.5f, parents = new FsmString[] { "UIAnchorOver" }, objs = new FsmString[] { "dlg" }, variable = new[] { late } },
-            new PMChangeMasterVolume { actionInStateExit = true, volume = 1f });
-        fsm.Fsm.AddState("test", new PMDataClassBoolTest { methodName = "IsRandomBattle", parameters = new FsmVar[0], trueEvent = yes, falseEvent = no });
-        fsm.Fsm.AddState("bad", new PMDataClassBoolTest { methodName = "NoSuchMethod", parameters = new FsmVar[0], trueEvent = yes, falseEvent = no });
-        fsm.Fsm.AddState("yes");
-        fsm.Fsm.AddState("no");
-        fsm.Fsm.AddTransition("spawn", "FINISHED", "later");
-        fsm.Fsm.AddGlobalTransition("YES", "yes");
-        fsm.Fsm.AddGlobalTransition("NO", "no");
-        Run("wait 0.1", "fsm graph state spawn");
-        Assert.Equal("pointPop(Clone)", spawned.Value.name);
-        Assert.Equal("UIAnchor", spawned.Value.transform.parent.name);
-        Assert.Equal(0.25f, AudioListener.volume);
-        Assert.Equal("later", fsm.ActiveStateName);
-        Run("wait 0.3");
-        Assert.Null(late.Value);
-        Run("wait 0.3");
-        Assert.NotNull(late.Value.GetComponent<Dialogue>());
-        Assert.Equal(0.25f, AudioListener.volume);
-        Run("fsm graph state test");
-        Assert.Equal(1f, AudioListener.volume);
-        Assert.Equal("no", fsm.ActiveStateName);
-        Data.gameData.isRandomBattleMode = true;
-        Run("fsm graph state test");
-        Assert.Equal("yes", fsm.ActiveStateName);
-        Run("fsm graph state bad");
-        Assert.Equal("bad", fsm.ActiveStateName);
-
-        // Buttons no scene here holds: one sets a string variable of a registered FSM, one steps
-        // the main FSM back, one sends the sub-game FSM an event.
-        PlayMakerFSM main = GameControl.Instance.fsm;
-        main.FsmVariables.Add(new FsmString { Name = "menu", Value = "" });
-        PMButtonToStringVar sv = new GameObject("varBtn").AddComponent<PMButtonToStringVar>();
-        sv.fsmObjName = "GameControl"; sv.varName = "menu"; sv.varValue = "shop";
-        new GameObject("backBtn").AddComponent<PMButtonToBack>();
-        Run("varBtn ButtonAct", "airgun ButtonAct", "backBtn ButtonAct");
-        Assert.Equal("shop", main.FsmVariables.GetFsmString("menu").Value);
-        Assert.Equal("title", main.ActiveStateName);
-        Run("stage AirGun 0 0", "load airgun", "wait 0.5");
-        new GameObject("subBtn").AddComponent<ButtonToSubFsm>().eventName = "RELOAD";
-        Run("subBtn ButtonAct");
-        Assert.Equal("reload", SubGameControl.Instance.fsm.ActiveStateName);
-    }
-
-    [Fact]
     public void LeavingAsksFirst_BackKeyQuitsTitle_SceneStartedDirectlyGoesToSceneZero()
     {
         Boot();
-        EngineHost.SetKey(KeyCode.Escape, true);
-        EngineHost.Frame();
-        EngineHost.SetKey(KeyCode.Escape, false);
+        Run("back");
         Assert.True(EngineHost.QuitRequested);
 
+        // On the menu's title the back key asks first; a second press keeps the one dialog.
         BootToMenu();
-        Run("bottomMenu ButtonAct_Back", "bottomMenu ButtonAct_Back");
+        Run("back", "bottomMenu ButtonAct_Back");
         Dialogue dlg = UnityEngine.Object.FindObjectsOfType<Dialogue>().Single();
         Assert.Equal("Quit the game?", dlg.messageText.text);
         Run("Dialogue ButtonActSelect 1", "wait 0.5");

@@ -155,6 +155,8 @@ public class RoundTests : IDisposable
         // A tap (let go within half a second) reloads instead of firing.
         Do("SubGameControl GameShotInfo", "fsm SubGameControl state aim-ready", "press 640 360", "release");
         Assert.Equal("reload", State());
+        Do("fsm SubGameControl state aim-ready", "reloadBtn ButtonAct");
+        Assert.Equal("reload", State());
         Assert.Equal(0, G.scoreboardList[0].shotCount);
         // Five at the centre, the last in the middle of the ring that scores the mission's value.
         for (int shot = 0; shot < 6; shot++)
@@ -276,6 +278,14 @@ public class RoundTests : IDisposable
         Assert.Equal("Not qualified", Text("result/resultText"));
         Assert.Equal("0", Text("result/rewardText"));
         Assert.False(Active("result/nextBtnObj"));
+
+        // A clay still off screen, beside its pad, gets an arrow at that edge until it flies in.
+        ClayIndicator arrows = Find<ClayIndicator>("clayIndicator");
+        Do("TargetLauncher InitTarget", "TargetLauncher StartFire 1", "wait 0.6");
+        Assert.True(arrows.indicator[0].gameObject.activeSelf);
+        Assert.Equal(-640f, arrows.indicator[0].anchoredPosition.x);
+        Do("wait 1");
+        Assert.False(arrows.indicator[0].gameObject.activeSelf);
     }
 
     // Aims at the first target up (waiting for one), or at a miss point, and fires when on it.
@@ -330,6 +340,10 @@ public class RoundTests : IDisposable
             Assert.Equal(before + paid, U.Coin);
             Assert.Equal("x" + (3 - run), Text("resultBonus/scoreText"));
             Assert.Equal(paid.ToString(), Text("resultBonus/rewardText"));
+            // A second later, this try's reward a point.
+            Assert.Null(Scenes.Find("bonusReward(Clone)"));
+            Do("wait 1");
+            Assert.StartsWith((paid / (3 - run)) + " ", Text("bonusReward(Clone)/rewardText"));
             Assert.True(G.currentSeasonData.stageList[4].isPlayable);
         }
         Assert.Equal(coin + 25, U.Coin);
@@ -350,9 +364,11 @@ public class RoundTests : IDisposable
                 PaperShot(() => RifleShot(aim ? face.position : (Vector3?)null, "SubGameControl GameAim"), "DataClass FinalShotResult");
                 Assert.Equal(shot, Data.FinalShotCondition());
             }
+            // The graph waits for the rivals' shots (typed as the simulation would shoot them).
+            Do("fsm SubGameControl state shotEnd");
             for (int i = 1; i < 6; i++)
-                if (G.scoreboardList[i].shotCount >= 0) { G.SetRivalScore(botShot(i), i); G.SetRivalScore(botShot(i), i); }
-            Assert.True(Data.IsAllPlayerShotEnd());
+                if (G.scoreboardList[i].shotCount >= 0) Do("gameData SetRivalScore " + F(botShot(i)) + " " + i, "gameData SetRivalScore " + F(botShot(i)) + " " + i);
+            Assert.Equal("rank", State());
             int rank = Data.FinalRankCondition();
             Assert.Equal(block + 1, G.scoreboardList.Count(s => s.shotCount < 0));
             if (rank != 0) return rank;
@@ -380,6 +396,9 @@ public class RoundTests : IDisposable
         Assert.Equal(new object[] { "16.2", Color.red }, new object[] { first.text, first.color });
         Do("DataClass GameFinalEnd", "fsm SubGameControl state finalResult", "GameObjectProvider StartupObject resultFinal");
         Assert.Equal(3, G.currentStageData.finalRank);
+        // The result lists the ranking: the player first, the first out last and in red.
+        Assert.Equal(new[] { G.playerData.name, G.GetTotalScore().ToString("0.0") }, new[] { Text("rankList(Clone)/slot/slot0/nameText"), Text("rankList(Clone)/slot/slot0/scoreText") });
+        Assert.Equal(new object[] { "16.2", Color.red }, new object[] { Text("rankList(Clone)/slot/slot5/scoreText"), At("rankList(Clone)/slot/slot5/scoreText").GetComponent<Text>().color });
         Assert.Equal(new[] { bucks + 10, coin, 3 }, new[] { U.Bucks, U.Coin, U.MedalScoreAirGun });
         Assert.True(G.currentSeasonData.stageList[10].isPlayable);
         Assert.Equal(G.GetTotalScore().ToString("0.0"), Text("rank0"));
@@ -410,17 +429,18 @@ public class RoundTests : IDisposable
         BootToMenu();
         Load(DCGameMode.AirGun, 3, "bonus");
         Do("SubGameControl BonusStart", "DataClass GameBonusStart", "fsm SubGameControl state aim");
-        // Opens; a second call without toggle keeps it; toggle closes it.
+        // Opens, the round's time and sound stopped; a second call without toggle keeps it; the back key closes it.
         Do("SubGameControl PopInGamePause");
         Assert.True(Active("gamePause"));
+        Assert.Equal(new[] { 0f, 0f }, new[] { Time.timeScale, AudioListener.volume });
         Assert.Equal(1, Find<DCTab>("pauseInfoTab").currentTab);
         Do("SubGameControl PopInGamePause");
         Assert.True(Active("gamePause"));
-        Do("SubGameControl PopInGamePause true");
+        Do("back");
         Assert.False(Active("gamePause"));
+        Assert.Equal(new[] { 1f, 1f }, new[] { Time.timeScale, AudioListener.volume });
         // Back from the background mid-round it opens.
-        EngineHost.ApplicationPause(true);
-        EngineHost.ApplicationPause(false);
+        Do("background", "foreground");
         Assert.True(Active("gamePause"));
         Do("SubGameControl PopInGamePause true");
         // Refused once the round shows its result.
@@ -430,11 +450,18 @@ public class RoundTests : IDisposable
             Assert.False(Active("gamePause"));
         }
         // Back after the round's end: nothing; in a private versus game, the no-connection dialog.
-        Do("fsm SubGameControl state aim", "DataClass GameBonusEnd");
-        EngineHost.ApplicationPause(false);
+        Do("fsm SubGameControl state aim", "DataClass GameBonusEnd", "foreground");
         Assert.False(Active("gamePause"));
         G.gameType = GameData.GameType.vsGame;
-        EngineHost.ApplicationPause(false);
+        Do("foreground");
         Assert.Equal("No network connection.", Session.Active<Dialogue>().messageText.text);
+
+        // A rifle shot held on while paused: the scope's clock stands still and nothing fires.
+        Load(DCGameMode.AirGun, 0, "airgun");
+        Do("SubGameControl QualifyStart", "DataClass GameQualifyStart", "SubGameControl GameShotInfo", "GameObjectProvider StartupObject scopeAim",
+            "SubGameControl TargetAirSTART", "fsm SubGameControl state aim-ready", "press 640 360", "SubGameControl GameAim", "SubGameControl PopInGamePause", "wait 8");
+        Assert.Equal("aim", State());
+        Do("SubGameControl PopInGamePause true", "wait 6");
+        Assert.Equal("shot", State());
     }
 }

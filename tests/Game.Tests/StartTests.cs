@@ -47,6 +47,11 @@ public class StartTests
         Assert.Equal("shop", State());
         Run("bottomMenu ButtonAct_Back");
         Assert.Equal("shotgun", State());
+        // The shop's own back button and the back key do the same.
+        Run("bottomMenu ButtonAct_SendEvent SHOP", "shopBack ButtonAct");
+        Assert.Equal("shotgun", State());
+        Run("bottomMenu ButtonAct_SendEvent SHOP", "back");
+        Assert.Equal("shotgun", State());
 
         // Versus: back refunds and returns to the chosen mode, but nothing leaves a match in play.
         Run("stage ShotGun 0 0", "bottomMenu ButtonAct_SendEvent VS");
@@ -57,6 +62,11 @@ public class StartTests
         Data.gameData.isVSPlay = false;
         Run("bottomMenu ButtonAct_Back");
         Assert.Equal("shotgun", State());
+
+        // A mode button sets the scene that the start loads.
+        Run("stage AirPistol 0 0", "click airpistol", "fsm GameControl event START_AIRPISTOL", "wait 0.5");
+        Assert.Equal(DCGameStyle.AirPistol, GunControl.Instance.gameStyle);
+        Assert.Equal("= ready", Run("fsm SubGameControl").Trim());
     }
 
     [Fact]

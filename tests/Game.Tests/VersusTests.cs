@@ -155,7 +155,7 @@ public class VersusTests
         Assert.Equal(1, Gd.scoreboardList[0].shotCount);
         Assert.Equal("", Get(battle + "/B/current"));
         Write(battle + "/A/current", "10.9");
-        Gd.SetRivalScore(9.8f, 1);
+        Run("gameData SetRivalScore 9.8 1");
         Assert.Equal(new[] { 9.8f }, Gd.scoreboardList[1].scoreList);
 
         // Pings but no shots: after 14 seconds.
@@ -183,11 +183,18 @@ public class VersusTests
         Write(battle + "/A/isReady", 1);
         Run("SubGameControl GameShotInfo", "SubGameControl GameAim", "GameObjectProvider StartupObject scoreboardVS");
         Assert.Equal(0, Shots(5));
+        // The top panel shows the last shot and its marker.
+        Run("GameObjectProvider StartupObject vsTopState", "vsTopState UpdateUI");
+        AirgunVSPTopStateUI top = Active<AirgunVSPTopStateUI>();
+        Assert.Equal(Gd.lastPlayerScore.ToString("0.0"), top.scoreText.text);
+        Assert.Equal(1, top.areaAnchor.childCount);
         Assert.Equal(1, Shots(1));
         float shot = Gd.scoreboardList[0].scoreList[0];
-        Assert.Equal("= False", Run("DataClass IsAllPlayerShotEnd").Trim());
+        // The graph ranks once the rival's six are in too.
+        Run("fsm SubGameControl state shotEnd");
+        Assert.Equal("= shotEnd", Run("fsm SubGameControl").Trim());
         Write(battle + "/A/current", string.Join(",", Enumerable.Repeat(shot, 6)));
-        Assert.Equal("= True", Run("DataClass IsAllPlayerShotEnd").Trim());
+        Assert.Equal("= rank", Run("fsm SubGameControl").Trim());
         Assert.Equal("= 0", Run("DataClass VSRankCondition").Trim());
         Assert.True(Gd.IsShootOffMode);
         Assert.True(Active<ScoreboardAirgunVS>().shootOffModeMark.activeSelf);
@@ -223,16 +230,15 @@ public class VersusTests
     [Fact]
     public void VersusEnd_LoserGetsNothing()
     {
-        BootToMenu();
-        Run("stage airpistol 0 0", "gameTypeSelect ButtonAct_Select");
-        Gd.vsPlayerData = new CharacterData(true);
-        Run("load airpistol", "DataClass GameVSStart", "SubGameControl GameAim");
+        string battle = JoinMatch();
+        Write(battle + "/A/isReady", 1);
+        Run("SubGameControl GameShotInfo", "SubGameControl GameAim");
         Shots(6);
-        for (int i = 0; i < 6; i++) Gd.SetRivalScore(10.95f, 1);
+        Write(battle + "/A/current", string.Join(",", Enumerable.Repeat("10.95", 6)));
         Assert.Equal("= 2", Run("DataClass VSRankCondition").Trim());
         Run("DataClass GameVSEnd", "GameObjectProvider StartupObject resultVS");
-        Assert.Equal(0, Ud.Coin);
-        Assert.Equal(0, Ud.airpistolVSTotalReward);
+        Assert.Equal(0, Ud.Coin); // the entry paid, nothing won
+        Assert.Equal(0, Ud.airgunVSTotalReward);
         ResultVSUI result = Active<ResultVSUI>();
         Assert.Equal(Localization.Get("youLose"), result.resultText.text);
         Assert.False(result.rewardAnchor.activeSelf);
@@ -322,10 +328,10 @@ public class VersusTests
         Assert.Equal(1, Shots(6));
         Assert.Null(Get("/battle"));
         // The simulated rival's shots.
-        for (int i = 0; i < 6; i++) Gd.SetRivalScore(9f, 1);
+        for (int i = 0; i < 6; i++) Run("gameData SetRivalScore 9 1");
         Assert.Equal("= 1", Run("DataClass VSRankCondition").Trim());
         int reward = AppData.Instance.randomBattleMatchReward.amount;
-        Run("DataClass GameVSEnd", "GameObjectProvider StartupObject resultVS");
+        Run("DataClass GameVSEnd", "fsm SubGameControl state vsResult", "GameObjectProvider StartupObject resultVS");
         Assert.Equal(reward, Ud.Coin);
         Assert.Equal(0, Ud.airgunVSTotalReward);
         ResultVSUI result = Active<ResultVSUI>();
@@ -335,6 +341,11 @@ public class VersusTests
         Run("resultVS ButtonAct_AdRward", "wait 1");
         Assert.Equal(2 * reward, Ud.Coin);
         Assert.False(result.freeAdBtn.gameObject.activeSelf);
+        // Leaving the result ends the random battle and returns to the menu.
+        Run("back", "wait 1");
+        Assert.False(Gd.isRandomBattleMode);
+        Assert.Equal("= title", Run("fsm GameControl").Trim());
+        Assert.NotNull(Scenes.Find("titleMenu"));
     }
 
     [Fact]
