@@ -63,8 +63,10 @@ public class StartTests
         Run("bottomMenu ButtonAct_Back");
         Assert.Equal("shotgun", State());
 
-        // A mode button sets the scene that the start loads.
-        Run("stage AirPistol 0 0", "click airpistol", "fsm GameControl event START_AIRPISTOL", "wait 0.5");
+        // A tap on a mode button opens its screen and sets the scene that the start loads.
+        Run("stage AirGun 0 0", "click airpistol");
+        Assert.Equal("airpistol", State());
+        Run("fsm GameControl event START_AIRPISTOL", "wait 0.5");
         Assert.Equal(DCGameStyle.AirPistol, GunControl.Instance.gameStyle);
         Assert.Equal("= ready", Run("fsm SubGameControl").Trim());
     }
