@@ -424,7 +424,7 @@ public static class Scenes
             fsm.Fsm.AddState("gift", new Call(_ => GameObjectProvider.Instance.StartupObject("attendanceGift")));
             Transitions(fsm, "init FINISHED dayCheck", "dayCheck TRUE gift", "dayCheck FALSE title", "gift FINISHED title");
         }
-        foreach (string s in new[] { "game", "title", "airgun", "shotgun", "airpistol", "vs", "shop" }) fsm.Fsm.AddState(s);
+        foreach (string s in new[] { "airgun", "shotgun", "airpistol", "vs", "shop" }) fsm.Fsm.AddState(s);
         string[] events = { "BACK", "title", "AIRGUN", "airgun", "SHOTGUN", "shotgun", "AIRPISTOL", "airpistol",
             "BACK_AIRGUN", "airgun", "BACK_SHOTGUN", "shotgun", "BACK_AIRPISTOL", "airpistol", "VS", "vs", "RANDOM_BATTLE", "vs", "SHOP", "shop",
             "START_AIRGUN", "game", "START_SHOTGUN", "game", "START_AIRPISTOL", "game" };
@@ -441,6 +441,7 @@ public static class Scenes
                 Application.LoadLevelAsync(DataClass.Instance.GetStageType() == 1 && gd.gameType == GameData.GameType.singleGame ? "bonus"
                     : gd.isRandomBattleMode || scene.Value == "" ? gd.selectedGameMode.ToString().ToLower() : scene.Value);
             }));
+            fsm.Fsm.AddState("title");
             fsm.Fsm.AddState("reload", new Call(_ => Application.LoadLevelAsync(MenuScene)));
             fsm.Fsm.AddGlobalTransition("GLOBAL_INIT", "reload");
             gc.AddComponent<GameControlFsmBack>();
@@ -448,6 +449,7 @@ public static class Scenes
         else
         {
             // Leaving a round: a random battle is over; then the menu.
+            fsm.Fsm.AddState("game");
             fsm.Fsm.AddState("exit", Test("IsRandomBattle"));
             fsm.Fsm.AddState("randomEnd", new Call(_ => DataClass.Instance.RandomBattleEnd()));
             fsm.Fsm.AddState("title", new Call(_ => Application.LoadLevelAsync(MenuScene)));
@@ -685,8 +687,8 @@ public static class Scenes
             UI<AirgunVSPTopStateUI>("vsTopState", panels, v =>
             {
                 v.gameObject.AddComponent<Animator>();
-                O("line8", v.gameObject).transform.localPosition = new Vector3(100f, 0, 0);
-                v.lineOf8Point = v.transform.Find("line8");
+                v.lineOf8Point = O("line8", v.gameObject).transform;
+                v.lineOf8Point.localPosition = new Vector3(100f, 0, 0);
                 v.markerObj = O("marker", v.gameObject, false);
                 v.markerObj.AddComponent<Image>();
             }, false);
