@@ -49,9 +49,9 @@ public class BoostInGameUI : MonoBehaviour
 
         btnObj.SetActive(true);
 
-        // The index is clamped to the array bounds. A level of 0 still shows boostValue[0].
-        effectText.text = string.Format(!boostStatic.isPercentage ? "+{0:+0;-#}" : "{0:+0;-#}%",
-            boostStatic.boostValue[Mathf.Min(boostStatic.boostValue.Length - 1, Mathf.Max(0, boostLevel))]);
+        // Level n shows boostValue[n-1], clamped to the array bounds. A level of 0 still shows boostValue[0].
+        effectText.text = string.Format(!boostStatic.isPercentage ? "{0:+0;-#}" : "{0:+0;-#}%",
+            boostStatic.boostValue[Mathf.Min(boostStatic.boostValue.Length - 1, Mathf.Max(0, boostLevel - 1))]);
 
     }
 

@@ -50,10 +50,9 @@ public class DCHoverMove : MonoBehaviour
 	float GetRandomYPos()
 	{
 		float valFinal = Random.Range( -range, range );
-				// The Y limits are compared with the world position, while the offset is added to
-				// the local start position.
-				if( useLimit && ( this.gameObject.transform.position.y + valFinal ) > upperLimit ) valFinal = upperLimit - this.gameObject.transform.position.y;
-				if( useLimit && ( this.gameObject.transform.position.y + valFinal ) < lowLimit ) valFinal = lowLimit - this.gameObject.transform.position.y;
+				// The Y limits are compared with the local start position, to which the offset is added.
+				if( useLimit && ( initPos.y + valFinal ) > upperLimit ) valFinal = upperLimit - initPos.y;
+				if( useLimit && ( initPos.y + valFinal ) < lowLimit ) valFinal = lowLimit - initPos.y;
 
 		return valFinal;
 	}

@@ -9,9 +9,8 @@ public class DCHoverMoveRect : MonoBehaviour
 	public bool x, y, z;
 	void Awake()
 	{
-		// The start comes from the anchored position, but a re-capture on enable reads
-		// localPosition, so the two may differ.
-		initPos = ( gameObject.transform as RectTransform ).anchoredPosition;
+		// The start is the local position, the space the path moves in.
+		initPos = gameObject.transform.localPosition;
 	}
 	void OnEnable()
 	{

@@ -28,9 +28,9 @@ public class DCLocalScaleAnim : MonoBehaviour
 		if( anchor == null ) anchor = this.gameObject;
 		anchorTransform = anchor.transform;
 
-		// Total length includes the start delay; randomStart is not counted, so disableOnAnimEnd
-		// may stop early.
-		animLength = animCurve[ animCurve.length - 1 ].time + startDelay;
+		// Total length is the curve at its speed plus the start delay; randomStart is not counted,
+		// so disableOnAnimEnd may stop early.
+		animLength = animCurve[ animCurve.length - 1 ].time / speedMultiflier + startDelay;
 		// Base scale is captured once in Awake; later scale changes made elsewhere are not picked
 		// up.
 		initScale = anchor.transform.localScale;

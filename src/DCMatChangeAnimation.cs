@@ -47,12 +47,12 @@ public class DCMatChangeAnimation : MonoBehaviour
 
         float val = Time.time - startTime;
 
-        // After duration, the defaults are restored and the animation stops, but the curve check
-        // below still runs this frame.
+        // After duration, the defaults are restored and the animation stops.
         if (val > duration)
         {            
             DefaultMat();
             isStart = false;
+            return;
         }
         
         // The curve acts as a switch: 1 or more shows changeMat, anything below shows the

@@ -64,7 +64,7 @@ public class DCRandomMoveToPoint : MonoBehaviour
 	{
 		// A startTime of -1 marks the move as started, so it runs once per enable after startDelay
 		// seconds.
-		if( startTime > 0 && Time.time > startTime + startDelay )
+		if( startTime >= 0 && Time.time > startTime + startDelay )
 		{
 			startTime = -1;
 			StartMove();

@@ -72,13 +72,13 @@ public static class DCUtility
     }
 
     /// <summary>
-    /// Scales the collider's center and size by lossyScale, then rotates a random offset within the
-    /// box by the transform's rotation. The point is always inside the box in world space.
+    /// Scales the collider's center and size by lossyScale, then rotates the center and a random
+    /// offset within the box by the transform's rotation. The point is always inside the box in world space.
     /// </summary>
     public static Vector3 getRandomPosFromCollider(BoxCollider collider)
     {
         Vector3 firstPos = collider.center;
-        Vector3 firstPosSum = new Vector3(firstPos.x * collider.transform.lossyScale.x, collider.center.y * collider.transform.lossyScale.y, collider.center.z * collider.transform.lossyScale.z) + collider.transform.position;
+        Vector3 firstPosSum = collider.transform.rotation * new Vector3(firstPos.x * collider.transform.lossyScale.x, collider.center.y * collider.transform.lossyScale.y, collider.center.z * collider.transform.lossyScale.z) + collider.transform.position;
 
         Vector3 firstSize = collider.size;
         Vector3 firstSizeSum = new Vector3(firstSize.x * collider.transform.lossyScale.x, collider.size.y * collider.transform.lossyScale.y, collider.size.z * collider.transform.lossyScale.z);
@@ -276,8 +276,8 @@ public static class DCUtility
     public static int getPostFixOfNumberedString(string str)
     {
         string fixString = getPreFixOfNumberdString(str);
-        // Replace removes every occurrence of the prefix, not only the leading one.
-        string numberString = str.Replace(fixString, string.Empty);
+        // What follows the prefix; a name of digits alone has an empty prefix.
+        string numberString = str.Substring(fixString.Length);
         int num;
         try
         {
@@ -298,7 +298,7 @@ public static class DCUtility
     {
         string fixString = getPreFixOfNumberdString(str, exceptString);
         str = Regex.Replace(str, exceptString, String.Empty);
-        string numberString = str.Replace(fixString, string.Empty);
+        string numberString = str.Substring(fixString.Length);
         int num;
         try
         {
@@ -925,14 +925,15 @@ public static class DCUtility
                 return "-th";
             }
 
-            switch (num)
+            // 11 to 13 take "th"; other numbers ending in 1 to 3 take "st", "nd" and "rd".
+            switch (num % 100 / 10 == 1 ? 0 : num % 10)
             {
                 case 1:
-                    return highWord ? "1ST" : "1st";
+                    return highWord ? string.Format("{0}ST", num) : string.Format("{0}st", num);
                 case 2:
-                    return highWord ? "2ND" : "2nd";
+                    return highWord ? string.Format("{0}ND", num) : string.Format("{0}nd", num);
                 case 3:
-                    return highWord ? "3RD" : "3rd";
+                    return highWord ? string.Format("{0}RD", num) : string.Format("{0}rd", num);
                 default:
                     return highWord ? string.Format("{0}TH", num) : string.Format("{0}th", num);
             }
@@ -958,14 +959,14 @@ public static class DCUtility
 
     public static string numberToOrdinary(int num, string color1, string color2, bool capital = false)
     {
-        switch (num)
+        switch (num % 100 / 10 == 1 ? 0 : num % 10)
         {
             case 1:
-                return capital ? string.Format("<color={0}>1</color><color={1}>ST</color>", color1, color2) : string.Format("<color={0}>1</color><color={1}>st</color>", color1, color2);
+                return capital ? string.Format("<color={0}>{1}</color><color={2}>ST</color>", color1, num.ToString("N0"), color2) : string.Format("<color={0}>{1}</color><color={2}>st</color>", color1, num.ToString("N0"), color2);
             case 2:
-                return capital ? string.Format("<color={0}>2</color><color={1}>ND</color>", color1, color2) : string.Format("<color={0}>2</color><color={1}>nd</color>", color1, color2);
+                return capital ? string.Format("<color={0}>{1}</color><color={2}>ND</color>", color1, num.ToString("N0"), color2) : string.Format("<color={0}>{1}</color><color={2}>nd</color>", color1, num.ToString("N0"), color2);
             case 3:
-                return capital ? string.Format("<color={0}>3</color><color={1}>RD</color>", color1, color2) : string.Format("<color={0}>3</color><color={1}>rd</color>", color1, color2);
+                return capital ? string.Format("<color={0}>{1}</color><color={2}>RD</color>", color1, num.ToString("N0"), color2) : string.Format("<color={0}>{1}</color><color={2}>rd</color>", color1, num.ToString("N0"), color2);
             default:
                 // N0 adds group separators, so 1000 becomes "1,000th".
                 return capital ? string.Format("<color={0}>{1}</color><color={2}>TH</color>", color1, num.ToString("N0"), color2) : string.Format("<color={0}>{1}</color><color={2}>th</color>", color1, num.ToString("N0"), color2);
@@ -1308,8 +1309,8 @@ public static class DCUtility
         int i;
         for (i = 0; i < score.Length; i++)
         {
-            //현재값이 +1 한거보다 이전값과 같지않으면 추가
-            if (i == 0 || (tempSortList[tempSortList.Count - 1] != score[i])) tempSortList.Add(score[i]);
+            // Each distinct score once, wherever its repeats stand.
+            if (!tempSortList.Contains(score[i])) tempSortList.Add(score[i]);
         }
         // Sorting ascending and then reversing puts the highest score at index 0, which becomes
         // rank 0.

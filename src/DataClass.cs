@@ -284,14 +284,14 @@ public class DataClass : MonoBehaviour
         gameData.gameType = GameData.GameType.vsGame;
         gameData.selectedGameMode = GetRandomMode();
         List<SeasonData> seasonList = userData.GetSeasonData(gameData.selectedGameMode);
-        int playableNum = 0;
+        int playableNum = seasonList.Count;
         for (int i = 0; i < seasonList.Count; i++)
         {
             if (seasonList[i].isPlayable == false)
             {
-                // playableNum is set to one less than the first unplayable season index, floored
-                // at 0. If every season is playable it stays 0.
-                playableNum = Mathf.Max(0, i - 1);
+                // playableNum is the number of playable seasons before the first unplayable one.
+                // If every season is playable it stays the whole count.
+                playableNum = i;
                 break;
             }
         }

@@ -116,7 +116,8 @@ public class GameObjectProvider : MonoBehaviour
 		}
 		if (objectStock.ContainsKey (oType) && objectStock [oType] != null && objectStock [oType].Count > 0 && objectStockReadPoint.ContainsKey(oType)) {
 			for (int i = 0; i < objectStock [oType].Count; i++) {
-				if (!objectStock [oType] [i].gameObject.activeSelf) {
+				// A destroyed member stays in the stock and is passed over.
+				if (objectStock [oType] [i] != null && !objectStock [oType] [i].gameObject.activeSelf) {
 					return objectStock [oType] [i];	
 				}
 			}
@@ -284,6 +285,9 @@ public class GameObjectProvider : MonoBehaviour
 		}
 		
 		foreach (GameObject obj in objectStock[oType]) {
+			if (obj == null) {
+				continue;
+			}
 			// Direct children are started too, always without the argument.
 			StartupObject (obj);	
 			foreach (Transform t in obj.transform) {
@@ -348,6 +352,9 @@ public class GameObjectProvider : MonoBehaviour
 		}
 		
 		foreach (GameObject obj in objectStock[oType]) {
+			if (obj == null) {
+				continue;
+			}
 			QuitObject (obj);	
 			foreach (Transform t in obj.transform) {
 				QuitObject (t.gameObject);

@@ -22,7 +22,8 @@ public class ParticleCamera : MonoBehaviour
 		
 		StartCoroutine (RenderParticles ());
 
-		this.gameObject.SetActive (false);
+		// The camera only renders from the coroutine; deactivating the object would stop it.
+		GetComponent<Camera>().enabled = false;
 	}
 	
 	IEnumerator RenderParticles ()

@@ -26,8 +26,9 @@ public class PercentText : MonoBehaviour
         }
         else
         {
-            // Truncates toward zero, so -12.34 gives -12 rather than -13.
-            float fv = val * 100;
+            // Rounded to one decimal first, so 12.99 gives 13; the whole part truncates toward zero,
+            // so -12.34 gives -12 rather than -13.
+            float fv = Mathf.Round(val * 1000) / 10;
             int fv2 = 0;
             if (val >= 0)
             {
@@ -44,10 +45,12 @@ public class PercentText : MonoBehaviour
 
             // One decimal digit from the remainder: 0.1234 shows 12 and a small ".3%".
             int lowNum = Mathf.RoundToInt(Mathf.Abs(fv - fv2) * 10);
+            // A whole part of 0 keeps the minus sign of a value between 0 and -1 percent.
+            string whole = (fv < 0 && fv2 == 0 ? "-" : string.Empty) + fv2;
             if (lowNum > 0)
-                percentText.text = (!string.IsNullOrEmpty(prefix) ? prefix : string.Empty) + string.Format("{0}.<size={1}>{2}%</size>", fv2, lowTextSize, lowNum);
+                percentText.text = (!string.IsNullOrEmpty(prefix) ? prefix : string.Empty) + string.Format("{0}.<size={1}>{2}%</size>", whole, lowTextSize, lowNum);
             else
-                percentText.text = (!string.IsNullOrEmpty(prefix) ? prefix : string.Empty) + string.Format("{0}<size={1}>%</size>", fv2, lowTextSize);
+                percentText.text = (!string.IsNullOrEmpty(prefix) ? prefix : string.Empty) + string.Format("{0}<size={1}>%</size>", whole, lowTextSize);
         }
     }
 }

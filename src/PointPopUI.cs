@@ -6,7 +6,8 @@ public class PointPopUI : MonoBehaviour {
     public Vector3[] localPos;
     public Transform anchor;
     public void Init(float num, int sizeDotNum = 0) {
-        // Only one decimal digit is kept; 9.96 gives a point of 10 and shows as "9.10".
+        // Rounded to one decimal digit first, so 9.96 shows as "10.0".
+        num = Mathf.Round(num * 10f) / 10f;
         int point = Mathf.RoundToInt((num - (int)num) * 10f);
         if (sizeDotNum == 0) {
             for (int i = 0; i < scoreText.Length; i++) {

@@ -13,6 +13,7 @@ public class ScoreboardShotgunFinal : MonoBehaviour
             return;
 
         DataClass.Instance.gameData.OnScoreDataFinalChange.OnAction += UpdateUI;
+		ResetAllShotCount ();
         // Draws six players up front, so scoreText and scoreboardList must hold at least six
         // entries.
         for (int i = 0; i < 6; i++) {
@@ -21,7 +22,6 @@ public class ScoreboardShotgunFinal : MonoBehaviour
 		for (int i = 0; i < nameText.Length; i++) {
 			nameText [i].text = DataClass.Instance.gameData.scoreboardList [i].playerName;
 		}
-		ResetAllShotCount ();
 	}
 
 	void OnDisable ()

@@ -54,11 +54,11 @@ public class SeasonStatic : MonoBehaviour {
         if (dict != null)
         {
             list = dict.OrderBy(pair => pair.Key).Select(pair => pair.Value).ToList();
-        }
 
-        airgunList = dict.OrderBy(pair => pair.Key).Where(pair => pair.Value.gameMode == DCGameMode.AirGun).Select(pair => pair.Value).ToList();
-        shotgunList = dict.OrderBy(pair => pair.Key).Where(pair => pair.Value.gameMode == DCGameMode.ShotGun).Select(pair => pair.Value).ToList();
-        airpistolList = dict.OrderBy(pair => pair.Key).Where(pair => pair.Value.gameMode == DCGameMode.AirPistol).Select(pair => pair.Value).ToList();
+            airgunList = dict.OrderBy(pair => pair.Key).Where(pair => pair.Value.gameMode == DCGameMode.AirGun).Select(pair => pair.Value).ToList();
+            shotgunList = dict.OrderBy(pair => pair.Key).Where(pair => pair.Value.gameMode == DCGameMode.ShotGun).Select(pair => pair.Value).ToList();
+            airpistolList = dict.OrderBy(pair => pair.Key).Where(pair => pair.Value.gameMode == DCGameMode.AirPistol).Select(pair => pair.Value).ToList();
+        }
 
     }
 

@@ -7,7 +7,7 @@ public class SpriteProvider : MonoBehaviour {
 
 	public Sprite[] preparedSprite;
 	
-	Dictionary<string, Sprite> spriteStock;
+	Dictionary<string, Sprite> spriteStock = new Dictionary<string, Sprite>();
 
 
 	void Awake()
@@ -52,7 +52,6 @@ public class SpriteProvider : MonoBehaviour {
 
 	public Sprite GetSprite(string spriteName)
 	{
-		// If preparedSprite was empty, spriteStock is still null and this call throws.
 		if(spriteStock.ContainsKey(spriteName))
 		{
 			return spriteStock[spriteName];

@@ -50,7 +50,7 @@ public class EconomyTests
 
         Run("load shotgun", "wait 1");
         Open("boostInGame");
-        Assert.Contains("boostInGame/zoom/effectText: +40%", Texts());
+        Assert.Contains("boostInGame/zoom/effectText: +20%", Texts()); // the owned level's value
         Active<BoostInGameUI>(b => b.boostName == "zoom").ButtonSelect();
         EngineHost.Frame();
         Assert.True(GameControl.Instance.boostMenuIsPop);

@@ -127,6 +127,13 @@ public class StartTests
         Run("wait 0.3");
         Assert.False(shop.gameObject.activeSelf);
         Assert.False(shop.isQuit);
+
+        // A killed plain panel stays in its group and is passed over.
+        gop.KillObject("loading");
+        Run("wait 0.1");
+        Assert.Null(gop.GetObjectNotActive("loading"));
+        gop.StartupChildObject("loading");
+        gop.QuitChildObject("loading");
     }
 
     [Fact]

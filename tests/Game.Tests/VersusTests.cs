@@ -287,6 +287,11 @@ public class VersusTests
         Assert.Equal("= vs", Run("fsm GameControl").Trim());
         Restart();
         Assert.Equal(20, Ud.Coin);
+
+        // With two seasons open in every mode, the second is drawn too.
+        foreach (DCGameMode m in new[] { DCGameMode.AirGun, DCGameMode.ShotGun, DCGameMode.AirPistol })
+            Ud.GetSeasonData(m)[1].isPlayable = true;
+        Assert.Contains(1, Enumerable.Range(0, 30).Select(_ => { Data.MakeRandomBattleData(); return Gd.selectedSeason; }));
     }
 
     [Fact]
