@@ -880,7 +880,8 @@ public class FirebaseDBManager : MonoBehaviour
         }
 
 
-        if (string.IsNullOrEmpty(DataClass.Instance.gameData.playerData.id))
+        // An empty room name would make the path the battle root and delete every battle.
+        if (string.IsNullOrEmpty(DataClass.Instance.gameData.playerData.id) || string.IsNullOrEmpty(roomName))
         {
             if (callback != null) callback(false);
             return;

@@ -123,6 +123,10 @@ public class VersusTests
         Assert.Null(Get("/user/" + me));
         Assert.Null(Get("/battle"));
         Assert.Equal("", Ud.roomName);
+        // Removing again, the room name gone, leaves other players' battles alone.
+        Write("/battle/room/air/room_other", new BattleInfo().ToDictionary());
+        Run("FirebaseDBManager RemoveBattlePart", "wait 0.1");
+        Assert.NotNull(Get("/battle/room/air/room_other"));
 
         // Killed mid-match: the saved room name makes the next start delete the battle left behind.
         Run("FirebaseDBManager EnterRoom", "wait 0.1");
