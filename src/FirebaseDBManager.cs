@@ -1,5 +1,6 @@
 using Firebase;
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Unity.Editor;
 using System;
 using System.Collections;
@@ -298,7 +299,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates["/user/" + gd.playerData.id] = userValues;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             // The callback runs only if the timeout has not fired yet, so each caller gets one
             // answer: either the result here or false from the timeout.
@@ -329,7 +330,7 @@ public class FirebaseDBManager : MonoBehaviour
             roomPath = "/room/shot/";
 
         var roomReference = FirebaseDatabase.DefaultInstance.RootReference.Child(roomPath);
-        roomReference.GetValueAsync().ContinueWith(task =>
+        roomReference.GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (coroutingData != null)
             {
@@ -398,7 +399,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates[roomName] = settingRoom;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -447,7 +448,7 @@ public class FirebaseDBManager : MonoBehaviour
 
         DataClass.Instance.userData.roomName = roomName;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -508,7 +509,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates[battlePath] = newBattle.ToDictionary();
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -550,7 +551,7 @@ public class FirebaseDBManager : MonoBehaviour
         childUpdates[readyPath] = pingNumber;
         scoreList.Clear();
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -594,7 +595,7 @@ public class FirebaseDBManager : MonoBehaviour
         pingNumber++;
         childUpdates[readyPath] = pingNumber;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingPing != null)
             {
@@ -634,7 +635,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates[scorePath] = vSInfo.ToDictionary();
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -772,7 +773,7 @@ public class FirebaseDBManager : MonoBehaviour
         StartCoroutine(coroutingData);
 
         var userReference = FirebaseDatabase.DefaultInstance.RootReference.Child("user").Child(userID);
-        userReference.GetValueAsync().ContinueWith(task =>
+        userReference.GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (coroutingData != null)
             {
@@ -822,7 +823,7 @@ public class FirebaseDBManager : MonoBehaviour
         // Writing null through UpdateChildrenAsync deletes the node at that path.
         childUpdates[roomName] = null;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -858,7 +859,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates["/user/" + DataClass.Instance.gameData.playerData.id] = null;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -895,7 +896,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates["/battle/" + roomName] = null;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {

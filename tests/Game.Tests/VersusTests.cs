@@ -57,6 +57,12 @@ public class VersusTests
         EngineHost.RunOnLoop(() => Db.CheckRoom(r => found = r));
         Run("wait 0.1");
         Assert.Equal("room_" + me, found);
+        // Called as the device's main thread calls it (no task scheduler of the loop's), the answer
+        // still comes on the loop's thread.
+        int thread = 0;
+        Db.CheckRoom(r => thread = Environment.CurrentManagedThreadId);
+        Run("wait 0.1");
+        Assert.Equal(Environment.CurrentManagedThreadId, thread);
         // ... and joins it: its profile, then the room full with it as B.
         Write("/user/rival", new UserInfo("Rival", "", "", "kr").ToDictionary());
         Write(room, new RoomInfo(true, me, "rival").ToDictionary());
