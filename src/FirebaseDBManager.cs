@@ -543,10 +543,12 @@ public class FirebaseDBManager : MonoBehaviour
         string readyPath = "/battle/" + roomName + "/" + teamType + "/isReady";
 
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
-        // Ping counter, score count and score list are reset together so a new battle starts from
-        // empty rather than continuing the last one.
+        // Ping counter, timers, score count and score list are reset together so a new battle
+        // starts from empty rather than continuing the last one.
         pingNumber = 1;
         pingTime = 0;
+        pingReceiveTime = 0;
+        shootingTime = 0;
         scoreCount = 0;
         childUpdates[readyPath] = pingNumber;
         scoreList.Clear();

@@ -168,8 +168,17 @@ public class VersusTests
         Run("gameData SetRivalScore 9.8 1");
         Assert.Equal(new[] { 9.8f }, Gd.scoreboardList[1].scoreList);
 
-        // Pings but no shots: after 14 seconds.
+        // Pings but no shots: after 14 seconds, counted from this match's ready; a match that ended
+        // normally before it leaves no time behind.
         battle = JoinMatch();
+        for (int i = 1; i <= 8; i++) { Write(battle + "/A/isReady", i); Run("wait 1"); }
+        Run("DataClass GameVSEnd", "FirebaseDBManager RemoveRoomPart", "FirebaseDBManager RemoveBattlePart", "wait 0.1");
+        Ud.Coin = AppData.Instance.matchRewardCost[0].amount;
+        Write("/room/air/room_next", new RoomInfo(false, "host", "").ToDictionary());
+        battle = "/battle/room/air/room_next";
+        Write(battle, new BattleInfo().ToDictionary());
+        Run("FirebaseDBManager EnterRoom", "wait 0.1", "DataClass GameVSStart", "FirebaseDBManager BattleReady", "wait 0.1");
+        Assert.Equal(1L, Get(battle + "/B/isReady"));
         for (int i = 1; i <= 15; i++)
         {
             Write(battle + "/A/isReady", i);
