@@ -5,6 +5,7 @@ using Firebase.Unity.Editor;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -747,7 +748,7 @@ public class FirebaseDBManager : MonoBehaviour
     private static bool TryParseScore(string text, out float score)
     {
         // NaN and infinity are rejected so only finite rival scores reach the game data.
-        return float.TryParse(text, out score) && !float.IsNaN(score) && !float.IsInfinity(score);
+        return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out score) && !float.IsNaN(score) && !float.IsInfinity(score);
     }
 
     public void LoadUserData(Action<bool> callback = null)
@@ -941,15 +942,15 @@ public class FirebaseDBManager : MonoBehaviour
 
         if (list.Count == 1)
         {
-            result += list[0];
+            result += list[0].ToString(CultureInfo.InvariantCulture);
         }
         else if (list.Count > 1)
         {
             for (int i = 0; i < list.Count - 1; i++)
             {
-                result += list[i] + ",";
+                result += list[i].ToString(CultureInfo.InvariantCulture) + ",";
             }
-            result += list[list.Count - 1];
+            result += list[list.Count - 1].ToString(CultureInfo.InvariantCulture);
         }
 
         return result;

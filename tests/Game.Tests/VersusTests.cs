@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Firebase.Database;
 using UnityEngine;
@@ -83,6 +84,20 @@ public class VersusTests
         Write(battle + "/B/current", "9.5,10.2");
         Assert.Equal(new[] { 9.5f, 10.2f }, Gd.scoreboardList[1].scoreList);
         Assert.Equal("19.7", Active<ScoreboardAirgunVS>().scoreText[1].text);
+        // A device whose locale writes decimal commas still sends and reads points.
+        CultureInfo old = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            Run("SubGameControl GameFire", "wait 0.1");
+            Write(battle + "/B/current", "9.5,10.2,9.8");
+        }
+        finally { CultureInfo.CurrentCulture = old; }
+        string[] sent = ((string)Get(battle + "/A/current")).Split(',');
+        Assert.Equal(Gd.scoreboardList[0].scoreList, sent.Select(x => float.Parse(x, CultureInfo.InvariantCulture)));
+        Assert.Equal(new[] { 9.5f, 10.2f, 9.8f }, Gd.scoreboardList[1].scoreList);
     }
 
     [Fact]
