@@ -47,12 +47,13 @@ public class NTPTime : MonoBehaviour
             yield return null;
         }
 
-        if (string.IsNullOrEmpty(www.error) && !failed)
+        // Reads the value inside time="..." from the reply; a reply without a whole number there
+        // counts as a failure.
+        long time;
+        if (string.IsNullOrEmpty(www.error) && !failed && long.TryParse(Regex.Match(www.text, @"(?<=\btime="")[^""]*").Value, out time))
         {
-            // Reads the value inside time="..." from the reply.
-            string time = Regex.Match(www.text, @"(?<=\btime="")[^""]*").Value;
             // The reply value is divided by 1000 before being added as milliseconds.
-            double milliseconds = Convert.ToInt64(time) / 1000.0;
+            double milliseconds = time / 1000.0;
 
             DateTime epoch = new DateTime(1970, 1, 1);
 

@@ -233,17 +233,25 @@ public class OptionTests
         {
             http.Prefixes.Add("http://127.0.0.1:" + port + "/");
             http.Start();
-            string asked = null;
-            http.GetContextAsync().ContinueWith(t =>
+            string asked = null, reply = "<timestamp delay=\"0\"/>";
+            Action answer = () => http.GetContextAsync().ContinueWith(t =>
             {
                 asked = t.Result.Request.Url.PathAndQuery;
-                byte[] body = Encoding.UTF8.GetBytes("<timestamp time=\"" + micro + "\" delay=\"0\"/>");
+                byte[] body = Encoding.UTF8.GetBytes(reply);
                 t.Result.Response.OutputStream.Write(body, 0, body.Length);
                 t.Result.Response.Close();
             });
             EngineHost.UrlRedirects["nist.time.gov"] = "http://127.0.0.1:" + port;
             try
             {
+                // A reply without its time: ready at once on the device clock, no caller kept waiting.
+                answer();
+                data.UpdateDiffToPDTTime();
+                for (int i = 0; i < 400 && !NTPTime.Instance.isReady; i++) { Thread.Sleep(16); EngineHost.Frame(); }
+                Assert.True(NTPTime.Instance.isReady);
+                Assert.True(Math.Abs((data.timeDiffToPDT - device).TotalSeconds) < 5);
+                reply = "<timestamp time=\"" + micro + "\" delay=\"0\"/>";
+                answer();
                 data.UpdateDiffToPDTTime();
                 Assert.False(NTPTime.Instance.isReady);
                 // Frames at real pace: NTPTime gives up after 5 s of frames.
