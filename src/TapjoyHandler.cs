@@ -25,6 +25,7 @@ public class TapjoyHandler : MonoBehaviour
 		Tapjoy.OnConnectSuccess += HandleConnectSuccess;
 		Tapjoy.OnConnectFailure += HandleConnectFailure;
 
+		TJPlacement.OnRequestSuccess += HandlePlacementRequestSuccess;
 		TJPlacement.OnRequestFailure += HandlePlacementRequestFailure;
 		TJPlacement.OnContentReady += HandlePlacementContentReady;
     }
@@ -37,6 +38,16 @@ public class TapjoyHandler : MonoBehaviour
     void OnDisable()
     {
         
+    }
+
+    void OnDestroy()
+    {
+        // The events are static: a destroyed handler leaves them, so none runs on after it.
+		Tapjoy.OnConnectSuccess -= HandleConnectSuccess;
+		Tapjoy.OnConnectFailure -= HandleConnectFailure;
+		TJPlacement.OnRequestSuccess -= HandlePlacementRequestSuccess;
+		TJPlacement.OnRequestFailure -= HandlePlacementRequestFailure;
+		TJPlacement.OnContentReady -= HandlePlacementContentReady;
     }
 
     // Update is called once per frame
@@ -103,6 +114,9 @@ public class TapjoyHandler : MonoBehaviour
 		else
 		{
 			Debug.Log("C#: No content available for " + placement.GetName());
+			// Content that is available opens through HandlePlacementContentReady; with none, the
+			// loading screen is closed here.
+			if (!placement.IsContentAvailable()) GameObjectProvider.Instance.QuitObject("loading");
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for Tapjoy (TapjoyUnity): connect succeeds, the offerwall placement is ready at once and is dismissed when shown; the currency balance is StandInBalance.
+// Stand-in for Tapjoy (TapjoyUnity): connect succeeds, a placement request succeeds and its offerwall is ready after it (unless StandInNoContent) and is dismissed when shown; the currency balance is StandInBalance.
 using System;
 using UnityEngine;
 
@@ -8,6 +8,8 @@ namespace TapjoyUnity
     {
         // Test knob: the offerwall currency balance on the (stand-in) server.
         public static int StandInBalance;
+        // Test knob: the offerwall placement has no content.
+        public static bool StandInNoContent;
 
         public static event Action OnConnectSuccess;
         public static event Action OnConnectFailure;
@@ -20,6 +22,7 @@ namespace TapjoyUnity
         public static void StandInReset()
         {
             StandInBalance = 0;
+            StandInNoContent = false;
             IsConnected = false;
             OnConnectSuccess = null;
             OnConnectFailure = null;
@@ -45,17 +48,19 @@ namespace TapjoyUnity
 
     public class TJPlacement
     {
+        public static event Action<TJPlacement> OnRequestSuccess;
         public static event Action<TJPlacement, string> OnRequestFailure;
         public static event Action<TJPlacement> OnContentReady;
         public static event Action<TJPlacement> OnContentDismiss;
 
         readonly string name;
-        bool ready;
+        bool ready, available;
 
         TJPlacement(string name) { this.name = name; }
 
         internal static void Reset()
         {
+            OnRequestSuccess = null;
             OnRequestFailure = null;
             OnContentReady = null;
             OnContentDismiss = null;
@@ -67,10 +72,17 @@ namespace TapjoyUnity
 
         public bool IsContentReady() { return ready; }
 
+        public bool IsContentAvailable() { return available; }
+
         public void RequestContent()
         {
-            ready = true;
-            EngineHost.Post(() => OnContentReady?.Invoke(this));
+            available = !Tapjoy.StandInNoContent;
+            EngineHost.Post(() =>
+            {
+                OnRequestSuccess?.Invoke(this);
+                ready = available;
+                if (ready) OnContentReady?.Invoke(this);
+            });
         }
 
         public void ShowContent()

@@ -245,6 +245,20 @@ public class EconomyTests
         Run("wait 1");
         Assert.Equal(644, User.Bucks);
         Assert.Equal(0, TapjoyUnity.Tapjoy.StandInBalance);
+        // No offerwall content: the loading screen closes.
+        TapjoyUnity.Tapjoy.StandInNoContent = true;
+        dialog.ButtonAct_GotoTapjoy();
+        Run("wait 1");
+        Assert.False(Scenes.Find("loading").activeSelf);
+        // A handler destroyed and made again (as a scene holding one would) pays a balance once.
+        TapjoyUnity.Tapjoy.StandInNoContent = false;
+        UnityEngine.Object.Destroy(TapjoyHandler.Instance.gameObject);
+        EngineHost.Frame();
+        new GameObject("TapjoyHandler").AddComponent<TapjoyHandler>();
+        TapjoyUnity.Tapjoy.StandInBalance = 5;
+        dialog.ButtonAct_GotoTapjoy();
+        Run("wait 1");
+        Assert.Equal(649, User.Bucks);
     }
 
     [Fact]
