@@ -543,8 +543,8 @@ public class GameServiceManager : MonoBehaviour
 
     public IUserProfile GetMyLPlayerInfo()
     {
-        // The lookup key is the rank number as text, not a user id.
-        string key = this.currentRank.ToString();
+        // The cache is keyed by user id, so the local player's id finds its profile.
+        string key = UnityEngine.Social.localUser.id;
         if (this.profileCache.ContainsKey(key))
         {
             return this.profileCache[key];

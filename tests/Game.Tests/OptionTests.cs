@@ -146,6 +146,9 @@ public class OptionTests
         ps = Find<PlayServiceUI>("playService");
         Assert.True(ps.loginSelect.transform.GetChild(0).gameObject.activeSelf);
         Assert.Contains("Play Games leaderboard UI: ", Logged(() => Run("playService ButtonAct_Leaderboard")));
+        // The player's own profile, once loaded, is found in the profile cache.
+        GameServiceManager.Instance.LoadUserProfile(new[] { Social.localUser.id }, p => { });
+        Assert.Same(Social.localUser, GameServiceManager.Instance.GetMyLPlayerInfo());
     }
 
     [Fact]
