@@ -135,7 +135,10 @@ public class AdmobHandler : MonoBehaviour
     public void DestroyBanner()
     {
         if (bannerView != null)
+        {
             bannerView.Destroy();
+            bannerView = null;
+        }
     }
     // Show the BannerView
     public void ShowBanner()
@@ -181,6 +184,8 @@ public class AdmobHandler : MonoBehaviour
         string adUnitId = "YOUR_ANDROID_INTERSTITIAL_AD_UNIT_ID";
         #endif
 
+        if (interstitial != null)
+            interstitial.Destroy();
         interstitial = new InterstitialAd(adUnitId);
         interstitial.OnAdLoaded += HandleInterstitialLoaded;
         interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
