@@ -652,8 +652,8 @@ public class GameServiceManager : MonoBehaviour
 
     IEnumerator LoadWWWProfileIcon(string url)
     {
-        // When the network is unreachable the loading flag stays true, so later LoadProfileIcon
-        // calls for this URL return early.
+        // When the network is unreachable the loading flag is cleared, so a later LoadProfileIcon
+        // call for this URL tries again.
         if(Application.internetReachability != NetworkReachability.NotReachable && !string.IsNullOrEmpty(url))
         {
             WWW www = new WWW(url);
@@ -673,6 +673,10 @@ public class GameServiceManager : MonoBehaviour
 
             www.Dispose();
             www = null;
+        }
+        else
+        {
+            this.profileIconIsLoading[url] = false;
         }
     }
 
