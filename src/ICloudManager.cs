@@ -65,8 +65,11 @@ public class ICloudManager : MonoBehaviour {
 	public void SaveCloud (string strMessage)
 	{
 		Debug.Log ("UnityLog1");
-		// Unlike the other wrappers, this one calls native code even in the editor.
-		iCloudSaveData (strMessage);
+		// The native iCloud calls exist only in the device build, so the editor skips them.
+		if (!Application.isEditor) 
+		{
+			iCloudSaveData (strMessage);
+		}
 	}
 
 	public void LoadCloud (System.Action<string, bool> handler = null)
