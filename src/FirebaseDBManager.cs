@@ -781,7 +781,8 @@ public class FirebaseDBManager : MonoBehaviour
             if (coroutingData != null)
             {
                 StopCoroutine(coroutingData);
-                if (task.IsCompleted && !task.IsFaulted)
+                // A removed profile reads as null and is answered as a failure.
+                if (task.IsCompleted && !task.IsFaulted && task.Result.Value != null)
                 {
                     GameData gd = DataClass.Instance.gameData;
                     DataSnapshot data = task.Result;
