@@ -1,9 +1,11 @@
 using Firebase;
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Unity.Editor;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -298,7 +300,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates["/user/" + gd.playerData.id] = userValues;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             // The callback runs only if the timeout has not fired yet, so each caller gets one
             // answer: either the result here or false from the timeout.
@@ -329,7 +331,7 @@ public class FirebaseDBManager : MonoBehaviour
             roomPath = "/room/shot/";
 
         var roomReference = FirebaseDatabase.DefaultInstance.RootReference.Child(roomPath);
-        roomReference.GetValueAsync().ContinueWith(task =>
+        roomReference.GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (coroutingData != null)
             {
@@ -398,7 +400,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates[roomName] = settingRoom;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -447,7 +449,7 @@ public class FirebaseDBManager : MonoBehaviour
 
         DataClass.Instance.userData.roomName = roomName;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -508,7 +510,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates[battlePath] = newBattle.ToDictionary();
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -542,15 +544,17 @@ public class FirebaseDBManager : MonoBehaviour
         string readyPath = "/battle/" + roomName + "/" + teamType + "/isReady";
 
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
-        // Ping counter, score count and score list are reset together so a new battle starts from
-        // empty rather than continuing the last one.
+        // Ping counter, timers, score count and score list are reset together so a new battle
+        // starts from empty rather than continuing the last one.
         pingNumber = 1;
         pingTime = 0;
+        pingReceiveTime = 0;
+        shootingTime = 0;
         scoreCount = 0;
         childUpdates[readyPath] = pingNumber;
         scoreList.Clear();
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -594,7 +598,7 @@ public class FirebaseDBManager : MonoBehaviour
         pingNumber++;
         childUpdates[readyPath] = pingNumber;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingPing != null)
             {
@@ -634,7 +638,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates[scorePath] = vSInfo.ToDictionary();
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -744,7 +748,7 @@ public class FirebaseDBManager : MonoBehaviour
     private static bool TryParseScore(string text, out float score)
     {
         // NaN and infinity are rejected so only finite rival scores reach the game data.
-        return float.TryParse(text, out score) && !float.IsNaN(score) && !float.IsInfinity(score);
+        return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out score) && !float.IsNaN(score) && !float.IsInfinity(score);
     }
 
     public void LoadUserData(Action<bool> callback = null)
@@ -772,12 +776,13 @@ public class FirebaseDBManager : MonoBehaviour
         StartCoroutine(coroutingData);
 
         var userReference = FirebaseDatabase.DefaultInstance.RootReference.Child("user").Child(userID);
-        userReference.GetValueAsync().ContinueWith(task =>
+        userReference.GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (coroutingData != null)
             {
                 StopCoroutine(coroutingData);
-                if (task.IsCompleted && !task.IsFaulted)
+                // A removed profile reads as null and is answered as a failure.
+                if (task.IsCompleted && !task.IsFaulted && task.Result.Value != null)
                 {
                     GameData gd = DataClass.Instance.gameData;
                     DataSnapshot data = task.Result;
@@ -822,7 +827,7 @@ public class FirebaseDBManager : MonoBehaviour
         // Writing null through UpdateChildrenAsync deletes the node at that path.
         childUpdates[roomName] = null;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -858,7 +863,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates["/user/" + DataClass.Instance.gameData.playerData.id] = null;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -880,7 +885,8 @@ public class FirebaseDBManager : MonoBehaviour
         }
 
 
-        if (string.IsNullOrEmpty(DataClass.Instance.gameData.playerData.id))
+        // An empty room name would make the path the battle root and delete every battle.
+        if (string.IsNullOrEmpty(DataClass.Instance.gameData.playerData.id) || string.IsNullOrEmpty(roomName))
         {
             if (callback != null) callback(false);
             return;
@@ -894,7 +900,7 @@ public class FirebaseDBManager : MonoBehaviour
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
         childUpdates["/battle/" + roomName] = null;
 
-        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWith(updateTask =>
+        FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
             if (coroutingData != null)
             {
@@ -937,15 +943,15 @@ public class FirebaseDBManager : MonoBehaviour
 
         if (list.Count == 1)
         {
-            result += list[0];
+            result += list[0].ToString(CultureInfo.InvariantCulture);
         }
         else if (list.Count > 1)
         {
             for (int i = 0; i < list.Count - 1; i++)
             {
-                result += list[i] + ",";
+                result += list[i].ToString(CultureInfo.InvariantCulture) + ",";
             }
-            result += list[list.Count - 1];
+            result += list[list.Count - 1].ToString(CultureInfo.InvariantCulture);
         }
 
         return result;

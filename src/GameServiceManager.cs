@@ -543,8 +543,8 @@ public class GameServiceManager : MonoBehaviour
 
     public IUserProfile GetMyLPlayerInfo()
     {
-        // The lookup key is the rank number as text, not a user id.
-        string key = this.currentRank.ToString();
+        // The cache is keyed by user id, so the local player's id finds its profile.
+        string key = UnityEngine.Social.localUser.id;
         if (this.profileCache.ContainsKey(key))
         {
             return this.profileCache[key];
@@ -652,8 +652,8 @@ public class GameServiceManager : MonoBehaviour
 
     IEnumerator LoadWWWProfileIcon(string url)
     {
-        // When the network is unreachable the loading flag stays true, so later LoadProfileIcon
-        // calls for this URL return early.
+        // When the network is unreachable the loading flag is cleared, so a later LoadProfileIcon
+        // call for this URL tries again.
         if(Application.internetReachability != NetworkReachability.NotReachable && !string.IsNullOrEmpty(url))
         {
             WWW www = new WWW(url);
@@ -673,6 +673,10 @@ public class GameServiceManager : MonoBehaviour
 
             www.Dispose();
             www = null;
+        }
+        else
+        {
+            this.profileIconIsLoading[url] = false;
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Firebase.Database;
 using UnityEngine;
@@ -57,6 +58,12 @@ public class VersusTests
         EngineHost.RunOnLoop(() => Db.CheckRoom(r => found = r));
         Run("wait 0.1");
         Assert.Equal("room_" + me, found);
+        // Called as the device's main thread calls it (no task scheduler of the loop's), the answer
+        // still comes on the loop's thread.
+        int thread = 0;
+        Db.CheckRoom(r => thread = Environment.CurrentManagedThreadId);
+        Run("wait 0.1");
+        Assert.Equal(Environment.CurrentManagedThreadId, thread);
         // ... and joins it: its profile, then the room full with it as B.
         Write("/user/rival", new UserInfo("Rival", "", "", "kr").ToDictionary());
         Write(room, new RoomInfo(true, me, "rival").ToDictionary());
@@ -77,6 +84,20 @@ public class VersusTests
         Write(battle + "/B/current", "9.5,10.2");
         Assert.Equal(new[] { 9.5f, 10.2f }, Gd.scoreboardList[1].scoreList);
         Assert.Equal("19.7", Active<ScoreboardAirgunVS>().scoreText[1].text);
+        // A device whose locale writes decimal commas still sends and reads points.
+        CultureInfo old = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            Run("SubGameControl GameFire", "wait 0.1");
+            Write(battle + "/B/current", "9.5,10.2,9.8");
+        }
+        finally { CultureInfo.CurrentCulture = old; }
+        string[] sent = ((string)Get(battle + "/A/current")).Split(',');
+        Assert.Equal(Gd.scoreboardList[0].scoreList, sent.Select(x => float.Parse(x, CultureInfo.InvariantCulture)));
+        Assert.Equal(new[] { 9.5f, 10.2f, 9.8f }, Gd.scoreboardList[1].scoreList);
     }
 
     [Fact]
@@ -123,6 +144,10 @@ public class VersusTests
         Assert.Null(Get("/user/" + me));
         Assert.Null(Get("/battle"));
         Assert.Equal("", Ud.roomName);
+        // Removing again, the room name gone, leaves other players' battles alone.
+        Write("/battle/room/air/room_other", new BattleInfo().ToDictionary());
+        Run("FirebaseDBManager RemoveBattlePart", "wait 0.1");
+        Assert.NotNull(Get("/battle/room/air/room_other"));
 
         // Killed mid-match: the saved room name makes the next start delete the battle left behind.
         Run("FirebaseDBManager EnterRoom", "wait 0.1");
@@ -158,8 +183,17 @@ public class VersusTests
         Run("gameData SetRivalScore 9.8 1");
         Assert.Equal(new[] { 9.8f }, Gd.scoreboardList[1].scoreList);
 
-        // Pings but no shots: after 14 seconds.
+        // Pings but no shots: after 14 seconds, counted from this match's ready; a match that ended
+        // normally before it leaves no time behind.
         battle = JoinMatch();
+        for (int i = 1; i <= 8; i++) { Write(battle + "/A/isReady", i); Run("wait 1"); }
+        Run("DataClass GameVSEnd", "FirebaseDBManager RemoveRoomPart", "FirebaseDBManager RemoveBattlePart", "wait 0.1");
+        Ud.Coin = AppData.Instance.matchRewardCost[0].amount;
+        Write("/room/air/room_next", new RoomInfo(false, "host", "").ToDictionary());
+        battle = "/battle/room/air/room_next";
+        Write(battle, new BattleInfo().ToDictionary());
+        Run("FirebaseDBManager EnterRoom", "wait 0.1", "DataClass GameVSStart", "FirebaseDBManager BattleReady", "wait 0.1");
+        Assert.Equal(1L, Get(battle + "/B/isReady"));
         for (int i = 1; i <= 15; i++)
         {
             Write(battle + "/A/isReady", i);
