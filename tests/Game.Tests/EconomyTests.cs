@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Session;
 
-// Boosts, credit shop, licence shop, daily gift, ads and the review prompt (issue 10).
+// Boosts, credit shop, licence shop, daily gift, ads and the review prompt.
 public class EconomyTests
 {
     static UserData User { get { return Data.userData; } }
