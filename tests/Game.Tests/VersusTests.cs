@@ -17,7 +17,7 @@ public class VersusTests
     static void Write(string path, object value)
     {
         if (value is IDictionary<string, object> map) foreach (var kv in map) Write(path + "/" + kv.Key, kv.Value);
-        else Assert.Equal("", Run("db " + path + " " + (value is string ? "\"" + value + "\"" : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture))));
+        else Assert.Equal("", Run("db " + path + " " + (value is string ? "\"" + value + "\"" : Convert.ToString(value, CultureInfo.InvariantCulture))));
     }
 
     static GameData Gd { get { return Data.gameData; } }
@@ -52,8 +52,7 @@ public class VersusTests
         Assert.Equal(Gd.playerData.name, Get("/user/" + me + "/userName"));
         Assert.Equal(0L, Get(battle + "/B/isReady"));
 
-        // A second air-pistol player's search finds this room (before the mend it searched air and
-        // the room sat under shot) ...
+        // A second air-pistol player's search finds this room ...
         string found = null;
         EngineHost.RunOnLoop(() => Db.CheckRoom(r => found = r));
         Run("wait 0.1");
