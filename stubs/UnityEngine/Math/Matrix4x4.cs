@@ -24,9 +24,9 @@ namespace UnityEngine
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
             Matrix4x4 m = identity;
-            m.SetColumn(0, (Vector4)(q * Vector3.right * s.x));
-            m.SetColumn(1, (Vector4)(q * Vector3.up * s.y));
-            m.SetColumn(2, (Vector4)(q * Vector3.forward * s.z));
+            m.SetColumn(0, q * Vector3.right * s.x);
+            m.SetColumn(1, q * Vector3.up * s.y);
+            m.SetColumn(2, q * Vector3.forward * s.z);
             m.SetColumn(3, new Vector4(pos.x, pos.y, pos.z, 1f));
             return m;
         }
