@@ -14,9 +14,7 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            Uri u;
-            string target;
-            if (!Uri.TryCreate(url, UriKind.Absolute, out u) || !EngineHost.UrlRedirects.TryGetValue(u.Host, out target))
+            if (!Uri.TryCreate(url, UriKind.Absolute, out Uri u) || !EngineHost.UrlRedirects.TryGetValue(u.Host, out string target))
             {
                 error = "offline";
                 done = true;
