@@ -8,12 +8,12 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, JsonElement> values = new Dictionary<string, JsonElement>();
-        static string File { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
         internal static void Load()
         {
-            values = System.IO.File.Exists(File)
-                ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(System.IO.File.ReadAllText(File))
+            values = File.Exists(FilePath)
+                ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath))
                 : new Dictionary<string, JsonElement>();
         }
         static void Set(string key, object v) { values[key] = JsonSerializer.SerializeToElement(v); Save(); }
@@ -25,6 +25,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, JsonValueKind.Array, out var e) && e.GetArrayLength() == 1 ? e[0].GetInt32() : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, JsonValueKind.Array, out var e) && e.GetArrayLength() == 2 ? (float)e[0].GetDouble() : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Get(key, JsonValueKind.String, out var e) ? e.GetString() : defaultValue; }
-        public static void Save() { System.IO.File.WriteAllText(File, JsonSerializer.Serialize(values)); }
+        public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(values)); }
     }
 }
