@@ -302,17 +302,17 @@ public static class Scenes
         a.medalScore = new[] { 1, 2, 3 };
     }
 
-    static void SetSeason(SeasonStatic s, DCGameMode mode, int num)
+    static void SetSeason(SeasonStatic s, DCGameMode mode, int season)
     {
         int low = mode == DCGameMode.ShotGun ? 12 : 48, high = mode == DCGameMode.ShotGun ? 20 : 56;
         s.gameMode = mode;
         s.showcaseSpriteName = s.name;
-        s.targetScoreCurve = new AnimationCurve(new Keyframe(0, low + num * 2), new Keyframe(99, high + num * 2));
+        s.targetScoreCurve = new AnimationCurve(new Keyframe(0, low + season * 2), new Keyframe(99, high + season * 2));
         s.finalStarLimit = Enumerable.Repeat(6, 10).ToArray();
         s.finalRankReward = new[] { Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 200), Cost(DCCostType.coin, 300) };
         s.firstGoldReward = Cost(DCCostType.bucks, 10);
         s.clearReward = Cost(DCCostType.coin, 50);
-        s.unlockCost = num == 0 ? Cost(DCCostType.free, 0) : Cost(DCCostType.coin, 1000);
+        s.unlockCost = season == 0 ? Cost(DCCostType.free, 0) : Cost(DCCostType.coin, 1000);
     }
 
     static void SetBoost(BoostStatic b, string desc)
