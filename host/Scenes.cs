@@ -706,7 +706,6 @@ public static class Scenes
         }, false);
         UI<ResultFinalFailedUI>("resultFinalFailed", panels, null, false);
         UI<ResultVSUI>("resultVS", panels, r => { r.scoreText = Many<Text>("score", r.gameObject, 2); r.nameText = Many<Text>("name", r.gameObject, 2); }, false);
-
     }
 
     // A clay: flies (TargetClayMove); its collider tagged "target" passes a hit on (TriggerLink).

@@ -116,7 +116,6 @@ namespace UnityEngine
         public void Clear() { }
     }
 
-
     public class TextMesh : Component
     {
         public string text = "";
