@@ -32,8 +32,7 @@ public static class DCUtility
 
     public static int GetBaseDamage(int stage)
     {
-        int dmg;
-        dmg = 20 + stage * 2;
+        int dmg = 20 + stage * 2;
         if (stage < 5)
         {
             dmg -= 5;
@@ -1306,8 +1305,7 @@ public static class DCUtility
     public static int[] GetRankBlock(int[] score)
     {
         List<int> tempSortList = new List<int>();
-        int i;
-        for (i = 0; i < score.Length; i++)
+        for (int i = 0; i < score.Length; i++)
         {
             // Each distinct score once, wherever its repeats stand.
             if (!tempSortList.Contains(score[i])) tempSortList.Add(score[i]);
