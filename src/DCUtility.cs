@@ -323,19 +323,16 @@ public static class DCUtility
     /// DCHandler.Handler signature, or CreateDelegate throws. Null is returned when no method has
     /// that name.
     /// </summary>
-    public static DCHandler.Handler getDelegateVoid(MonoBehaviour obj, string mName)
+    public static DCHandler.Handler getDelegateVoid(MonoBehaviour obj, string methodName)
     {
-        DCHandler.Handler res;
-        MethodInfo m = obj.GetType().GetMethod(mName);
-        if (m == null) return null;
-        res = (DCHandler.Handler)Delegate.CreateDelegate(typeof(DCHandler.Handler), obj, m);
-        return res;
+        MethodInfo method = obj.GetType().GetMethod(methodName);
+        if (method == null) return null;
+        return (DCHandler.Handler)Delegate.CreateDelegate(typeof(DCHandler.Handler), obj, method);
     }
 
     public static void setActiveChild(GameObject obj, bool active)
     {
-        Transform t = obj.transform;
-        foreach (Transform child in t)
+        foreach (Transform child in obj.transform)
         {
             child.gameObject.SetActive(active);
         }
