@@ -1039,21 +1039,21 @@ public static class DCUtility
     /// </summary>
     public static void setToChild(GameObject obj, GameObject parent, Vector3 pos, Quaternion rot, Vector3 scale, bool setToParent = true)
     {
-        Vector2 pv = Vector2.zero;
-        Vector2 sv = Vector2.zero;
+        Vector2 anchoredPos = Vector2.zero;
+        Vector2 sizeDelta = Vector2.zero;
         if (obj.GetComponent<RectTransform>() != null)
         {
-            pv = (obj.transform as RectTransform).anchoredPosition;
-            sv = (obj.transform as RectTransform).sizeDelta;
+            anchoredPos = (obj.transform as RectTransform).anchoredPosition;
+            sizeDelta = (obj.transform as RectTransform).sizeDelta;
         }
-        Transform p = obj.transform.parent;
+        Transform oldParent = obj.transform.parent;
         if (parent.GetComponent<RectTransform>() != null)
         {
             obj.transform.SetParent(parent.transform);
             try
             {
-                (obj.transform as RectTransform).anchoredPosition = pv;
-                (obj.transform as RectTransform).sizeDelta = sv;
+                (obj.transform as RectTransform).anchoredPosition = anchoredPos;
+                (obj.transform as RectTransform).sizeDelta = sizeDelta;
             }
             catch { }
         }
@@ -1067,7 +1067,7 @@ public static class DCUtility
         obj.transform.localPosition = pos;
         // Assigning parent keeps the world transform. So with setToParent false, the object stays
         // where the new parent would have placed it but stays under its old parent.
-        if (setToParent == false) obj.transform.parent = p;
+        if (setToParent == false) obj.transform.parent = oldParent;
     }
 
     public static void tabSelect(GameObject[] selectionList, int num)
