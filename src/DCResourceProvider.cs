@@ -208,7 +208,7 @@ public class DCResourceProvider : MonoBehaviour
     {
         if (obj != null)
         {
-            GameObject ret = (GameObject)GameObject.Instantiate(obj);
+            GameObject ret = GameObject.Instantiate(obj);
             if (parentObject != null)
                 DCUtility.setToChild(ret, parentObject, true);
 
@@ -230,7 +230,7 @@ public class DCResourceProvider : MonoBehaviour
     {
         if (obj != null)
         {
-            GameObject ret = GameObject.Instantiate(obj, pos, rot) as GameObject;
+            GameObject ret = GameObject.Instantiate(obj, pos, rot);
             // Passes pos and rot again with unit scale when reparenting.
             if (parentObject != null)
                 DCUtility.setToChild(ret, parentObject, pos, rot, Vector3.one, true);

@@ -772,7 +772,7 @@ public static class DCUtility
 
     public static GameObject effectPop(GameObject prefabObj, Transform parentObj, Vector3 pos = default(Vector3), Vector3 rot = default(Vector3))
     {
-        GameObject particle = (GameObject)GameObject.Instantiate(prefabObj);
+        GameObject particle = GameObject.Instantiate(prefabObj);
         if (parentObj != null)
             particle.transform.parent = parentObj;
         particle.transform.localPosition = pos;
@@ -1083,7 +1083,7 @@ public static class DCUtility
     public static Vector3 getHitPoint(Vector3 dealer, Vector3 suffer, float attackRadius)
     {
         // Moves from dealer toward suffer, but never past suffer and never more than attackRadius.
-        return dealer + (suffer - dealer).normalized * ((attackRadius < Vector3.Distance(dealer, suffer)) ? ((float)attackRadius) : (Vector3.Distance(dealer, suffer)));
+        return dealer + (suffer - dealer).normalized * ((attackRadius < Vector3.Distance(dealer, suffer)) ? (attackRadius) : (Vector3.Distance(dealer, suffer)));
     }
 
     public static int getIndexOfArray<T>(T[] array, T arg)
