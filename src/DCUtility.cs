@@ -18,9 +18,9 @@ public static class DCUtility
     // send a email
     public static void SendEmail()
     {
-        string email = "-";
-        string subject = MyEscapeURL("-");
-        string body = MyEscapeURL("contents : ");
+        string email = DCConst.email;
+        string subject = MyEscapeURL(DCConst.emailSubject);
+        string body = MyEscapeURL(DCConst.emailBody);
         Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
     }
 
@@ -407,7 +407,7 @@ public static class DCUtility
     /// </summary>
     public static void soundPopVolume(string name, float volume, Vector3 pos = default(Vector3), bool isLoop = false)
     {
-        if (Time.time - sceneStartTime < 0.5f)
+        if (Time.time - sceneStartTime < DCConst.soundDisableTime)
             return;
 
         // When the effect volume setting is zero, nothing is created at all.
@@ -455,7 +455,7 @@ public static class DCUtility
     /// </summary>
     public static void soundPopPoolSpawn(string name, Vector3 pos, float pitch, bool isLoop = false)
     {
-        if (Time.time - sceneStartTime < 0.5f)
+        if (Time.time - sceneStartTime < DCConst.soundDisableTime)
             return;
 
         if (SettingData.Instance == null) return;
@@ -514,7 +514,7 @@ public static class DCUtility
     /// </summary>
     public static void soundPopPoolSpawn(string name, Vector3 pos, float pitch, float volume, bool isLoop = false)
     {
-        if (Time.time - sceneStartTime < 0.5f)
+        if (Time.time - sceneStartTime < DCConst.soundDisableTime)
             return;
 
         if (SettingData.Instance == null) return;
@@ -582,7 +582,7 @@ public static class DCUtility
     /// </summary>
     public static GameObject SoundPopPoolSpawn(string name, Vector3 pos, float pitch, bool isLoop = false)
     {
-        if (Time.time - sceneStartTime < 0.5f)
+        if (Time.time - sceneStartTime < DCConst.soundDisableTime)
             return null;
 
         if (SettingData.Instance == null) return null;
@@ -665,7 +665,7 @@ public static class DCUtility
     /// </summary>
     public static void soundPop(string name, Vector3 pos, float pitch, bool isLoop = false)
     {
-        if (Time.time - sceneStartTime < 0.5f)
+        if (Time.time - sceneStartTime < DCConst.soundDisableTime)
             return;
 
         if (SettingData.Instance.effectVolume == 0.0f)
