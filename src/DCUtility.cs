@@ -801,12 +801,12 @@ public static class DCUtility
             bRandomList.Add(match.Value);
         }
         source = tbRex.Replace(source, "-");
-        string[] stats = source.Split(new char[] { '[', ',', ']', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] entries = source.Split(new char[] { '[', ',', ']', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
         // A block with no entries yields an empty string.
-        if (stats.Length == 0) return string.Empty;
+        if (entries.Length == 0) return string.Empty;
 
-        string selectedString = stats[Random.Range(0, stats.Length)];
+        string selectedString = entries[Random.Range(0, entries.Length)];
 
         if (selectedString != "-") return selectedString;
         else
@@ -1110,7 +1110,7 @@ public static class DCUtility
         return list[i];
     }
 
-    public static string pairToText(DCStringIntPair[] statList, string colorName = null, string splitLatter = " ")
+    public static string pairToText(DCStringIntPair[] statList, string colorName = null, string splitLetter = " ")
     {
         if (statList == null) return string.Empty;
         string res = string.Empty;
@@ -1119,7 +1119,7 @@ public static class DCUtility
         {
             if (colorName != null) res += string.Format("{0} <color={1}>{2}</color>", p.key, colorName, p.val.ToString());
             else res += string.Format("{0} {1}", p.key, p.val.ToString());
-            if (i < statList.Length - 1 && splitLatter != null) res += splitLatter;
+            if (i < statList.Length - 1 && splitLetter != null) res += splitLetter;
             i++;
         }
         return res;
