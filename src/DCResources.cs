@@ -20,8 +20,7 @@ public static class DCResources
         if (!cache.ContainsKey(path))
         {
             // A failed load caches null too, so the path is not retried until unloaded.
-            Object oj = Resources.Load<T>(path);
-            cache[path] = oj;
+            cache[path] = Resources.Load<T>(path);
 
             // A path is tagged only on its first cached load; later loads with another tag do not
             // add it.
