@@ -45,10 +45,10 @@ public class DCMatChangeAnimation : MonoBehaviour
     {
         if (!isStart) return;
 
-        float val = Time.time - startTime;
+        float elapsed = Time.time - startTime;
 
         // After duration, the defaults are restored and the animation stops.
-        if (val > duration)
+        if (elapsed > duration)
         {            
             DefaultMat();
             isStart = false;
@@ -57,7 +57,7 @@ public class DCMatChangeAnimation : MonoBehaviour
         
         // The curve acts as a switch: 1 or more shows changeMat, anything below shows the
         // defaults, so a curve can make it blink.
-        if(animatCurve.Evaluate(val) >= 1.0f)
+        if(animatCurve.Evaluate(elapsed) >= 1.0f)
         {
             for (int i = 0; i < renderObject.Length; i++)
             {
