@@ -13,9 +13,9 @@ public class DCSoundPopDelay : MonoBehaviour {
 
 	void OnEnable()
 	{
-		// Both sides come from GetMSTime, so delayTime is in that function's unit.
-		if( DCUtility.GetMSTime() - popTime < delayTime ) return;
-		popTime = DCUtility.GetMSTime();
+		// Both sides come from GetGameTime, so delayTime is in that function's unit.
+		if( DCUtility.GetGameTime() - popTime < delayTime ) return;
+		popTime = DCUtility.GetGameTime();
 		DCUtility.soundPopAtOrigin( soundName, false );
 	}
 }

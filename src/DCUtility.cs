@@ -1290,7 +1290,7 @@ public static class DCUtility
         return time.Seconds;
     }
 
-    public static float GetMSTime()
+    public static float GetGameTime()
     {
         return Time.time;
     }
