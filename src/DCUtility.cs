@@ -18,9 +18,9 @@ public static class DCUtility
     // send a email
     public static void SendEmail()
     {
-        string email = "-";
-        string subject = MyEscapeURL("-");
-        string body = MyEscapeURL("contents : ");
+        string email = DCConst.email;
+        string subject = MyEscapeURL(DCConst.emailSubject);
+        string body = MyEscapeURL(DCConst.emailBody);
         Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
     }
 
@@ -32,8 +32,7 @@ public static class DCUtility
 
     public static int GetBaseDamage(int stage)
     {
-        int dmg;
-        dmg = 20 + stage * 2;
+        int dmg = 20 + stage * 2;
         if (stage < 5)
         {
             dmg -= 5;
@@ -324,19 +323,16 @@ public static class DCUtility
     /// DCHandler.Handler signature, or CreateDelegate throws. Null is returned when no method has
     /// that name.
     /// </summary>
-    public static DCHandler.Handler getDelegateVoid(MonoBehaviour obj, string mName)
+    public static DCHandler.Handler getDelegateVoid(MonoBehaviour obj, string methodName)
     {
-        DCHandler.Handler res;
-        MethodInfo m = obj.GetType().GetMethod(mName);
-        if (m == null) return null;
-        res = (DCHandler.Handler)Delegate.CreateDelegate(typeof(DCHandler.Handler), obj, m);
-        return res;
+        MethodInfo method = obj.GetType().GetMethod(methodName);
+        if (method == null) return null;
+        return (DCHandler.Handler)Delegate.CreateDelegate(typeof(DCHandler.Handler), obj, method);
     }
 
     public static void setActiveChild(GameObject obj, bool active)
     {
-        Transform t = obj.transform;
-        foreach (Transform child in t)
+        foreach (Transform child in obj.transform)
         {
             child.gameObject.SetActive(active);
         }
@@ -411,7 +407,7 @@ public static class DCUtility
     /// </summary>
     public static void soundPopVolume(string name, float volume, Vector3 pos = default(Vector3), bool isLoop = false)
     {
-        if (Time.time - sceneStartTime < 0.5f)
+        if (Time.time - sceneStartTime < DCConst.soundDisableTime)
             return;
 
         // When the effect volume setting is zero, nothing is created at all.
@@ -459,7 +455,7 @@ public static class DCUtility
     /// </summary>
     public static void soundPopPoolSpawn(string name, Vector3 pos, float pitch, bool isLoop = false)
     {
-        if (Time.time - sceneStartTime < 0.5f)
+        if (Time.time - sceneStartTime < DCConst.soundDisableTime)
             return;
 
         if (SettingData.Instance == null) return;
@@ -518,7 +514,7 @@ public static class DCUtility
     /// </summary>
     public static void soundPopPoolSpawn(string name, Vector3 pos, float pitch, float volume, bool isLoop = false)
     {
-        if (Time.time - sceneStartTime < 0.5f)
+        if (Time.time - sceneStartTime < DCConst.soundDisableTime)
             return;
 
         if (SettingData.Instance == null) return;
@@ -586,7 +582,7 @@ public static class DCUtility
     /// </summary>
     public static GameObject SoundPopPoolSpawn(string name, Vector3 pos, float pitch, bool isLoop = false)
     {
-        if (Time.time - sceneStartTime < 0.5f)
+        if (Time.time - sceneStartTime < DCConst.soundDisableTime)
             return null;
 
         if (SettingData.Instance == null) return null;
@@ -669,7 +665,7 @@ public static class DCUtility
     /// </summary>
     public static void soundPop(string name, Vector3 pos, float pitch, bool isLoop = false)
     {
-        if (Time.time - sceneStartTime < 0.5f)
+        if (Time.time - sceneStartTime < DCConst.soundDisableTime)
             return;
 
         if (SettingData.Instance.effectVolume == 0.0f)
@@ -776,7 +772,7 @@ public static class DCUtility
 
     public static GameObject effectPop(GameObject prefabObj, Transform parentObj, Vector3 pos = default(Vector3), Vector3 rot = default(Vector3))
     {
-        GameObject particle = (GameObject)GameObject.Instantiate(prefabObj);
+        GameObject particle = GameObject.Instantiate(prefabObj);
         if (parentObj != null)
             particle.transform.parent = parentObj;
         particle.transform.localPosition = pos;
@@ -805,12 +801,12 @@ public static class DCUtility
             bRandomList.Add(match.Value);
         }
         source = tbRex.Replace(source, "-");
-        string[] stats = source.Split(new char[] { '[', ',', ']', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] entries = source.Split(new char[] { '[', ',', ']', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
         // A block with no entries yields an empty string.
-        if (stats.Length == 0) return string.Empty;
+        if (entries.Length == 0) return string.Empty;
 
-        string selectedString = stats[Random.Range(0, stats.Length)];
+        string selectedString = entries[Random.Range(0, entries.Length)];
 
         if (selectedString != "-") return selectedString;
         else
@@ -1043,21 +1039,21 @@ public static class DCUtility
     /// </summary>
     public static void setToChild(GameObject obj, GameObject parent, Vector3 pos, Quaternion rot, Vector3 scale, bool setToParent = true)
     {
-        Vector2 pv = Vector2.zero;
-        Vector2 sv = Vector2.zero;
+        Vector2 anchoredPos = Vector2.zero;
+        Vector2 sizeDelta = Vector2.zero;
         if (obj.GetComponent<RectTransform>() != null)
         {
-            pv = (obj.transform as RectTransform).anchoredPosition;
-            sv = (obj.transform as RectTransform).sizeDelta;
+            anchoredPos = (obj.transform as RectTransform).anchoredPosition;
+            sizeDelta = (obj.transform as RectTransform).sizeDelta;
         }
-        Transform p = obj.transform.parent;
+        Transform oldParent = obj.transform.parent;
         if (parent.GetComponent<RectTransform>() != null)
         {
             obj.transform.SetParent(parent.transform);
             try
             {
-                (obj.transform as RectTransform).anchoredPosition = pv;
-                (obj.transform as RectTransform).sizeDelta = sv;
+                (obj.transform as RectTransform).anchoredPosition = anchoredPos;
+                (obj.transform as RectTransform).sizeDelta = sizeDelta;
             }
             catch { }
         }
@@ -1071,7 +1067,7 @@ public static class DCUtility
         obj.transform.localPosition = pos;
         // Assigning parent keeps the world transform. So with setToParent false, the object stays
         // where the new parent would have placed it but stays under its old parent.
-        if (setToParent == false) obj.transform.parent = p;
+        if (setToParent == false) obj.transform.parent = oldParent;
     }
 
     public static void tabSelect(GameObject[] selectionList, int num)
@@ -1087,7 +1083,7 @@ public static class DCUtility
     public static Vector3 getHitPoint(Vector3 dealer, Vector3 suffer, float attackRadius)
     {
         // Moves from dealer toward suffer, but never past suffer and never more than attackRadius.
-        return dealer + (suffer - dealer).normalized * ((attackRadius < Vector3.Distance(dealer, suffer)) ? ((float)attackRadius) : (Vector3.Distance(dealer, suffer)));
+        return dealer + (suffer - dealer).normalized * ((attackRadius < Vector3.Distance(dealer, suffer)) ? (attackRadius) : (Vector3.Distance(dealer, suffer)));
     }
 
     public static int getIndexOfArray<T>(T[] array, T arg)
@@ -1114,7 +1110,7 @@ public static class DCUtility
         return list[i];
     }
 
-    public static string pairToText(DCStringIntPair[] statList, string colorName = null, string splitLatter = " ")
+    public static string pairToText(DCStringIntPair[] statList, string colorName = null, string splitLetter = " ")
     {
         if (statList == null) return string.Empty;
         string res = string.Empty;
@@ -1123,7 +1119,7 @@ public static class DCUtility
         {
             if (colorName != null) res += string.Format("{0} <color={1}>{2}</color>", p.key, colorName, p.val.ToString());
             else res += string.Format("{0} {1}", p.key, p.val.ToString());
-            if (i < statList.Length - 1 && splitLatter != null) res += splitLatter;
+            if (i < statList.Length - 1 && splitLetter != null) res += splitLetter;
             i++;
         }
         return res;
@@ -1294,7 +1290,7 @@ public static class DCUtility
         return time.Seconds;
     }
 
-    public static float GetMSTime()
+    public static float GetGameTime()
     {
         return Time.time;
     }
@@ -1306,8 +1302,7 @@ public static class DCUtility
     public static int[] GetRankBlock(int[] score)
     {
         List<int> tempSortList = new List<int>();
-        int i;
-        for (i = 0; i < score.Length; i++)
+        for (int i = 0; i < score.Length; i++)
         {
             // Each distinct score once, wherever its repeats stand.
             if (!tempSortList.Contains(score[i])) tempSortList.Add(score[i]);
