@@ -15,9 +15,9 @@ public class AdmobHandler : MonoBehaviour
     bool rewardSuccess = false;
 
     public bool isInterstitialOpen = false;
-    private bool loadedInter = false;
-    private bool loadedInterGift = false;
-    private bool loadedRewad = false;
+    private bool loadingInter = false;
+    private bool loadingInterGift = false;
+    private bool loadingReward = false;
 
     private System.Action<bool> rewardAction;
 
@@ -174,7 +174,7 @@ public class AdmobHandler : MonoBehaviour
     {
 		if (interstitial != null && interstitial.IsLoaded())
 			return;
-		if (loadedInter == true)
+		if (loadingInter == true)
 			return;
 
 
@@ -193,7 +193,7 @@ public class AdmobHandler : MonoBehaviour
         interstitial.OnAdClosed += HandleInterstitialClosed;
         interstitial.OnAdLeavingApplication += HandleInterstitialLeftApplication;
         interstitial.LoadAd(CreateAdRequest());
-        loadedInter = true;
+        loadingInter = true;
 	}
 
     // Requests InterstitialAD for Gift ...
@@ -201,7 +201,7 @@ public class AdmobHandler : MonoBehaviour
     {
 		if (interstitialGift != null && interstitialGift.IsLoaded())
 			return;
-		if (loadedInterGift == true)
+		if (loadingInterGift == true)
 			return;
 
         #if UNITY_IOS
@@ -217,7 +217,7 @@ public class AdmobHandler : MonoBehaviour
         interstitialGift.OnAdClosed += HandleInterstitialClosed;
         interstitialGift.OnAdLeavingApplication += HandleInterstitialLeftApplication;
         interstitialGift.LoadAd(CreateAdRequest());
-        loadedInterGift = true;
+        loadingInterGift = true;
     }
 
     public bool IsReady()
@@ -230,7 +230,7 @@ public class AdmobHandler : MonoBehaviour
     {
         if (rewardVideo != null && rewardVideo.IsLoaded())
             return;
-        if (loadedRewad == true)
+        if (loadingReward == true)
             return;
 
 
@@ -246,7 +246,7 @@ public class AdmobHandler : MonoBehaviour
 		AdRequest request = adRequest.Build();
 		rewardVideo.LoadAd(request,
 			adUnitId);
-        loadedRewad = true;
+        loadingReward = true;
     }
 
     // Callback
@@ -306,26 +306,26 @@ public class AdmobHandler : MonoBehaviour
     public void HandleInterstitialLoaded(object sender, System.EventArgs args)
     {
         print("HandleInterstitialLoaded event received");
-        loadedInter = false;
+        loadingInter = false;
     }
 
     public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         print("HandleInterstitialFailedToLoad event received with message: " + args.Message);
-        loadedInter = false;
+        loadingInter = false;
     }
 
     // when interstialAD loaded
     public void HandleInterstitialGiftLoaded(object sender, System.EventArgs args)
     {
         print("HandleInterstitialLoaded event received");
-        loadedInterGift = false;
+        loadingInterGift = false;
     }
 
     public void HandleInterstitialGiftFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         print("HandleInterstitialFailedToLoad event received with message: " + args.Message);
-        loadedInterGift = false;
+        loadingInterGift = false;
     }
 
     public void HandleInterstitialOpened(object sender, System.EventArgs args)
@@ -349,13 +349,13 @@ public class AdmobHandler : MonoBehaviour
     public void HandleRewardBasedVideoLoaded(object sender, System.EventArgs args)
     {
         print("HandleRewardBasedVideoLoaded event received");
-        loadedRewad = false;
+        loadingReward = false;
     }
 
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         print("HandleRewardBasedVideoFailedToLoad event received with message: " + args.Message);
-        loadedRewad = false;
+        loadingReward = false;
     }
 
     public void HandleRewardBasedVideoOpened(object sender, System.EventArgs args)
