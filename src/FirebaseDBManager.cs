@@ -33,8 +33,8 @@ public class FirebaseDBManager : MonoBehaviour
     private float shootingTime;
     private int scoreCount;
 
-    IEnumerator coroutingData;
-    IEnumerator coroutingPing;
+    IEnumerator coroutineData;
+    IEnumerator coroutinePing;
     private void Awake()
     {
         if (Instance == null)
@@ -260,14 +260,14 @@ public class FirebaseDBManager : MonoBehaviour
     /// <summary>
     /// Timeout guard shared by the database calls: if the request has not answered within delayTime
     /// seconds, the caller gets false. Only one request can be guarded at a time because
-    /// coroutingData is one field; a newer request overwrites it.
+    /// coroutineData is one field; a newer request overwrites it.
     /// </summary>
     private IEnumerator DelayBooleanData(Action<bool> callback)
     {
         yield return new WaitForSeconds(delayTime);
         if (callback != null) callback(false);
 
-        coroutingData = null;
+        coroutineData = null;
     }
 
     private IEnumerator DelayStringData(Action<string> callback)
@@ -275,7 +275,7 @@ public class FirebaseDBManager : MonoBehaviour
         yield return new WaitForSeconds(delayTime);
         if (callback != null) callback(string.Empty);
 
-        coroutingData = null;
+        coroutineData = null;
     }
 
     public void SaveUserData(Action<bool> callback = null)
@@ -288,8 +288,8 @@ public class FirebaseDBManager : MonoBehaviour
 
         var gd = DataClass.Instance.gameData;
         var ud = DataClass.Instance.userData;
-        coroutingData = DelayBooleanData(callback);
-        StartCoroutine(coroutingData);
+        coroutineData = DelayBooleanData(callback);
+        StartCoroutine(coroutineData);
 
         //장비목록 스트링으로 만드는 거
         string equipStr = ud.equippedItemList != null ? GetEquipListToString(ud.equippedItemList) : GetEquipListToString(gd.playerData.equippedItemList);
@@ -304,9 +304,9 @@ public class FirebaseDBManager : MonoBehaviour
         {
             // The callback runs only if the timeout has not fired yet, so each caller gets one
             // answer: either the result here or false from the timeout.
-            if (coroutingData != null)
+            if (coroutineData != null)
             {
-                StopCoroutine(coroutingData);
+                StopCoroutine(coroutineData);
                 bool bValue = false;
                 if (updateTask.IsCompleted && !updateTask.IsFaulted) bValue = true;
 
@@ -323,8 +323,8 @@ public class FirebaseDBManager : MonoBehaviour
             return;
         }
 
-        coroutingData = DelayStringData(callback);
-        StartCoroutine(coroutingData);
+        coroutineData = DelayStringData(callback);
+        StartCoroutine(coroutineData);
 
         string roomPath = "/room/air/";
         if (DataClass.Instance.gameData.selectedGameMode == DCGameMode.ShotGun)
@@ -333,10 +333,10 @@ public class FirebaseDBManager : MonoBehaviour
         var roomReference = FirebaseDatabase.DefaultInstance.RootReference.Child(roomPath);
         roomReference.GetValueAsync().ContinueWithOnMainThread(task =>
         {
-            if (coroutingData != null)
+            if (coroutineData != null)
             {
                 string newRoomID = string.Empty;
-                StopCoroutine(coroutingData);
+                StopCoroutine(coroutineData);
                 if (task.IsCompleted && !task.IsFaulted)
                 {
                     DataSnapshot dataSnapshot = task.Result;
@@ -382,8 +382,8 @@ public class FirebaseDBManager : MonoBehaviour
             return;
         }
 
-        coroutingData = DelayBooleanData(callback);
-        StartCoroutine(coroutingData);
+        coroutineData = DelayBooleanData(callback);
+        StartCoroutine(coroutineData);
         // The old room listener is removed before roomName changes, because removal uses roomName
         // to find the reference it was added on.
         RoomListenerRemove();
@@ -402,9 +402,9 @@ public class FirebaseDBManager : MonoBehaviour
 
         FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
-            if (coroutingData != null)
+            if (coroutineData != null)
             {
-                StopCoroutine(coroutingData);
+                StopCoroutine(coroutineData);
                 bool bValue = false;
                 if (updateTask.IsCompleted && !updateTask.IsFaulted) bValue = true;
 
@@ -432,8 +432,8 @@ public class FirebaseDBManager : MonoBehaviour
             return;
         }
 
-        coroutingData = DelayBooleanData(callback);
-        StartCoroutine(coroutingData);
+        coroutineData = DelayBooleanData(callback);
+        StartCoroutine(coroutineData);
         if (DataClass.Instance.gameData.selectedGameMode != DCGameMode.ShotGun)
             roomName = "/room/air/" + room;
         else
@@ -451,9 +451,9 @@ public class FirebaseDBManager : MonoBehaviour
 
         FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
-            if (coroutingData != null)
+            if (coroutineData != null)
             {
-                StopCoroutine(coroutingData);
+                StopCoroutine(coroutineData);
                 bool bValue = false;
                 if (updateTask.IsCompleted && !updateTask.IsFaulted) bValue = true;
 
@@ -498,8 +498,8 @@ public class FirebaseDBManager : MonoBehaviour
             return;
         }
 
-        coroutingData = DelayBooleanData(callback);
-        StartCoroutine(coroutingData);
+        coroutineData = DelayBooleanData(callback);
+        StartCoroutine(coroutineData);
 
         // roomName already begins with a slash, so the battle node sits at /battle plus the room
         // path.
@@ -512,9 +512,9 @@ public class FirebaseDBManager : MonoBehaviour
 
         FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
-            if (coroutingData != null)
+            if (coroutineData != null)
             {
-                StopCoroutine(coroutingData);
+                StopCoroutine(coroutineData);
                 bool bValue = false;
                 if (updateTask.IsCompleted && !updateTask.IsFaulted)
                 {
@@ -536,8 +536,8 @@ public class FirebaseDBManager : MonoBehaviour
             return;
         }
 
-        coroutingData = DelayBooleanData(callback);
-        StartCoroutine(coroutingData);
+        coroutineData = DelayBooleanData(callback);
+        StartCoroutine(coroutineData);
 
         // A ready count of 1 is written to this team's node; the rival's listener treats any value
         // of 1 or more as ready.
@@ -556,9 +556,9 @@ public class FirebaseDBManager : MonoBehaviour
 
         FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
-            if (coroutingData != null)
+            if (coroutineData != null)
             {
-                StopCoroutine(coroutingData);
+                StopCoroutine(coroutineData);
                 bool bValue = false;
                 if (updateTask.IsCompleted && !updateTask.IsFaulted) bValue = true;
 
@@ -569,14 +569,14 @@ public class FirebaseDBManager : MonoBehaviour
 
     /// <summary>
     /// Ping has its own timeout field so a ping running every 1.5 seconds does not replace the
-    /// guard of a score or room request in coroutingData.
+    /// guard of a score or room request in coroutineData.
     /// </summary>
     private IEnumerator DelayIntPing(Action<int> callback)
     {
         yield return new WaitForSeconds(delayPingTime);
         if (callback != null) callback(1);
 
-        coroutingPing = null;
+        coroutinePing = null;
     }
 
     public void BattlePing(Action<int> callback)
@@ -587,8 +587,8 @@ public class FirebaseDBManager : MonoBehaviour
             return;
         }
 
-        coroutingPing = DelayIntPing(callback);
-        StartCoroutine(coroutingPing);
+        coroutinePing = DelayIntPing(callback);
+        StartCoroutine(coroutinePing);
 
         string readyPath = "/battle/" + roomName + "/" + teamType + "/isReady";
 
@@ -600,9 +600,9 @@ public class FirebaseDBManager : MonoBehaviour
 
         FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
-            if (coroutingPing != null)
+            if (coroutinePing != null)
             {
-                StopCoroutine(coroutingPing);
+                StopCoroutine(coroutinePing);
 
                 if (updateTask.IsCompleted && !updateTask.IsFaulted)
                 {
@@ -626,8 +626,8 @@ public class FirebaseDBManager : MonoBehaviour
         }
 
 
-        coroutingData = DelayBooleanData(callback);
-        StartCoroutine(coroutingData);
+        coroutineData = DelayBooleanData(callback);
+        StartCoroutine(coroutineData);
 
         string scorePath = "/battle/" + roomName + "/" + teamType;
         // The full list of this player's scores is sent each time as one comma string, for example
@@ -640,9 +640,9 @@ public class FirebaseDBManager : MonoBehaviour
 
         FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
-            if (coroutingData != null)
+            if (coroutineData != null)
             {
-                StopCoroutine(coroutingData);
+                StopCoroutine(coroutineData);
                 bool bValue = false;
                 if (updateTask.IsCompleted && !updateTask.IsFaulted) bValue = true;
 
@@ -772,15 +772,15 @@ public class FirebaseDBManager : MonoBehaviour
             return;
         }
 
-        coroutingData = DelayBooleanData(callback);
-        StartCoroutine(coroutingData);
+        coroutineData = DelayBooleanData(callback);
+        StartCoroutine(coroutineData);
 
         var userReference = FirebaseDatabase.DefaultInstance.RootReference.Child("user").Child(userID);
         userReference.GetValueAsync().ContinueWithOnMainThread(task =>
         {
-            if (coroutingData != null)
+            if (coroutineData != null)
             {
-                StopCoroutine(coroutingData);
+                StopCoroutine(coroutineData);
                 // A removed profile reads as null and is answered as a failure.
                 if (task.IsCompleted && !task.IsFaulted && task.Result.Value != null)
                 {
@@ -818,8 +818,8 @@ public class FirebaseDBManager : MonoBehaviour
             return;
         }
 
-        coroutingData = DelayBooleanData(callback);
-        StartCoroutine(coroutingData);
+        coroutineData = DelayBooleanData(callback);
+        StartCoroutine(coroutineData);
 
         RoomListenerRemove();
 
@@ -829,9 +829,9 @@ public class FirebaseDBManager : MonoBehaviour
 
         FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
-            if (coroutingData != null)
+            if (coroutineData != null)
             {
-                StopCoroutine(coroutingData);
+                StopCoroutine(coroutineData);
                 bool bValue = false;
                 if (updateTask.IsCompleted && !updateTask.IsFaulted) bValue = true;
 
@@ -855,8 +855,8 @@ public class FirebaseDBManager : MonoBehaviour
             return;
         }
 
-        coroutingData = DelayBooleanData(callback);
-        StartCoroutine(coroutingData);
+        coroutineData = DelayBooleanData(callback);
+        StartCoroutine(coroutineData);
 
         RoomListenerRemove();
 
@@ -865,9 +865,9 @@ public class FirebaseDBManager : MonoBehaviour
 
         FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
-            if (coroutingData != null)
+            if (coroutineData != null)
             {
-                StopCoroutine(coroutingData);
+                StopCoroutine(coroutineData);
                 bool bValue = false;
                 if (updateTask.IsCompleted && !updateTask.IsFaulted) bValue = true;
 
@@ -892,8 +892,8 @@ public class FirebaseDBManager : MonoBehaviour
             return;
         }
 
-        coroutingData = DelayBooleanData(callback);
-        StartCoroutine(coroutingData);
+        coroutineData = DelayBooleanData(callback);
+        StartCoroutine(coroutineData);
 
         RoomListenerRemove();
 
@@ -902,9 +902,9 @@ public class FirebaseDBManager : MonoBehaviour
 
         FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
-            if (coroutingData != null)
+            if (coroutineData != null)
             {
-                StopCoroutine(coroutingData);
+                StopCoroutine(coroutineData);
                 bool bValue = false;
                 if (updateTask.IsCompleted && !updateTask.IsFaulted) bValue = true;
 
