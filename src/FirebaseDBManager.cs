@@ -342,20 +342,20 @@ public class FirebaseDBManager : MonoBehaviour
                     DataSnapshot dataSnapshot = task.Result;
                     if (dataSnapshot.Value != null)
                     {
-                        Dictionary<string, System.Object> dic = dataSnapshot.Value as Dictionary<string, System.Object>;
+                        Dictionary<string, System.Object> rooms = dataSnapshot.Value as Dictionary<string, System.Object>;
                         // The first room that is not full is taken; its owner's AID becomes the
                         // rival. An empty result means no open room, and the caller then creates
                         // one.
-                        foreach (KeyValuePair<string, System.Object> kv in dic)
+                        foreach (KeyValuePair<string, System.Object> kv in rooms)
                         {
-                            string roomName = kv.Key;
+                            string roomKey = kv.Key;
                             Dictionary<string, System.Object> value = kv.Value as Dictionary<string, System.Object>;
                             bool isFull = (bool)value["isFull"];
                             if (!isFull)
                             {
                                 // 룸 찾음
                                 vsPlayerID = (string)value["AID"];
-                                newRoomID = roomName;
+                                newRoomID = roomKey;
                                 break;
                             }
                         }
@@ -633,10 +633,10 @@ public class FirebaseDBManager : MonoBehaviour
         // The full list of this player's scores is sent each time as one comma string, for example
         // 9.5,10.1,8.7; the rival uses its length to find which shots are new.
         scoreList.Add(score);
-        VSInfo vSInfo = new VSInfo(GetScoreListToString(scoreList), pingNumber);
+        VSInfo vsInfo = new VSInfo(GetScoreListToString(scoreList), pingNumber);
 
         Dictionary<string, System.Object> childUpdates = new Dictionary<string, System.Object>();
-        childUpdates[scorePath] = vSInfo.ToDictionary();
+        childUpdates[scorePath] = vsInfo.ToDictionary();
 
         FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(childUpdates).ContinueWithOnMainThread(updateTask =>
         {
@@ -688,9 +688,9 @@ public class FirebaseDBManager : MonoBehaviour
             // stays put, so those entries are applied by the first change after readiness.
             if (!DataClass.Instance.gameData.isVSReady) return;
 
-            float phaseScore = 0;
-            string splitScore = args.Snapshot.Value.ToString();
-            string[] values = splitScore.Split(',');
+            float rivalScore = 0;
+            string scoreText = args.Snapshot.Value.ToString();
+            string[] values = scoreText.Split(',');
             // scoreCount is how many rival shots were already applied; if the rival's list is no
             // longer than that, the change carries nothing new and no sound or score is played.
             if (scoreCount >= values.Length) return;
@@ -714,15 +714,15 @@ public class FirebaseDBManager : MonoBehaviour
             //이 안에 정보만 참조해나가면 순차적 데이터 동기화 가능
             if (scoreCount + 1 == values.Length)
             {
-                if (TryParseScore(values[scoreCount], out phaseScore))
-                    DataClass.Instance.gameData.SetRivalScore(phaseScore, 1);
+                if (TryParseScore(values[scoreCount], out rivalScore))
+                    DataClass.Instance.gameData.SetRivalScore(rivalScore, 1);
             }
             else
             {
                 for (int i = scoreCount; i < values.Length; i++)
                 {
-                    if (TryParseScore(values[i], out phaseScore))
-                        DataClass.Instance.gameData.SetRivalScore(phaseScore, 1);
+                    if (TryParseScore(values[i], out rivalScore))
+                        DataClass.Instance.gameData.SetRivalScore(rivalScore, 1);
                 }
             }
             // Remembering the list length makes the next change start after the last applied
@@ -733,11 +733,11 @@ public class FirebaseDBManager : MonoBehaviour
 
         if (args.Snapshot.Key.Equals("isReady"))
         {
-            int phasePingNumber;
+            int rivalPingNumber;
             // Any ready count of 1 or more counts as a heartbeat; the rival writes 1 in
             // BattleReady and a larger number on each ping, so each write changes the value and
             // raises ChildChanged here.
-            if (args.Snapshot.Value != null && int.TryParse(args.Snapshot.Value.ToString(), out phasePingNumber) && phasePingNumber >= 1)
+            if (args.Snapshot.Value != null && int.TryParse(args.Snapshot.Value.ToString(), out rivalPingNumber) && rivalPingNumber >= 1)
             {
                 DataClass.Instance.gameData.isVSReady = true;
                 pingReceiveTime = 0;
