@@ -304,7 +304,7 @@ public class GameServiceManager : MonoBehaviour
         IScore[] socialPlatformScores;
         if (this.leaderboardCache[leaderboardId].Scores != null)
         {
-            socialPlatformScores = (IScore[])this.leaderboardCache[leaderboardId].Scores;
+            socialPlatformScores = this.leaderboardCache[leaderboardId].Scores;
         }
         else
         {
@@ -338,7 +338,7 @@ public class GameServiceManager : MonoBehaviour
         {
             // AddScore changes the cached board, so Scores is read again to include the player.
             this.leaderboardCache[leaderboardId].AddScore(this.leaderboardCache[leaderboardId].PlayerScore as PlayGamesScore);
-            socialPlatformScores = (IScore[])this.leaderboardCache[leaderboardId].Scores;
+            socialPlatformScores = this.leaderboardCache[leaderboardId].Scores;
 
             if (this.leaderboardCache[leaderboardId].PlayerScore.rank < minRank && this.leaderboardCache[leaderboardId].PlayerScore.rank > 0)
             {
@@ -411,7 +411,7 @@ public class GameServiceManager : MonoBehaviour
         IScore[] socialPlatformScores;
         if (this.leaderboardCache[leaderboardId].Scores != null)
         {
-            socialPlatformScores = (IScore[])this.leaderboardCache[leaderboardId].Scores;
+            socialPlatformScores = this.leaderboardCache[leaderboardId].Scores;
         }
         else
         {
@@ -766,13 +766,13 @@ public class GameServiceManager : MonoBehaviour
         }
     }
 
-    private void SaveGame(GooglePlayGames.BasicApi.SavedGame.ISavedGameMetadata game, string savedData, double playTime = (double)0)
+    private void SaveGame(GooglePlayGames.BasicApi.SavedGame.ISavedGameMetadata game, string savedData, double playTime = 0)
     {
         TimeSpan totalPlaytime = TimeSpan.FromSeconds(playTime);
         this.SaveGame(game, System.Text.Encoding.UTF8.GetBytes(savedData), totalPlaytime);
     }
 
-    private void SaveGame(GooglePlayGames.BasicApi.SavedGame.ISavedGameMetadata game, byte[] savedData, double playTime = (double)0)
+    private void SaveGame(GooglePlayGames.BasicApi.SavedGame.ISavedGameMetadata game, byte[] savedData, double playTime = 0)
     {
         TimeSpan totalPlaytime = TimeSpan.FromSeconds(playTime);
         this.SaveGame(game, savedData, totalPlaytime);
