@@ -490,21 +490,21 @@ public class GameServiceManager : MonoBehaviour
     {
         // Profiles already cached are kept, not replaced, and the callback gets the whole cache
         // rather than only the requested users.
-        UnityEngine.Social.LoadUsers(users, (IUserProfile[] userProfils) => {
+        UnityEngine.Social.LoadUsers(users, (IUserProfile[] userProfiles) => {
 
             if (this.profileCache == null)
             {
                 this.profileCache = new Dictionary<string, IUserProfile>();
             }
 
-            for (int i = 0; i < userProfils.Length; i++)
+            for (int i = 0; i < userProfiles.Length; i++)
             {
-                if (this.profileCache.ContainsKey(userProfils[i].id))
+                if (this.profileCache.ContainsKey(userProfiles[i].id))
                 {
                     continue;
                 }
 
-                this.profileCache.Add(userProfils[i].id, userProfils[i]);
+                this.profileCache.Add(userProfiles[i].id, userProfiles[i]);
             }
 
             callback(this.profileCache);
@@ -513,17 +513,17 @@ public class GameServiceManager : MonoBehaviour
 
     IUserProfile FindUser(IUserProfile[] users, string id)
     {
-        IUserProfile tmp = null;
+        IUserProfile found = null;
         for (int i = 0; i < users.Length; i++)
         {
             if (users[i].id.Equals(id))
             {
-                tmp = users[i];
+                found = users[i];
                 break;
             }
         }
 
-        return tmp;
+        return found;
     }
 
     public IUserProfile GetPlayerInfoFromId(string userId)
@@ -590,15 +590,15 @@ public class GameServiceManager : MonoBehaviour
 
     public Sprite GetProfileIcon(string url, string spriteImgName)
     {
-        Sprite tmp = GetProfileIcon(url);
-        if(tmp == null)
+        Sprite icon = GetProfileIcon(url);
+        if(icon == null)
         {
             //해당 이미지도 없고 스프라잇 이미지도 없을 경우 서버에서 가져옴
             LoadProfileIcon(url);
             return SpriteProvider.Instance.GetSprite(spriteImgName);
         }
 
-        return tmp;
+        return icon;
     }
 
     public void LoadProfileIcon(string url)
@@ -686,7 +686,7 @@ public class GameServiceManager : MonoBehaviour
         GameObjectProvider.Instance.StartupObject("loading");
         // The loading overlay opened above must be closed on every failure path, since success
         // hands the flow to the saved-game callbacks.
-        this.SignIn((bool sucess) => { if (sucess){this.OpenCloudSaveData();}
+        this.SignIn((bool success) => { if (success){this.OpenCloudSaveData();}
             else{GameObjectProvider.Instance.QuitObject("loading");
                 ToasterMessage.Instance.SetSimpleMessage(Localization.Get("noConnect"), string.Empty);
             }
@@ -696,7 +696,7 @@ public class GameServiceManager : MonoBehaviour
     public void CloudLoad()
     {
         GameObjectProvider.Instance.StartupObject("loading");
-        this.SignIn((bool sucess) => { if (sucess){this.OpenCloudLoadData();}
+        this.SignIn((bool success) => { if (success){this.OpenCloudLoadData();}
             else
             {
                 GameObjectProvider.Instance.QuitObject("loading");
@@ -796,8 +796,7 @@ public class GameServiceManager : MonoBehaviour
     }
 
 
-    private
-    bool isSaving;
+    private bool isSaving;
     double totalPlayTime;
 
     public void OnSavedGameLoaded(GooglePlayGames.BasicApi.SavedGame.SavedGameRequestStatus status, byte[] data)
@@ -813,10 +812,10 @@ public class GameServiceManager : MonoBehaviour
                 // Deserialization and apply failures are caught below and shown as a load failure.
                 // The restored data is written to local storage before the main FSM is reset.
                 UserData restoreData = DCFileManager.ByteArrayToObject<UserData>(data);
-                DCFileData iFiledata = DCFileManager.getFileData("userData");
-                iFiledata.FileBody = restoreData;
+                DCFileData fileData = DCFileManager.getFileData("userData");
+                fileData.FileBody = restoreData;
 
-                DataClass.Instance.userData = iFiledata.FileBody as UserData;
+                DataClass.Instance.userData = fileData.FileBody as UserData;
                 DataClass.Instance.userData.DataInit();
                 DataClass.Instance.SaveUserData();
 
