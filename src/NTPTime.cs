@@ -19,12 +19,12 @@ public class NTPTime : MonoBehaviour
         isReady = false;
     }
 
-    public void GetWWWTime(Action<bool, DateTime> timeRecieve)
+    public void GetWWWTime(Action<bool, DateTime> timeReceive)
     {
-        StartCoroutine(GetWWWTimeExecute(timeRecieve));
+        StartCoroutine(GetWWWTimeExecute(timeReceive));
     }
 
-    public IEnumerator GetWWWTimeExecute(Action<bool, DateTime> timeRecieve)
+    public IEnumerator GetWWWTimeExecute(Action<bool, DateTime> timeReceive)
     {
         // Gives up after five seconds of frame time, reported as failure.
         float timeOut = 5f;
@@ -60,15 +60,15 @@ public class NTPTime : MonoBehaviour
             dateTime = epoch.AddMilliseconds(milliseconds).ToLocalTime();
             isReady = true;
 
-            if (timeRecieve != null)
-                timeRecieve(true, dateTime);
+            if (timeReceive != null)
+                timeReceive(true, dateTime);
         }
         else
         {
             // isReady is set even on failure; the callback then gets false with the device clock.
             isReady = true;
-            if (timeRecieve != null)
-                timeRecieve(false, DateTime.Now);
+            if (timeReceive != null)
+                timeReceive(false, DateTime.Now);
         }
     }
 }
