@@ -241,9 +241,9 @@ public class AdmobHandler : MonoBehaviour
 		#endif
 
         rewardVideo = RewardBasedVideoAd.Instance;
-		AdRequest.Builder adRequest = new AdRequest.Builder();
+		AdRequest.Builder requestBuilder = new AdRequest.Builder();
 
-		AdRequest request = adRequest.Build();
+		AdRequest request = requestBuilder.Build();
 		rewardVideo.LoadAd(request,
 			adUnitId);
         loadingReward = true;
