@@ -236,16 +236,15 @@ public class DataClass : MonoBehaviour
         }
         // A non-random vs win pays twice the entry cost at MatchRewardIndex, e.g. an entry of 50
         // coins pays 100 coins. CheckGameConfirmAndRestoreCost refunds the single entry cost.
-        int amout = AppData.Instance.matchRewardCost[gameData.MatchRewardIndex].amount * 2;
-        return new DCCost(AppData.Instance.matchRewardCost[gameData.MatchRewardIndex].type, amout);
+        int amount = AppData.Instance.matchRewardCost[gameData.MatchRewardIndex].amount * 2;
+        return new DCCost(AppData.Instance.matchRewardCost[gameData.MatchRewardIndex].type, amount);
     }
 
 	public int GetStageType()
 	{
-		int stageNum;
 		// Stages are grouped in tens. The last digit decides the type: 3 and 8 give 1, 9 gives 2
 		// (the final stage of the group), and everything else gives 0.
-		stageNum = userData.GetRecentStageNum() % 10;
+		int stageNum = userData.GetRecentStageNum() % 10;
 		if (stageNum == 3 || stageNum == 8)
 		{
 			return 1;
@@ -259,14 +258,13 @@ public class DataClass : MonoBehaviour
 
     DCGameMode GetRandomMode()
     {
-        int num;
         // Range(0, 100) gives 0–99. Splits 33/33/34 between the three modes.
-        num = UnityEngine.Random.Range(0, 100);
-        if (num < 33)
+        int roll = UnityEngine.Random.Range(0, 100);
+        if (roll < 33)
         {
             return DCGameMode.AirGun;
         }
-        else if (num < 66)
+        else if (roll < 66)
         {
             return DCGameMode.ShotGun;
         }
@@ -1011,18 +1009,18 @@ public class DataClass : MonoBehaviour
 
     public int FinalShotCondition()
     {
-        int num;
+        int blockSize;
         if (gameData.selectedGameMode == DCGameMode.ShotGun)
         {
-            num = 4;
+            blockSize = 4;
         }
         else
         {
-            num = 2;
+            blockSize = 2;
         }
         // Checked in blocks: every 4 shots in shotgun finals, every 2 in other finals. A shotCount
         // of 0 also passes, since 0 % n == 0.
-        if (gameData.scoreboardList[0].shotCount % num == 0)
+        if (gameData.scoreboardList[0].shotCount % blockSize == 0)
         {
             return 1;
         }
@@ -1031,19 +1029,19 @@ public class DataClass : MonoBehaviour
 
     public int VSShotCondition()
     {
-        int num;
+        int blockSize;
 
         if (gameData.IsShootOffMode == false)
         {
             // Normal vs play is scored in blocks of 6 shots. A shoot-off uses blocks of 2.
-            num = 6;
+            blockSize = 6;
         }
         else
         {
-            num = 2;
+            blockSize = 2;
         }
 
-        if (gameData.scoreboardList[0].shotCount % num == 0)
+        if (gameData.scoreboardList[0].shotCount % blockSize == 0)
         {
             return 1;
         }
@@ -1056,8 +1054,7 @@ public class DataClass : MonoBehaviour
     {
         int aliveCount = 0;
 
-        int i;
-        for (i = 0; i < gameData.scoreboardList.Count; i++)
+        for (int i = 0; i < gameData.scoreboardList.Count; i++)
         {
             // A shotCount below 0 marks a player who is out. Players still in the game are counted
             // before one is removed below.
@@ -1072,7 +1069,7 @@ public class DataClass : MonoBehaviour
         // the player still being in while this runs.
         float minScore = gameData.scoreboardList[0].GetTotalScore();
 
-        for (i = 1; i < gameData.scoreboardList.Count; i++)
+        for (int i = 1; i < gameData.scoreboardList.Count; i++)
         {
             if (gameData.scoreboardList[i].shotCount < 0) continue;
 
