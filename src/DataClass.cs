@@ -338,7 +338,7 @@ public class DataClass : MonoBehaviour
         gameData.currentShotCount      = 0;
         gameData.lastGameBreakRecord   = false;
         // The bonus round ends when the hearts reach 0; see BonusShotCondition.
-        gameData.bonusGameHeart        = 3;
+        gameData.bonusGameHeart        = DCConst.bonusGameDefaultHeart;
 
         gameData.gameState = GameData.GameState.Ready;
         gameData.currentStageData.tryNum++;
@@ -355,7 +355,7 @@ public class DataClass : MonoBehaviour
         gameData.currentShotCount      = 0;
         gameData.lastGameBreakRecord   = false;
         gameData.newGoldAcquire        = false;
-        gameData.bonusGameHeart        = 3;
+        gameData.bonusGameHeart        = DCConst.bonusGameDefaultHeart;
 
         gameData.gameState = GameData.GameState.Ready;
         gameData.currentStageData.tryNum++;
