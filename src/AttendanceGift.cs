@@ -10,7 +10,7 @@ public class AttendanceGift : MonoBehaviour {
 
     void OnEnable()
     {
-        rewardText.text = string.Format("+{0}", 10);
+        rewardText.text = string.Format("+{0}", DCConst.attendanceGiftBucks);
 
         freeAdBtn.interactable = ADSController.IsVideoReady();
 
