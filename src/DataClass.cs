@@ -244,7 +244,7 @@ public class DataClass : MonoBehaviour
 	{
 		// Stages are grouped in tens. The last digit decides the type: 3 and 8 give 1, 9 gives 2
 		// (the final stage of the group), and everything else gives 0.
-		int stageNum = userData.GetRecentStageNum() % 10;
+		int stageNum = userData.GetRecentStageNum() % DCConst.matchSize;
 		if (stageNum == 3 || stageNum == 8)
 		{
 			return 1;
@@ -528,7 +528,7 @@ public class DataClass : MonoBehaviour
         // the stage that was just played.
         int targetScore = gameData.currentSeasonStatic.GetTargetScore(userData.GetRecentStageNum());
         float totalScore = gameData.GetTotalScore();
-        int stageNum = userData.GetRecentStageNum() % 10;
+        int stageNum = userData.GetRecentStageNum() % DCConst.matchSize;
 
         if (totalScore > gameData.currentStageData.maxScore)
         {
@@ -610,7 +610,7 @@ public class DataClass : MonoBehaviour
         isGameEnd = true;
         gameData.gameState = GameData.GameState.Result;
 
-        int stageNum = userData.GetRecentStageNum() % 10;
+        int stageNum = userData.GetRecentStageNum() % DCConst.matchSize;
         float totalScore = gameData.scoreboardList[0].GetTotalScore();
 
         if (totalScore > gameData.currentStageData.maxScore)
@@ -645,7 +645,7 @@ public class DataClass : MonoBehaviour
         isGameEnd = true;
         gameData.gameState = GameData.GameState.Result;
 
-        int stageNum = userData.GetRecentStageNum() % 10;
+        int stageNum = userData.GetRecentStageNum() % DCConst.matchSize;
 
         if (gameData.GetTotalScore() > gameData.currentStageData.maxScore)
         {
@@ -915,11 +915,11 @@ public class DataClass : MonoBehaviour
         // final stage 29.
         List<StageData> stageList = gameData.currentSeasonData.stageList;
         //시작 번호가 포함된 10개의 스테이지의 종합 별 갯수가 clearLimit 이상이라면
-        int totalStar = StageData.GetTotalStarInMatch(stageList, userData.GetRecentStageNum() / 10);
+        int totalStar = StageData.GetTotalStarInMatch(stageList, userData.GetRecentStageNum() / DCConst.matchSize);
 
         //마지막 스테이지 번호를 구한다.
-        int lastStageNumOfPhase = ((userData.GetRecentStageNum() / 10) * 10) + 10 - 1;
-        int currentPhase = userData.GetRecentStageNum() / 10;
+        int lastStageNumOfPhase = ((userData.GetRecentStageNum() / DCConst.matchSize) * DCConst.matchSize) + DCConst.matchSize - 1;
+        int currentPhase = userData.GetRecentStageNum() / DCConst.matchSize;
 
         // Requires the group's second-to-last stage (x8) to exist and to have reached its target
         // score. Only then can the final stage x9 open.

@@ -83,7 +83,7 @@ public class SeasonStatic : MonoBehaviour {
     public int GetTargetScore(int stageNum)
     {
 
-        int stageNumber = stageNum % 10;
+        int stageNumber = stageNum % DCConst.matchSize;
 
         if (stageNumber == 3 || stageNumber >= 8)
         {

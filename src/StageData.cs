@@ -19,7 +19,7 @@ public class StageData {
         this.stageNum = stageNum;
         this.isPlayable = isPlayable;
 
-        int stageInMatch = stageNum % 10;
+        int stageInMatch = stageNum % DCConst.matchSize;
         int matchNum = stageNum / 10;
 
         missionList = new List<MissionData>();
@@ -71,10 +71,10 @@ public class StageData {
 
         if (stageList == null) return 0;
 
-        int offset = matchNum * 10;
+        int offset = matchNum * DCConst.matchSize;
         int total = 0;
 
-        for (int i = 0; i < 10; i++) {
+        for (int i = 0; i < DCConst.matchSize; i++) {
 
             if (i + offset >= stageList.Count) break;
 
