@@ -20,7 +20,6 @@ public class StageData {
         this.isPlayable = isPlayable;
 
         int stageInMatch = stageNum % DCConst.matchSize;
-        int matchNum = stageNum / 10;
 
         missionList = new List<MissionData>();
 
