@@ -83,9 +83,9 @@ public class SeasonStatic : MonoBehaviour {
     public int GetTargetScore(int stageNum)
     {
 
-        int stageNumber = stageNum % DCConst.matchSize;
+        int stageInMatch = stageNum % DCConst.matchSize;
 
-        if (stageNumber == 3 || stageNumber >= 8)
+        if (stageInMatch == 3 || stageInMatch >= 8)
         {
             return 0;
         }
