@@ -211,12 +211,12 @@ public class DataClass : MonoBehaviour
     /// <summary>
     /// 게임 진입 시 gameData 초기화
     /// </summary>
-    /// <param name="num"> 게임 모드를 나타냄. 0시 공기총, 1시 샷건</param>
-    public void SelectGameMode(int num)
+    /// <param name="gameModeNum"> 게임 모드를 나타냄. 0시 공기총, 1시 샷건</param>
+    public void SelectGameMode(int gameModeNum)
     {
         // Enum.ToObject does not check the value, so a number outside DCGameMode is stored
         // unchanged.
-        gameData.selectedGameMode = (DCGameMode)Enum.ToObject(typeof(DCGameMode), num);
+        gameData.selectedGameMode = (DCGameMode)Enum.ToObject(typeof(DCGameMode), gameModeNum);
         userData.recentGameMode   = gameData.selectedGameMode;
 
         //게임 타입 설정
@@ -923,14 +923,14 @@ public class DataClass : MonoBehaviour
 
         // Requires the group's second-to-last stage (x8) to exist and to have reached its target
         // score. Only then can the final stage x9 open.
-        bool isNotNextPhaseFinalStage = (stageList.Count >= lastStageNumOfPhase 
+        bool isStageBeforeFinalCleared = (stageList.Count >= lastStageNumOfPhase 
         && stageList[lastStageNumOfPhase - 1].maxScore >= gameData.currentSeasonStatic.GetTargetScore(lastStageNumOfPhase - 1));
 
         // finalStarLimit is indexed by group number, so it needs one entry for each group of ten
         // stages.
         if (totalStar >= gameData.currentSeasonStatic.finalStarLimit[currentPhase])
         {
-            if (isNotNextPhaseFinalStage)
+            if (isStageBeforeFinalCleared)
             {
                 if (stageList.Count <= lastStageNumOfPhase)
                 {
