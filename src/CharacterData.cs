@@ -132,7 +132,7 @@ public class CharacterData
         this.flagCode = flagCode;
         // A list string that doesn't have exactly six comma-separated ids is replaced by the
         // default gear set.
-        this.equippedItemList = new List<string>(GetStrngToArray(list));
+        this.equippedItemList = new List<string>(GetStringToArray(list));
     }
 
     public CharacterData(bool isBot, bool isAIBot = false)
@@ -156,7 +156,7 @@ public class CharacterData
         }
     }
 
-    private string[] GetStrngToArray(string list)
+    private string[] GetStringToArray(string list)
     {
         string[] arr = list.Split(',');
 
@@ -178,9 +178,7 @@ public class CharacterData
                                      Random.Range(1, 6), 
                                      Random.Range(1, 5),
                                      Random.Range(1, 5));
-		string[] arr = equip.Split(',');
-		
-		return arr;
+		return equip.Split(',');
 	}
 
 	public ItemStatic GetItemStaticOf(DCItemType itemType)
