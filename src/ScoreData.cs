@@ -53,24 +53,24 @@ public class ScoreData
         return (float)Math.Round(total, 1);
     }
 
-    // Score of shot `num` of the current block (0 if not shot).
-    public float GetProperScore(int num)
+    // Score of shot `shotNum` of the current block (0 if not shot).
+    public float GetProperScore(int shotNum)
     {
-        int index = ShotIndex(num);
+        int index = ShotIndex(shotNum);
         return index < 0 ? 0f : ProperScore(scoreList[index]);
     }
 
     // Perfect: 10.5 and over on a paper target, a direct hit (2) on a clay.
-    public bool IsPerfectShot(int num)
+    public bool IsPerfectShot(int shotNum)
     {
-        int index = ShotIndex(num);
+        int index = ShotIndex(shotNum);
         return index >= 0 && scoreList[index] >= (gameMode == DCGameMode.ShotGun ? 2f : 10.5f);
     }
 
-    int ShotIndex(int num)
+    int ShotIndex(int shotNum)
     {
-        int index = scoreList.Count - shotCount + num;
-        return (num < 0 || num >= shotCount || index < 0) ? -1 : index;
+        int index = scoreList.Count - shotCount + shotNum;
+        return (shotNum < 0 || shotNum >= shotCount || index < 0) ? -1 : index;
     }
 
     // A clay counts 1 when hit (2 direct, 1 within the cone).
