@@ -64,7 +64,7 @@ public class ScoreData
     public bool IsPerfectShot(int shotNum)
     {
         int index = ShotIndex(shotNum);
-        return index >= 0 && scoreList[index] >= (gameMode == DCGameMode.ShotGun ? 2f : 10.5f);
+        return index >= 0 && scoreList[index] >= (gameMode == DCGameMode.ShotGun ? 2f : DCConst.airRiflePerfectShot);
     }
 
     int ShotIndex(int shotNum)
