@@ -211,12 +211,12 @@ public class DataClass : MonoBehaviour
     /// <summary>
     /// 게임 진입 시 gameData 초기화
     /// </summary>
-    /// <param name="num"> 게임 모드를 나타냄. 0시 공기총, 1시 샷건</param>
-    public void SelectGameMode(int num)
+    /// <param name="gameModeNum"> 게임 모드를 나타냄. 0시 공기총, 1시 샷건</param>
+    public void SelectGameMode(int gameModeNum)
     {
         // Enum.ToObject does not check the value, so a number outside DCGameMode is stored
         // unchanged.
-        gameData.selectedGameMode = (DCGameMode)Enum.ToObject(typeof(DCGameMode), num);
+        gameData.selectedGameMode = (DCGameMode)Enum.ToObject(typeof(DCGameMode), gameModeNum);
         userData.recentGameMode   = gameData.selectedGameMode;
 
         //게임 타입 설정
@@ -236,16 +236,15 @@ public class DataClass : MonoBehaviour
         }
         // A non-random vs win pays twice the entry cost at MatchRewardIndex, e.g. an entry of 50
         // coins pays 100 coins. CheckGameConfirmAndRestoreCost refunds the single entry cost.
-        int amout = AppData.Instance.matchRewardCost[gameData.MatchRewardIndex].amount * 2;
-        return new DCCost(AppData.Instance.matchRewardCost[gameData.MatchRewardIndex].type, amout);
+        int amount = AppData.Instance.matchRewardCost[gameData.MatchRewardIndex].amount * 2;
+        return new DCCost(AppData.Instance.matchRewardCost[gameData.MatchRewardIndex].type, amount);
     }
 
 	public int GetStageType()
 	{
-		int stageNum;
 		// Stages are grouped in tens. The last digit decides the type: 3 and 8 give 1, 9 gives 2
 		// (the final stage of the group), and everything else gives 0.
-		stageNum = userData.GetRecentStageNum() % 10;
+		int stageNum = userData.GetRecentStageNum() % DCConst.matchSize;
 		if (stageNum == 3 || stageNum == 8)
 		{
 			return 1;
@@ -259,14 +258,13 @@ public class DataClass : MonoBehaviour
 
     DCGameMode GetRandomMode()
     {
-        int num;
         // Range(0, 100) gives 0–99. Splits 33/33/34 between the three modes.
-        num = UnityEngine.Random.Range(0, 100);
-        if (num < 33)
+        int roll = UnityEngine.Random.Range(0, 100);
+        if (roll < 33)
         {
             return DCGameMode.AirGun;
         }
-        else if (num < 66)
+        else if (roll < 66)
         {
             return DCGameMode.ShotGun;
         }
@@ -340,7 +338,7 @@ public class DataClass : MonoBehaviour
         gameData.currentShotCount      = 0;
         gameData.lastGameBreakRecord   = false;
         // The bonus round ends when the hearts reach 0; see BonusShotCondition.
-        gameData.bonusGameHeart        = 3;
+        gameData.bonusGameHeart        = DCConst.bonusGameDefaultHeart;
 
         gameData.gameState = GameData.GameState.Ready;
         gameData.currentStageData.tryNum++;
@@ -357,7 +355,7 @@ public class DataClass : MonoBehaviour
         gameData.currentShotCount      = 0;
         gameData.lastGameBreakRecord   = false;
         gameData.newGoldAcquire        = false;
-        gameData.bonusGameHeart        = 3;
+        gameData.bonusGameHeart        = DCConst.bonusGameDefaultHeart;
 
         gameData.gameState = GameData.GameState.Ready;
         gameData.currentStageData.tryNum++;
@@ -530,7 +528,7 @@ public class DataClass : MonoBehaviour
         // the stage that was just played.
         int targetScore = gameData.currentSeasonStatic.GetTargetScore(userData.GetRecentStageNum());
         float totalScore = gameData.GetTotalScore();
-        int stageNum = userData.GetRecentStageNum() % 10;
+        int stageNum = userData.GetRecentStageNum() % DCConst.matchSize;
 
         if (totalScore > gameData.currentStageData.maxScore)
         {
@@ -612,7 +610,7 @@ public class DataClass : MonoBehaviour
         isGameEnd = true;
         gameData.gameState = GameData.GameState.Result;
 
-        int stageNum = userData.GetRecentStageNum() % 10;
+        int stageNum = userData.GetRecentStageNum() % DCConst.matchSize;
         float totalScore = gameData.scoreboardList[0].GetTotalScore();
 
         if (totalScore > gameData.currentStageData.maxScore)
@@ -647,7 +645,7 @@ public class DataClass : MonoBehaviour
         isGameEnd = true;
         gameData.gameState = GameData.GameState.Result;
 
-        int stageNum = userData.GetRecentStageNum() % 10;
+        int stageNum = userData.GetRecentStageNum() % DCConst.matchSize;
 
         if (gameData.GetTotalScore() > gameData.currentStageData.maxScore)
         {
@@ -917,22 +915,22 @@ public class DataClass : MonoBehaviour
         // final stage 29.
         List<StageData> stageList = gameData.currentSeasonData.stageList;
         //시작 번호가 포함된 10개의 스테이지의 종합 별 갯수가 clearLimit 이상이라면
-        int totalStar = StageData.GetTotalStarInMatch(stageList, userData.GetRecentStageNum() / 10);
+        int totalStar = StageData.GetTotalStarInMatch(stageList, userData.GetRecentStageNum() / DCConst.matchSize);
 
         //마지막 스테이지 번호를 구한다.
-        int lastStageNumOfPhase = ((userData.GetRecentStageNum() / 10) * 10) + 10 - 1;
-        int currentPhase = userData.GetRecentStageNum() / 10;
+        int lastStageNumOfPhase = ((userData.GetRecentStageNum() / DCConst.matchSize) * DCConst.matchSize) + DCConst.matchSize - 1;
+        int currentPhase = userData.GetRecentStageNum() / DCConst.matchSize;
 
         // Requires the group's second-to-last stage (x8) to exist and to have reached its target
         // score. Only then can the final stage x9 open.
-        bool isNotNextPhaseFinalStage = (stageList.Count >= lastStageNumOfPhase 
+        bool isStageBeforeFinalCleared = (stageList.Count >= lastStageNumOfPhase 
         && stageList[lastStageNumOfPhase - 1].maxScore >= gameData.currentSeasonStatic.GetTargetScore(lastStageNumOfPhase - 1));
 
         // finalStarLimit is indexed by group number, so it needs one entry for each group of ten
         // stages.
         if (totalStar >= gameData.currentSeasonStatic.finalStarLimit[currentPhase])
         {
-            if (isNotNextPhaseFinalStage)
+            if (isStageBeforeFinalCleared)
             {
                 if (stageList.Count <= lastStageNumOfPhase)
                 {
@@ -1011,18 +1009,18 @@ public class DataClass : MonoBehaviour
 
     public int FinalShotCondition()
     {
-        int num;
+        int blockSize;
         if (gameData.selectedGameMode == DCGameMode.ShotGun)
         {
-            num = 4;
+            blockSize = 4;
         }
         else
         {
-            num = 2;
+            blockSize = 2;
         }
         // Checked in blocks: every 4 shots in shotgun finals, every 2 in other finals. A shotCount
         // of 0 also passes, since 0 % n == 0.
-        if (gameData.scoreboardList[0].shotCount % num == 0)
+        if (gameData.scoreboardList[0].shotCount % blockSize == 0)
         {
             return 1;
         }
@@ -1031,19 +1029,19 @@ public class DataClass : MonoBehaviour
 
     public int VSShotCondition()
     {
-        int num;
+        int blockSize;
 
         if (gameData.IsShootOffMode == false)
         {
             // Normal vs play is scored in blocks of 6 shots. A shoot-off uses blocks of 2.
-            num = 6;
+            blockSize = 6;
         }
         else
         {
-            num = 2;
+            blockSize = 2;
         }
 
-        if (gameData.scoreboardList[0].shotCount % num == 0)
+        if (gameData.scoreboardList[0].shotCount % blockSize == 0)
         {
             return 1;
         }
@@ -1056,8 +1054,7 @@ public class DataClass : MonoBehaviour
     {
         int aliveCount = 0;
 
-        int i;
-        for (i = 0; i < gameData.scoreboardList.Count; i++)
+        for (int i = 0; i < gameData.scoreboardList.Count; i++)
         {
             // A shotCount below 0 marks a player who is out. Players still in the game are counted
             // before one is removed below.
@@ -1072,7 +1069,7 @@ public class DataClass : MonoBehaviour
         // the player still being in while this runs.
         float minScore = gameData.scoreboardList[0].GetTotalScore();
 
-        for (i = 1; i < gameData.scoreboardList.Count; i++)
+        for (int i = 1; i < gameData.scoreboardList.Count; i++)
         {
             if (gameData.scoreboardList[i].shotCount < 0) continue;
 
