@@ -83,41 +83,40 @@ public class ClayIndicator : MonoBehaviour
     void Update()
     {
 
-        int num;
         // Each clay uses the arrow with its index; more clays than arrows would go past the end of
         // the array.
-        for (num = 0; num < clay.Count; num++)
+        for (int i = 0; i < clay.Count; i++)
         {
-            Vector3 viewportPosition = DataClass.Instance.gameData.mainCam.WorldToViewportPoint(clayTransform[num].position);
+            Vector3 viewportPosition = DataClass.Instance.gameData.mainCam.WorldToViewportPoint(clayTransform[i].position);
             Vector2 screenPosition = new Vector2(viewportPosition.x * canvas.sizeDelta.x - canvas.sizeDelta.x * .5f, 
                                                 viewportPosition.y * canvas.sizeDelta.y - canvas.sizeDelta.y * .5f);
 
             // A clay within the canvas width needs no arrow; vertical position is not checked.
             if (screenPosition.x < canvas.sizeDelta.x * .5f && screenPosition.x > -canvas.sizeDelta.x * .5f)
             {
-                indicatorObj[num].SetActive(false);
+                indicatorObj[i].SetActive(false);
                 continue;
             }
 
-            indicatorObj[num].SetActive(true);
+            indicatorObj[i].SetActive(true);
             // Left-side arrows are mirrored in x so they point outward.
-            indicator[num].localScale = screenPosition.x < 0f ? new Vector3(-1f, 1f, 1f) : Vector3.one;
-            indicatorDir[num].localScale = screenPosition.x < 0f ? new Vector3(-1f, 1f, 1f) : Vector3.one;
+            indicator[i].localScale = screenPosition.x < 0f ? new Vector3(-1f, 1f, 1f) : Vector3.one;
+            indicatorDir[i].localScale = screenPosition.x < 0f ? new Vector3(-1f, 1f, 1f) : Vector3.one;
 
             if (screenPosition.x > 0f)
             {
-                indicator[num].anchoredPosition = new Vector2(canvas.sizeDelta.x * .5f, screenPosition.y);
+                indicator[i].anchoredPosition = new Vector2(canvas.sizeDelta.x * .5f, screenPosition.y);
             }
             else
             {
-                indicator[num].anchoredPosition = new Vector2(-canvas.sizeDelta.x * .5f, screenPosition.y);
+                indicator[i].anchoredPosition = new Vector2(-canvas.sizeDelta.x * .5f, screenPosition.y);
             }
         }
 
         // Spare arrows beyond the clay count are hidden.
         for (int k = clay.Count; k < indicator.Length; k++)
         {
-            indicatorObj[k].gameObject.SetActive(false);
+            indicatorObj[k].SetActive(false);
         }
     }
 
