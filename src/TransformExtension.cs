@@ -32,7 +32,7 @@ public static class TransformExtension
 		if(!dontTouchSameObj)
 		{
 			Clear(trans);
-			GameObject obj = (GameObject)Object.Instantiate(prefab);
+			GameObject obj = Object.Instantiate(prefab);
 			// Parent is set before Reset so the local values are relative to trans.
 			obj.transform.SetParent(trans);
 			Reset(obj.transform);
@@ -47,14 +47,14 @@ public static class TransformExtension
 			{
 				if(trans.GetChild(i).name.Replace("(Clone)",string.Empty) == prefab.name){
 					sameObj = trans.GetChild(i).gameObject;
-					sameObj.gameObject.SetActive(true);
+					sameObj.SetActive(true);
 					Reset(sameObj.transform);
 				}else{
 					Object.Destroy(trans.GetChild(i).gameObject);
 				}
 			}
 			if(sameObj == null){
-				GameObject obj = (GameObject)Object.Instantiate(prefab);
+				GameObject obj = Object.Instantiate(prefab);
 				obj.transform.SetParent(trans);
 				Reset(obj.transform);
 				return obj.transform;
@@ -73,7 +73,7 @@ public static class TransformExtension
 		if(!dontTouchSameObj)
 		{
 			Clear(trans);
-			GameObject obj = (GameObject)Object.Instantiate(prefab);
+			GameObject obj = Object.Instantiate(prefab);
 			obj.transform.SetParent(trans);
 			Reset(obj.transform);
 			return obj.transform;
@@ -85,14 +85,14 @@ public static class TransformExtension
 			{
 				if(trans.GetChild(i).name.Replace("(Clone)",string.Empty) == prefab.name){
 					sameObj = trans.GetChild(i).gameObject;
-					sameObj.gameObject.SetActive(true);
+					sameObj.SetActive(true);
 					Reset(sameObj.transform);
 				}else{
 					Object.Destroy(trans.GetChild(i).gameObject);
 				}
 			}
 			if(sameObj == null){
-				GameObject obj = (GameObject)Object.Instantiate(prefab);
+				GameObject obj = Object.Instantiate(prefab);
 				obj.transform.SetParent(trans);
 				Reset(obj.transform);
 				return obj.transform;
@@ -118,12 +118,12 @@ public static class TransformExtension
 	public static float AngleToTarget2D(this Transform t, Transform target) 
 	{
 		Vector3 targetDir = target.position - t.position; 
-		// Vector3.Angle returns degrees from 0 to 180 despite the name angleRad.
-		float angleRad = Vector3.Angle (Vector3.left, targetDir);
+		// Vector3.Angle returns degrees from 0 to 180.
+		float angleToLeft = Vector3.Angle (Vector3.left, targetDir);
 		float angleZRot = 0;
 		// Targets on the left side (within 90° of left) give a positive angle from up, others a
 		// negative one, so 0 means straight up.
-		if(angleRad < 90){
+		if(angleToLeft < 90){
 			angleZRot = Vector3.Angle (Vector3.up, targetDir);
 		}else{
 			angleZRot = Vector3.Angle (Vector3.up, targetDir)*-1;
@@ -134,9 +134,9 @@ public static class TransformExtension
 	public static float AngleToPoint2D(this Transform t, Vector3 targetPos) 
 	{
 		Vector3 targetDir = targetPos - t.position; 
-		float angleRad = Vector3.Angle (Vector3.left, targetDir);
+		float angleToLeft = Vector3.Angle (Vector3.left, targetDir);
 		float angleZRot = 0;
-		if(angleRad < 90){
+		if(angleToLeft < 90){
 			angleZRot = Vector3.Angle (Vector3.up, targetDir);
 		}else{
 			angleZRot = Vector3.Angle (Vector3.up, targetDir)*-1;
