@@ -95,19 +95,19 @@ public class PrefabProvider : MonoBehaviour
 	public GameObject InstancePrefab (GameObject obj, object arg = null, GameObject parentObject = null)
 	{
 		if (obj != null) {
-			GameObject obj2 = Instantiate (obj) as GameObject;
+			GameObject clone = Instantiate (obj);
 			if (parentObject != null) {
-				DCUtility.setToChild (obj2, parentObject, true);		
+				DCUtility.setToChild (clone, parentObject, true);		
 			}
 			// With a null arg, Startup is never called, and the instance keeps the prefab's own
 			// active state.
 			if (arg != null) {
-				DCObject d = obj2.GetComponent<DCObject> ();
+				DCObject d = clone.GetComponent<DCObject> ();
 				if (d != null) {
 					d.Startup (arg);					
 				}
 			}
-			return obj2;
+			return clone;
 		}
 		return null;
 	}
@@ -115,17 +115,17 @@ public class PrefabProvider : MonoBehaviour
 	public GameObject InstancePrefab (GameObject obj, Vector3 pos, Quaternion rot, object arg = null, GameObject parentObject = null)
 	{
 		if (obj != null) {
-			GameObject obj2 = Instantiate (obj, pos, rot) as GameObject;
+			GameObject clone = Instantiate (obj, pos, rot);
 			if (parentObject != null) {
-				DCUtility.setToChild (obj2, parentObject, pos, rot, Vector3.one, true);		
+				DCUtility.setToChild (clone, parentObject, pos, rot, Vector3.one, true);		
 			}
 			if (arg != null) {
-				DCObject d = obj2.GetComponent<DCObject> ();
+				DCObject d = clone.GetComponent<DCObject> ();
 				if (d != null) {
 					d.Startup (arg);					
 				}
 			}
-			return obj2;
+			return clone;
 		}
 		return null;
 	}
