@@ -22,14 +22,13 @@ public class SpriteFitToScreen : MonoBehaviour
         // fit.
         transform.localScale = new Vector3(1, 1, 1);
 
-        float width, height;
-        width = sr.sprite.bounds.size.x;
-        height =  sr.sprite.bounds.size.y;
+        float width = sr.sprite.bounds.size.x;
+        float height =  sr.sprite.bounds.size.y;
 
         // World height is orthographicSize times scaleFit; at size 5 and 3.53 that is 17.65 units.
         float worldScreenHeight = Camera.main.orthographicSize * scaleFit;
         // Width follows the screen aspect: 17.65 / 1920 * 1080 gives about 9.93 units.
-        float worldScreenWidth = (float)worldScreenHeight / (float)Screen.height * (float)Screen.width ;
+        float worldScreenWidth = worldScreenHeight / Screen.height * Screen.width ;
 
         transform.localScale = new Vector3(worldScreenWidth / width, worldScreenHeight / height, 1);
     }
