@@ -77,9 +77,8 @@ public class TargetAirControl : MonoBehaviour {
 	{
 		GameData gameData = DataClass.Instance.gameData;
 		// Size shrinks with season and stage: season 2, stage 50 gives 1 - (0.14 + 0.11) = 0.75.
-		float result = 1 - (gameData.selectedSeason * 0.07f + 
-			((float)gameData.currentStageData.stageNum/ 100f * 0.22f));
-		return result;
+		return 1 - (gameData.selectedSeason * 0.07f + 
+			(gameData.currentStageData.stageNum/ 100f * 0.22f));
 	}
 
 	private void UpdateMissionUI()
@@ -109,7 +108,7 @@ public class TargetAirControl : MonoBehaviour {
 			// 20 gives 1.2, which is then multiplied by the size and 1.5.
 			boostScale += st.boostValue[level - 1] / 100f;
 		}
-		scaleAnchor.localScale = Vector3.one * GetTargetSize() * boostScale * 1.5f;
+		scaleAnchor.localScale = Vector3.one * GetTargetSize() * boostScale * DCConst.airTargetSize;
 		scaleAnchor.GetComponent<TargetScore>().SetTarget();
 	}
 
