@@ -61,24 +61,24 @@ public class TargetLauncherControl : MonoBehaviour {
 		Fire(dir, 1);
 	}
 
-	void Fire(int count, int id) {
+	void Fire(int padIndex, int id) {
 		// The int Random.Range excludes maxPos, so the heights go from 0 to level-1. For season 0
 		// that is 0 or 1.
-		int zpos = Random.Range (minPos, maxPos);
+		int height = Random.Range (minPos, maxPos);
 		Transform clay = Instantiate (clayPref);
-		clay.position = padObj [count].position;
-		clay.position = new Vector3 (clay.position.x, clay.position.y + zpos, clay.position.z);
-		Quaternion newRot = padObj [count].rotation;
+		clay.position = padObj [padIndex].position;
+		clay.position = new Vector3 (clay.position.x, clay.position.y + height, clay.position.z);
+		Quaternion newRot = padObj [padIndex].rotation;
 		newRot.eulerAngles = new Vector3 (0f, newRot.eulerAngles.y, 0f);
 		clay.rotation = newRot;
 		// Only low launches, below 3, copy the pad's full tilt onto the anchor. The body keeps
 		// only the pad's yaw.
-		if (zpos < 3) {
-			clay.Find ("anchor").rotation = padObj [count].rotation;
+		if (height < 3) {
+			clay.Find ("anchor").rotation = padObj [padIndex].rotation;
 		}
 	
-		// Higher clays get a smaller value: zpos 0 gives 11 and zpos 8 gives 3.
-		clay.GetComponent<TargetClayMove>().InitClay(id, 11 - zpos);
+		// Higher clays get a smaller value: height 0 gives 11 and height 8 gives 3.
+		clay.GetComponent<TargetClayMove>().InitClay(id, 11 - height);
 	}
 
 	/// <summary>
