@@ -38,7 +38,7 @@ public class ScopeAimTime : MonoBehaviour {
 
 			float rate = gaugeTime / gaugeFullTime;
 
-			gauge.fillAmt = rate * (gaugeFullTime/5 ) * 0.25f;
+			gauge.fillAmt = rate * (gaugeFullTime/DCConst.defaultAirgunTime ) * 0.25f;
 
 			gauge.colorAmt = 1.0f - rate;
 
@@ -72,15 +72,15 @@ public class ScopeAimTime : MonoBehaviour {
             skillValue = (100 + bs.boostValue[Mathf.Max(0, boostLevel - 1)]) * 0.01f;
         }
 
-        gaugeTime = 5 * itemValue * skillValue;
+        gaugeTime = DCConst.defaultAirgunTime * itemValue * skillValue;
 
         gaugeFullTime = gaugeTime;
 
-        gauge.fillAmt = gaugeFullTime/5 * 0.25f;
+        gauge.fillAmt = gaugeFullTime/DCConst.defaultAirgunTime * 0.25f;
 
         if (fullGaugeBack != null) fullGaugeBack.fillAmt = gauge.fillAmt;
 
-        fullGaugePin.localEulerAngles = new Vector3(0, 0, (gaugeFullTime/5) * -90) ;
+        fullGaugePin.localEulerAngles = new Vector3(0, 0, (gaugeFullTime/DCConst.defaultAirgunTime) * -90) ;
 
 		isAim = true;
 
