@@ -35,8 +35,8 @@ public class GunControl : MonoBehaviour
 
     float index1;
     float index2;
-    Vector2 indexVec1;
-    Vector2 indexVec2;
+    Vector2 dragOffset;
+    Vector2 aimTarget;
 
     void Awake()
     {
@@ -123,11 +123,11 @@ public class GunControl : MonoBehaviour
 
                     // The sight target is the last released offset plus the current drag, scaled
                     // by speed and the user sensitivity setting.
-                    indexVec1 = (gunDragPos - gunFirstPos) * shotgunSpeed * SettingData.Instance.sensitive;
-                    indexVec2 = gunSecondPos + indexVec1;
+                    dragOffset = (gunDragPos - gunFirstPos) * shotgunSpeed * SettingData.Instance.sensitive;
+                    aimTarget = gunSecondPos + dragOffset;
 
                     // 플레이어 조준기의 위치 lerping
-                    circleAimPoint.anchor.anchoredPosition = Vector2.Lerp(circleAimPoint.anchor.anchoredPosition, indexVec2, 10f * Time.deltaTime);
+                    circleAimPoint.anchor.anchoredPosition = Vector2.Lerp(circleAimPoint.anchor.anchoredPosition, aimTarget, 10f * Time.deltaTime);
                     circleAimPoint.anchor.anchoredPosition += gunBreath * breathRank;
 
                     Vector2 aim = circleAimPoint.anchor.anchoredPosition;
@@ -143,7 +143,7 @@ public class GunControl : MonoBehaviour
                         shotgunClone.LookAt(targetObj.transform);
 
                         // 촬영효과를 위해 저격총 y축 각도를 절반으로 줄임
-                        shotgunClone.localEulerAngles = new Vector3(0, HarfAngle(shotgunClone.localEulerAngles.y), 0);
+                        shotgunClone.localEulerAngles = new Vector3(0, HalfAngle(shotgunClone.localEulerAngles.y), 0);
 
                         // CamSpeed falls from 5 toward 1 over time, so the camera snaps to the
                         // target at first and then follows slowly.
@@ -162,11 +162,11 @@ public class GunControl : MonoBehaviour
                     reloadTime += Time.deltaTime;
                     gunBreath = new Vector2(0, 3f * Mathf.Cos(2f * reloadTime));
 
-                    indexVec1 = (gunDragPos - gunFirstPos) * shotgunSpeed * SettingData.Instance.sensitive;
-                    indexVec2 = gunSecondPos + indexVec1;
+                    dragOffset = (gunDragPos - gunFirstPos) * shotgunSpeed * SettingData.Instance.sensitive;
+                    aimTarget = gunSecondPos + dragOffset;
 
                     // 조준경 위치 설정
-                    circleAimPoint.anchor.anchoredPosition = Vector2.Lerp(circleAimPoint.anchor.anchoredPosition, indexVec2, 10f * Time.deltaTime);
+                    circleAimPoint.anchor.anchoredPosition = Vector2.Lerp(circleAimPoint.anchor.anchoredPosition, aimTarget, 10f * Time.deltaTime);
                     circleAimPoint.anchor.anchoredPosition += gunBreath * breathRank;
 
                     Vector2 aim = circleAimPoint.anchor.anchoredPosition;
@@ -181,11 +181,11 @@ public class GunControl : MonoBehaviour
             case DCGameStyle.Bonus:
                 if (isMove)
                 {
-                    indexVec1 = (gunDragPos - gunFirstPos) * shotgunSpeed * SettingData.Instance.sensitive;
-                    indexVec2 = gunSecondPos + indexVec1;
+                    dragOffset = (gunDragPos - gunFirstPos) * shotgunSpeed * SettingData.Instance.sensitive;
+                    aimTarget = gunSecondPos + dragOffset;
 
                     // 조준경 위치 설정
-                    circleAimPoint.anchor.anchoredPosition = Vector2.Lerp(circleAimPoint.anchor.anchoredPosition, indexVec2, 10f * Time.deltaTime);
+                    circleAimPoint.anchor.anchoredPosition = Vector2.Lerp(circleAimPoint.anchor.anchoredPosition, aimTarget, 10f * Time.deltaTime);
 
                     Vector2 aim = circleAimPoint.anchor.anchoredPosition;
                     ChangePosition(ref aim);
@@ -216,7 +216,7 @@ public class GunControl : MonoBehaviour
     /// Brings the angle into -180..180 before halving, so 350 becomes -10 and then -5 rather than
     /// 175.
     /// </summary>
-    float HarfAngle(float angle)
+    float HalfAngle(float angle)
     {
         if (angle > 180f)
         {
