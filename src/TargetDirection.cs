@@ -6,8 +6,8 @@ public class TargetDirection : MonoBehaviour {
 
     public GameObject targetAnchor;
 
-    float xx;
-    float yy;
+    float yaw;
+    float pitch;
 
     public float showLength;
     public float length;
@@ -23,14 +23,14 @@ public class TargetDirection : MonoBehaviour {
         if ( DataClass.Instance && DataClass.Instance.gameData.currentTargetObj[1] ) {
 
             tf.LookAt(DataClass.Instance.gameData.currentTargetObj[1].transform);
-            xx = GetAngle2Float(tf.localEulerAngles.y + 90.0f);
-            yy = GetAngle2Float(tf.localEulerAngles.x);
+            yaw = WrapAngle(tf.localEulerAngles.y + 90.0f);
+            pitch = WrapAngle(tf.localEulerAngles.x);
 
-            length = Mathf.Sqrt(xx * xx + yy * yy);
+            length = Mathf.Sqrt(yaw * yaw + pitch * pitch);
 
             if (length > showLength) {
                 SetTargetAnchorActive(true);
-                targetAnchor.transform.localEulerAngles = new Vector3(Mathf.Atan2(yy, xx) * Mathf.Rad2Deg, 0, 0);
+                targetAnchor.transform.localEulerAngles = new Vector3(Mathf.Atan2(pitch, yaw) * Mathf.Rad2Deg, 0, 0);
             }
             else {
                 SetTargetAnchorActive(false);
@@ -41,7 +41,7 @@ public class TargetDirection : MonoBehaviour {
 		
 	}
 
-    float GetAngle2Float (float angle) {
+    float WrapAngle (float angle) {
 
         if (angle > 180) {
             return angle - 360;
