@@ -56,14 +56,14 @@ public class SubGameControl : MonoBehaviour {
 		// name containing it counts.
 		if(state == "win" || state == "lose" || state == "qualifyResult" || state == "vsResult" || state.IndexOf("finalResult")>=0 || state == "bonusResult") return;
 
-		GameObject sample = GameObjectProvider.Instance.GetObject("gamePause");
-		if(sample != null) {
+		GameObject pauseObj = GameObjectProvider.Instance.GetObject("gamePause");
+		if(pauseObj != null) {
 			// Closing happens only when toggle is true and the overlay is already active; every
 			// other call opens or re-opens it.
-			if(sample.activeSelf && toggle != false) {
-				GameObjectProvider.Instance.QuitObject(sample);
+			if(pauseObj.activeSelf && toggle != false) {
+				GameObjectProvider.Instance.QuitObject(pauseObj);
 			} else {
-				GameObjectProvider.Instance.StartupObject(sample);
+				GameObjectProvider.Instance.StartupObject(pauseObj);
 			}
 		}
 	}
@@ -248,7 +248,7 @@ public class SubGameControl : MonoBehaviour {
 			AnimationChar1st("shot", 0f);
 			// A score of 10.5 or more counts as a perfect shot. The object is switched off and on
 			// so its effect restarts even while it is still active.
-			if (score >= 10.5f) {
+			if (score >= DCConst.airRiflePerfectShot) {
 				var obj=GameObjectProvider.Instance.GetObject("perfectShot");
 				if(obj!=null) {
 					obj.SetActive(false);
@@ -326,9 +326,9 @@ public class SubGameControl : MonoBehaviour {
 				// a 1280x720 canvas, viewport (0.5,0.5) maps to (0,0) and (1,1) maps to (640,360).
 				RectTransform canvas = GameObject.FindGameObjectWithTag("UICanvas").GetComponent<RectTransform>();
 				
-				Vector3 screenPos = DataClass.Instance.gameData.mainCam.WorldToViewportPoint(aimPoint);
-				Vector2 screenPos2 = new Vector2(screenPos.x * canvas.sizeDelta.x - canvas.sizeDelta.x*0.5f,
-					screenPos.y * canvas.sizeDelta.y - canvas.sizeDelta.y*0.5f);
+				Vector3 viewportPos = DataClass.Instance.gameData.mainCam.WorldToViewportPoint(aimPoint);
+				Vector2 canvasPos = new Vector2(viewportPos.x * canvas.sizeDelta.x - canvas.sizeDelta.x*0.5f,
+					viewportPos.y * canvas.sizeDelta.y - canvas.sizeDelta.y*0.5f);
 				
 
 				// The hit message is created before the raycast so that hits and misses both show
@@ -338,14 +338,14 @@ public class SubGameControl : MonoBehaviour {
 				if (Physics.Raycast(tf.position, aimPoint - tf.position, out hit, 50f)) {					
 					// 타켓일 경우
 					if (hit.collider.tag.Equals("target")) {
-						obj.GetComponent<BonusHitMessageUI>().Init(true, screenPos2);
+						obj.GetComponent<BonusHitMessageUI>().Init(true, canvasPos);
 						hit.collider.GetComponent<TriggerLink>().TargetHit();
 						return 1f;
 					}
 
 				}
 				// 빗나감	
-				obj.GetComponent<BonusHitMessageUI>().Init(false, screenPos2);
+				obj.GetComponent<BonusHitMessageUI>().Init(false, canvasPos);
 				// Only a miss checks the hearts; zero or fewer ends the bonus game.
 				if (DataClass.Instance.gameData.bonusGameHeart <= 0) {
 					Instance.fsm.SendEvent("GAMEOVER");
@@ -376,15 +376,15 @@ public class SubGameControl : MonoBehaviour {
 				
 				// The cone is 2 degrees plus twice the barrelScale option. With barrelScale 0.5
 				// and boost 1.2 that gives (2+1)*1.2 = 3.6 degrees.
-				float distance = 2f + 2 * DataClass.Instance.userData.GetEquippedItemOptionOf(ItemOption.OptionType.barrelScale);
-				distance *= boostLimit;
+				float coneAngle = 2f + 2 * DataClass.Instance.userData.GetEquippedItemOptionOf(ItemOption.OptionType.barrelScale);
+				coneAngle *= boostLimit;
 				// The first clay found inside the cone is hit and scores 1. Null slots are
 				// skipped.
 				for (int i = 0; i < 2; i++) {
 					if (DataClass.Instance.gameData.currentTargetObj[i] != null) {
 						float angle = Vector3.Angle(DataClass.Instance.gameData.currentAimpoint1.position - DataClass.Instance.gameData.mainCam.transform.position, 
 							DataClass.Instance.gameData.currentTargetObj[i].transform.position - DataClass.Instance.gameData.mainCam.transform.position);
-						if (angle < distance) {
+						if (angle < coneAngle) {
 							DataClass.Instance.gameData.currentTargetObj[i].GetComponent<TargetClayMove>().HitTarget();
 							return 1f;
 						}
