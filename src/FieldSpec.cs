@@ -19,11 +19,11 @@ public class FieldSpec : MonoBehaviour
         Instance = this;
     }
 
-    public void ActiveFieldCam(int num)
+    public void ActiveFieldCam(int camNum)
     {
         for (int i = 0; i < fieldCam.Length; i++)
         {
-            fieldCam[i].SetActive(i == num);
+            fieldCam[i].SetActive(i == camNum);
         }
     }
 }
