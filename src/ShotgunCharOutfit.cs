@@ -71,10 +71,10 @@ public class ShotgunCharOutfit : CharOutfit
     /// Values 0 to 3 pick a loaded or placed shell layout; any other value, such as -1, hides them
     /// all.
     /// </summary>
-    public void SetBulletDisplay(int num)
+    public void SetBulletDisplay(int layout)
     {
         if (!useBullet) return;
-        switch(num)
+        switch(layout)
         {
             case 0 :
                 gunBulletPoint1.gameObject.SetActive(true);
