@@ -59,7 +59,7 @@ public class TargetBonusClusterControl : MonoBehaviour {
 		isPlay = false;
 	}
 
-	void PopTarget(int num)
+	void PopTarget(int count)
 	{
 		hideTargetList.Clear();
 		for(int i = 0; i < targetBonus.Length; i++)
@@ -70,12 +70,12 @@ public class TargetBonusClusterControl : MonoBehaviour {
 			}
 		}
 		System.Random rand = new System.Random();
-		// The hidden targets are shuffled and the first num are started; fewer start if fewer are
+		// The hidden targets are shuffled and the first count are started; fewer start if fewer are
 		// hidden.
 		hideTargetList = hideTargetList.OrderBy(item => rand.Next()).ToList();
 		for (int i = 0; i < hideTargetList.Count; i++)
 		{
-			if(i < num)
+			if(i < count)
 			{
 				hideTargetList[i].fsm.SendEvent("START");
 			}
