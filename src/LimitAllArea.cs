@@ -23,27 +23,27 @@ public class LimitAllArea : MonoBehaviour {
 	void OnEnable()
 	{
 		//把訂的中心點座標傳去gunControl，由gunControl統一管理
-		Vector2 tempPos = GetPosition(pointer.position);
-		GunControl.Instance.SetLimitAllArea(id,tempPos);
+		Vector2 centerPos = GetPosition(pointer.position);
+		GunControl.Instance.SetLimitAllArea(id,centerPos);
 		//算一個可移動的左上跟右下的range
 		if(id == 0)
 		{
-			Vector2 tempPos2 = new Vector2(pointer.anchoredPosition.x - currentWidth,pointer.anchoredPosition.y + currentHeight);
-			GunControl.Instance.SetlimitMoveArea(id,tempPos2);
+			Vector2 cornerPos = new Vector2(pointer.anchoredPosition.x - currentWidth,pointer.anchoredPosition.y + currentHeight);
+			GunControl.Instance.SetlimitMoveArea(id,cornerPos);
 		}
 		else
 		{
-			Vector2 tempPos2 = new Vector2(pointer.anchoredPosition.x + currentWidth,pointer.anchoredPosition.y - currentHeight);
-			GunControl.Instance.SetlimitMoveArea(id,tempPos2);
+			Vector2 cornerPos = new Vector2(pointer.anchoredPosition.x + currentWidth,pointer.anchoredPosition.y - currentHeight);
+			GunControl.Instance.SetlimitMoveArea(id,cornerPos);
 		}
 	}
 
 	//把世界座標轉成2D的座標(忽略z軸)
 	Vector2 GetPosition(Vector3 pos)
 	{
-		Vector3 temp = cam.WorldToScreenPoint(pos);
-		temp.z = cam.nearClipPlane; 
-		return cam.ScreenToWorldPoint(temp);
+		Vector3 screenPos = cam.WorldToScreenPoint(pos);
+		screenPos.z = cam.nearClipPlane; 
+		return cam.ScreenToWorldPoint(screenPos);
 	}
 	
 }
