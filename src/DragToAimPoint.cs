@@ -38,9 +38,9 @@ public class DragToAimPoint : MonoBehaviour {
 
     Vector2 GetPosition(Vector3 pos)
     {
-        Vector3 po=cam.WorldToScreenPoint(pos);
+        Vector3 screenPos=cam.WorldToScreenPoint(pos);
         // Projects the point onto the camera's near plane, so the area sits at a fixed depth.
-        po.z = cam.nearClipPlane;
-        return cam.ScreenToWorldPoint( po);
+        screenPos.z = cam.nearClipPlane;
+        return cam.ScreenToWorldPoint( screenPos);
     }
 }
