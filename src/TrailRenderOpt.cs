@@ -4,12 +4,12 @@ using System.Collections;
 public class TrailRenderOpt : MonoBehaviour {
 
 	private  TrailRenderer trailRender;
-	private float mTime;
+	private float trailTime;
 	void Awake () 
 	{
 		 trailRender = this.gameObject.GetComponent<TrailRenderer>();
 		// Keeps the authored trail time so it can be restored after the reset.
-		mTime = trailRender.time;
+		trailTime = trailRender.time;
 	}
 
 	void OnEnable()
@@ -37,6 +37,6 @@ public class TrailRenderOpt : MonoBehaviour {
 	{
 		trailRender.time = 0;
 		yield return new WaitForEndOfFrame();
-		trailRender.time = mTime;
+		trailRender.time = trailTime;
 	}
 }
