@@ -117,7 +117,7 @@ public class GameObjectProvider : MonoBehaviour
 		if (objectStock.ContainsKey (oType) && objectStock [oType] != null && objectStock [oType].Count > 0 && objectStockReadPoint.ContainsKey(oType)) {
 			for (int i = 0; i < objectStock [oType].Count; i++) {
 				// A destroyed member stays in the stock and is passed over.
-				if (objectStock [oType] [i] != null && !objectStock [oType] [i].gameObject.activeSelf) {
+				if (objectStock [oType] [i] != null && !objectStock [oType] [i].activeSelf) {
 					return objectStock [oType] [i];	
 				}
 			}
@@ -166,13 +166,13 @@ public class GameObjectProvider : MonoBehaviour
 			objectStockReadPoint [dcobj.name] = 0;	
 		}
 
-		List<GameObject> tmpObjList = objectStock [dcobj.name];
-		foreach (GameObject obj in tmpObjList) {
+		List<GameObject> group = objectStock [dcobj.name];
+		foreach (GameObject obj in group) {
 			if (obj == dcobj) {
 				return;	
 			}
 		}
-		tmpObjList.Add (dcobj);
+		group.Add (dcobj);
 	}
 
 	private void PreparedFsmToStock ()
@@ -213,12 +213,12 @@ public class GameObjectProvider : MonoBehaviour
 			return;	
 		}
 
-		List<GameObject> tmpObjList = objectStock [dcobj.name];
+		List<GameObject> group = objectStock [dcobj.name];
 		// Returning right after Remove avoids continuing a foreach over a list that has just
 		// changed, which would throw.
-		foreach (GameObject obj in tmpObjList) {
+		foreach (GameObject obj in group) {
 			if (obj == dcobj) {
-				tmpObjList.Remove (obj);
+				group.Remove (obj);
 				return;
 			}	
 		}
