@@ -41,7 +41,7 @@ public class AirgunVSPTopStateUI : MonoBehaviour {
         GameData gameData = DataClass.Instance.gameData;
 
         // Scores of 10.5 and above play the stronger hit animation.
-        if (gameData.lastPlayerScore >= 10.5f)
+        if (gameData.lastPlayerScore >= DCConst.airRiflePerfectShot)
         {
             GetComponent<Animator>().Play("hit2", 0, 0);
         } else

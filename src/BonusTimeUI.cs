@@ -15,13 +15,13 @@ public class BonusTimeUI : MonoBehaviour {
     private float oldTime;
 
     float startTime;
-    float fullTime = 30f;
+    float fullTime = DCConst.bonusFullTime;
 
     int soundTime = 5;
 
     void Awake()
     {
-        fullTime = 30f;
+        fullTime = DCConst.bonusFullTime;
     }
 
     void OnEnable()
