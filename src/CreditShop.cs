@@ -17,7 +17,7 @@ public class CreditShop : MonoBehaviour
         if (freeAdBucksRewardText != null)
         {
             // The label shows 5, the same reward that ButtonAct_GetFreeAdBucks grants.
-            freeAdBucksRewardText.text = string.Format("+{0}", 5);
+            freeAdBucksRewardText.text = string.Format("+{0}", DCConst.freeAdBucksReward);
         }
     }
 
@@ -115,7 +115,7 @@ public class CreditShop : MonoBehaviour
                 GameObjectProvider.Instance.QuitObject("loading");
                 if (success)
                 {
-                    int reward = 5;
+                    int reward = DCConst.freeAdBucksReward;
                     DataClass.Instance.userData.AddCost(DCCostType.bucks, reward);
                     ToasterMessage.Instance.SetSimpleMessage(string.Format("{0} + {1}", Localization.Get("bucks"), reward), string.Empty);
                     // The claim time is stored as an OLE Automation date, the format the timer

@@ -42,7 +42,7 @@ public class CreditShopUI : DCAnimateClose
 	{
         if (freeAdBucksRewardText != null)
         {
-            freeAdBucksRewardText.text = string.Format("+{0}", 5);
+            freeAdBucksRewardText.text = string.Format("+{0}", DCConst.freeAdBucksReward);
         }
         // Reapplies the remembered tab so both tab groups match when the dialog reopens.
         ButtonAct_Tab(currentTab);
@@ -151,7 +151,7 @@ public class CreditShopUI : DCAnimateClose
             ADSController.ShowVideo((bool success) => {
                 if (success)
                 {
-                    int reward = 5;
+                    int reward = DCConst.freeAdBucksReward;
                     DataClass.Instance.userData.AddCost(DCCostType.bucks, reward);
                     ToasterMessage.Instance.SetSimpleMessage(string.Format("{0} + {1}", Localization.Get("bucks"), reward), string.Empty);
                     // Setting the claim time fires the timer's change event, which restarts the
