@@ -17,7 +17,7 @@ public class FreeAdBucksTimerUI : MonoBehaviour
     /// </summary>
     public DCTab timerTab; //0=timer on, 1=button
 
-    private bool isAcitved = false;
+    private bool isActivated = false;
 
     /// <summary>
     /// Realtime of the next 0.2 s refresh tick in Update.
@@ -46,23 +46,22 @@ public class FreeAdBucksTimerUI : MonoBehaviour
 
     void UpdateTimer(double lastTime)
     {
-        isAcitved = false;
-        UserData data = DataClass.Instance.userData;
+        isActivated = false;
 
         // Turns the stored OLE Automation time of the last claim into a realtime deadline. For
         // example, a claim 30 s ago leaves (2 - 0.5) * 60 = 90 s, so the deadline is now + 90. A
         // claim two or more minutes ago clamps to 0, so the deadline is now.
-        nextFreeBucksTime = Mathf.Max(0, (float)(2f - (DateTime.Now - DateTime.FromOADate(lastTime)).TotalMinutes) * 60.0f) + Time.realtimeSinceStartup;
+        nextFreeBucksTime = Mathf.Max(0, (float)(DCConst.freeAdBucksIntervalMin - (DateTime.Now - DateTime.FromOADate(lastTime)).TotalMinutes) * 60.0f) + Time.realtimeSinceStartup;
         if (nextFreeBucksTime <= Time.realtimeSinceStartup)
         {
-            isAcitved = true;
+            isActivated = true;
         }
         UpdateMode();
     }
 
     void UpdateMode()
     {
-        if (isAcitved)
+        if (isActivated)
         {
             timerTab.TabSelect(1);
         }
@@ -94,13 +93,13 @@ public class FreeAdBucksTimerUI : MonoBehaviour
             // Adding the step to the previous tick, rather than to the current time, keeps the
             // refresh on a fixed 0.2 s grid.
             nextUpdateTime += 0.2f;
-            if (isAcitved)
+            if (isActivated)
             {
                 // A later claim can move the deadline into the future, which flips the view back
                 // to the countdown.
                 if (nextFreeBucksTime > Time.realtimeSinceStartup)
                 {
-                    isAcitved = false;
+                    isActivated = false;
                     UpdateMode();
                 }
             }
@@ -108,7 +107,7 @@ public class FreeAdBucksTimerUI : MonoBehaviour
             {
                 if (nextFreeBucksTime <= Time.realtimeSinceStartup)
                 {
-                    isAcitved = true;
+                    isActivated = true;
                     UpdateMode();
                 }
                 timerText.text = (DCUtility.GetTimeString(nextFreeBucksTime - Time.realtimeSinceStartup + 1f, 0));

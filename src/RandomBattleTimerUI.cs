@@ -30,19 +30,18 @@ public class RandomBattleTimerUI : MonoBehaviour {
     }
 
     private void UpdateTimer(double lastTime) {
-        this.isAcitved = false;
-        UserData userData = DataClass.Instance.userData;
+        this.isActivated = false;
         this.nextRandomBattleTime = Mathf.Max(0,
-            (float)(10 - (System.DateTime.Now - System.DateTime.FromOADate(lastTime)).TotalMinutes) * 60f) + Time.realtimeSinceStartup;
+            (float)(DCConst.randomBattleIntervalMin - (System.DateTime.Now - System.DateTime.FromOADate(lastTime)).TotalMinutes) * 60f) + Time.realtimeSinceStartup;
         if (this.nextRandomBattleTime <= Time.realtimeSinceStartup) {
             // 활성화
-            this.isAcitved = true;
+            this.isActivated = true;
         }
         UpdateMode();
     }
 
     private void UpdateMode() {
-        if (this.isAcitved) {
+        if (this.isActivated) {
             this.timerAnchor.SetActive(false);
             this.buttonImage.color = this.activeBtnColor;
         } else {
@@ -57,7 +56,7 @@ public class RandomBattleTimerUI : MonoBehaviour {
         return Mathf.Max(0, this.nextRandomBattleTime - Time.realtimeSinceStartup);
     }
     float nextUpdateTime;
-    bool isAcitved;
+    bool isActivated;
     /// <summary>
     /// Refreshes five times a second and switches mode when the cooldown crosses zero in either
     /// direction.
@@ -65,14 +64,14 @@ public class RandomBattleTimerUI : MonoBehaviour {
     void Update() {        
         if (Time.time >= this.nextUpdateTime) {
             this.nextUpdateTime += 0.2f;
-            if (this.isAcitved) {
+            if (this.isActivated) {
                 if (this.nextRandomBattleTime > Time.realtimeSinceStartup) {
-                    this.isAcitved = false;
+                    this.isActivated = false;
                     this.UpdateMode();
                 }
             } else { 
                 if (this.nextRandomBattleTime <= Time.realtimeSinceStartup) {
-                    this.isAcitved = true;
+                    this.isActivated = true;
                     this.UpdateMode();
                 }
                 this.timerText.text = DCUtility.GetTimeString(this.nextRandomBattleTime - Time.realtimeSinceStartup + 1, 0);
