@@ -89,18 +89,18 @@ public class BottomMenuUI : DCObject
             return;
         }
 
-        GameObject gameObject = GameObjectProvider.Instance.GetObject(toggleObjectName);
+        GameObject toggleObject = GameObjectProvider.Instance.GetObject(toggleObjectName);
 
-        if (gameObject != null)
+        if (toggleObject != null)
         {
 
-            if (gameObject.activeSelf)
+            if (toggleObject.activeSelf)
             {
-                GameObjectProvider.Instance.QuitObject(gameObject);
+                GameObjectProvider.Instance.QuitObject(toggleObject);
 
             } else
             {
-                GameObjectProvider.Instance.StartupObject(gameObject, null);
+                GameObjectProvider.Instance.StartupObject(toggleObject, null);
             }
         }
     }
@@ -113,16 +113,16 @@ public class BottomMenuUI : DCObject
             return;
         }
 
-        RandomBattleTimerUI _tempUI = GameObject.FindObjectOfType<RandomBattleTimerUI>();
+        RandomBattleTimerUI timerUI = GameObject.FindObjectOfType<RandomBattleTimerUI>();
 
-        if (_tempUI == null)
+        if (timerUI == null)
         {
             return;
         }
 
         // Random battle stays closed until its timer reaches zero; without a timer on screen the
         // button does nothing.
-        if (_tempUI.GetRemainTime() > 0f)
+        if (timerUI.GetRemainTime() > 0f)
         {
             return;
         }
