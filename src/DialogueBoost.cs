@@ -105,8 +105,8 @@ public class DialogueBoost : MonoBehaviour
         else
         {
             // The not-enough dialog only opens if the credit shop exists and is not already open.
-            GameObject tmpObj = GameObjectProvider.Instance.GetObject("creditShop");
-           if (tmpObj != null && !tmpObj.activeSelf)
+            GameObject creditShopObj = GameObjectProvider.Instance.GetObject("creditShop");
+           if (creditShopObj != null && !creditShopObj.activeSelf)
             {
                 NotEnoughCredit.PopNotEnoughDlg(boostStatic.boostCost[boostLevel]);
 
