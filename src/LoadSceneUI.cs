@@ -32,8 +32,7 @@ public class LoadSceneUI : MonoBehaviour {
     public IEnumerator StartLoad(string strSceneName)
     {
         yield return new WaitForSeconds(0.1f);
-        AsyncOperation async;
-        async = Application.LoadLevelAsync( strSceneName );
+        AsyncOperation async = Application.LoadLevelAsync( strSceneName );
 
         while(!async.isDone){
             // Progress is scaled by 0.8, so the gauge stops at 80% width until the scene switch.
