@@ -22,7 +22,6 @@ public class ResultBonusUI : MonoBehaviour {
     }
 
     void UpdateUI() {
-        bool isHas = true;
         UserData userData = DataClass.Instance.userData;
         GameData gameData = DataClass.Instance.gameData;
         List<StageData> stageData = gameData.currentSeasonData.stageList;
@@ -36,7 +35,7 @@ public class ResultBonusUI : MonoBehaviour {
         this.ptcFirework.SetActive(totalScore > 0);
         
         // The next button shows only if a next stage exists and is playable.
-        bool isPlayNext = stageData.Count > userData.GetRecentStageNum() + 1 && stageData[userData.GetRecentStageNum() + 1].isPlayable == isHas;
+        bool isPlayNext = stageData.Count > userData.GetRecentStageNum() + 1 && stageData[userData.GetRecentStageNum() + 1].isPlayable;
         nextBtnObj.SetActive(isPlayNext);
         cantContineBtnObj.SetActive(!isPlayNext);
 

@@ -23,8 +23,6 @@ public class ResultUI : MonoBehaviour
 
 	void UpdateUI ()
 	{
-		bool valueBool = true;
-
 		GameData data = DataClass.Instance.gameData;
 		UserData userData = DataClass.Instance.userData;
 		List<StageData> recentStageDataList = userData.GetSeasonData() [userData.GetRecentSeasonNum ()].stageList;
@@ -55,7 +53,7 @@ public class ResultUI : MonoBehaviour
 		// NewMark
 		newRecordMarkObj.SetActive (data.lastGameBreakRecord);
 
-		if (recentStageDataList.Count > userData.GetRecentStageNum () + 1 && recentStageDataList [userData.GetRecentStageNum () + 1].isPlayable == valueBool)
+		if (recentStageDataList.Count > userData.GetRecentStageNum () + 1 && recentStageDataList [userData.GetRecentStageNum () + 1].isPlayable)
 			nextBtnObj.SetActive (true);
 		else
 			nextBtnObj.SetActive (false);
