@@ -30,21 +30,20 @@ public class VSPauseInfoUI : MonoBehaviour
         DCCost curCost = DataClass.Instance.GetCurrentMatchReward();
         // Any reward that is not bucks is shown with the coin sprite.
         Sprite curSprite = (curCost.type == DCCostType.bucks) ? bucksSprite : coinSprite;
-        int i;
-        for (i = 0; i < rewardImage.Length; i++)
+        for (int i = 0; i < rewardImage.Length; i++)
         {
             rewardImage[i].sprite = curSprite;
         }
         rewardText.text = curCost.amount.ToString();
 
 
-        GameData gd = DataClass.Instance.gameData;
+        GameData gameData = DataClass.Instance.gameData;
         // The loop is bounded by nameText, so scoreText and scoreboardList need at least as many
         // entries.
-        for (i = 0; i < nameText.Length; i++)
+        for (int i = 0; i < nameText.Length; i++)
         {
             
-            scoreText[i].text = gd.scoreboardList[i].GetTotalScore().ToString();
+            scoreText[i].text = gameData.scoreboardList[i].GetTotalScore().ToString();
         }
 
         // Entry 0 is the local player and entry 1 is the opponent.
