@@ -39,19 +39,19 @@ public class ScoreboardAirgunFinal : MonoBehaviour
 		}
 	}
 
-	void UpdateUI (int playerCount)
+	void UpdateUI (int playerIndex)
 	{
 		GameData data = DataClass.Instance.gameData;
 		
-		scoreText [playerCount].text = data.scoreboardList [playerCount].GetTotalScore ().ToString ("0.0");
+		scoreText [playerIndex].text = data.scoreboardList [playerIndex].GetTotalScore ().ToString ("0.0");
 		// A negative shot count turns that player's score red.
-		scoreText [playerCount].color = data.scoreboardList [playerCount].shotCount < 0 ? Color.red : Color.white;
+		scoreText [playerIndex].color = data.scoreboardList [playerIndex].shotCount < 0 ? Color.red : Color.white;
 
 		// Each player owns two consecutive shot dots. Player p uses 2p and 2p+1, so player 3 uses
 		// 6 and 7, and the array needs at least 12 entries.
 		for (int i = 0; i < 2; i++) {
-			shotCountObj[i + playerCount * 2].SetActive(i < data.scoreboardList[playerCount].shotCount);
-			shotCountObj[i + playerCount * 2].GetComponent<Image>().color = data.scoreboardList[playerCount].IsPerfectShot(i) ? Color.yellow : Color.white;
+			shotCountObj[i + playerIndex * 2].SetActive(i < data.scoreboardList[playerIndex].shotCount);
+			shotCountObj[i + playerIndex * 2].GetComponent<Image>().color = data.scoreboardList[playerIndex].IsPerfectShot(i) ? Color.yellow : Color.white;
 		}
 	}
 }

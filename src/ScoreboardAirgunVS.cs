@@ -73,34 +73,34 @@ public class ScoreboardAirgunVS : MonoBehaviour
 	/// are two per player for shoot-off. Player 1 uses 6-11 normally and 14-15 in shoot-off, so at
 	/// least 16 entries are required.
 	/// </summary>
-	void UpdateUI (int playerCount)
+	void UpdateUI (int playerIndex)
 	{
 		GameData data = DataClass.Instance.gameData;
 		
-		scoreText [playerCount].text = data.scoreboardList [playerCount].GetTotalScore ().ToString ("0.0");
+		scoreText [playerIndex].text = data.scoreboardList [playerIndex].GetTotalScore ().ToString ("0.0");
 		// A negative shot count turns that player's score red.
-		scoreText [playerCount].color = data.scoreboardList [playerCount].shotCount < 0 ? Color.red : Color.white;
+		scoreText [playerIndex].color = data.scoreboardList [playerIndex].shotCount < 0 ? Color.red : Color.white;
 
 		// The dots of the inactive layout are hidden first, so only one layout shows at a time.
 		if (this.isShootOffMode) {
 			for (int i = 0; i < 6; i++) {
-				shotCountObj [i + playerCount * 6].SetActive (false);
+				shotCountObj [i + playerIndex * 6].SetActive (false);
 			}
 
 			for (int i = 0; i < 2; i++) {
-				shotCountObj [12 + i + playerCount * 2].SetActive (i < data.scoreboardList [playerCount].shotCount);
-				shotCountObj [12 + i + playerCount 
-					* 2].GetComponent<Image> ().color = data.scoreboardList [playerCount].IsPerfectShot (i) ? Color.yellow : Color.white;
+				shotCountObj [12 + i + playerIndex * 2].SetActive (i < data.scoreboardList [playerIndex].shotCount);
+				shotCountObj [12 + i + playerIndex 
+					* 2].GetComponent<Image> ().color = data.scoreboardList [playerIndex].IsPerfectShot (i) ? Color.yellow : Color.white;
 			}
 		} else {
 			for (int i = 0; i < 2; i++) {
-				shotCountObj [12 + i + playerCount * 2].SetActive (false);
+				shotCountObj [12 + i + playerIndex * 2].SetActive (false);
 			}
 
 			for (int i = 0; i < 6; i++) {
-				shotCountObj [i + playerCount * 6].SetActive (i < data.scoreboardList [playerCount].shotCount);
-				shotCountObj [i + playerCount 
-					* 6].GetComponent<Image> ().color = data.scoreboardList [playerCount].IsPerfectShot (i) ? Color.yellow : Color.white;
+				shotCountObj [i + playerIndex * 6].SetActive (i < data.scoreboardList [playerIndex].shotCount);
+				shotCountObj [i + playerIndex 
+					* 6].GetComponent<Image> ().color = data.scoreboardList [playerIndex].IsPerfectShot (i) ? Color.yellow : Color.white;
 			}
 		}			
 	}

@@ -39,22 +39,22 @@ public class ScoreboardShotgunFinal : MonoBehaviour
 		}
 	}
 
-	void UpdateUI (int playerCount)
+	void UpdateUI (int playerIndex)
 	{
 		GameData data = DataClass.Instance.gameData;
 		
 		// Unlike the air gun boards, the total is printed without a fixed decimal format.
-		scoreText [playerCount].text = data.scoreboardList [playerCount].GetTotalScore ().ToString ();
-		scoreText [playerCount].color = data.scoreboardList [playerCount].shotCount < 0 ? Color.red : Color.white;
+		scoreText [playerIndex].text = data.scoreboardList [playerIndex].GetTotalScore ().ToString ();
+		scoreText [playerIndex].color = data.scoreboardList [playerIndex].shotCount < 0 ? Color.red : Color.white;
 
 		// Each player owns four consecutive dots. Player p uses 4p to 4p+3, so player 5 uses
 		// 20-23, and the array needs at least 24 entries.
 		for (int i = 0; i < 4; i++) {
-			shotCountObj[i + playerCount * 4].SetActive(i < data.scoreboardList[playerCount].shotCount);
+			shotCountObj[i + playerIndex * 4].SetActive(i < data.scoreboardList[playerIndex].shotCount);
 			// A shot scoring 0 or less is red. Any other shot is yellow when perfect and white
 			// otherwise.
-			shotCountObj[i + playerCount * 4].GetComponent<Image>().color = data.scoreboardList[playerCount].GetProperScore(i) > 0
-				? data.scoreboardList[playerCount].IsPerfectShot(i) ? Color.yellow : Color.white 
+			shotCountObj[i + playerIndex * 4].GetComponent<Image>().color = data.scoreboardList[playerIndex].GetProperScore(i) > 0
+				? data.scoreboardList[playerIndex].IsPerfectShot(i) ? Color.yellow : Color.white 
 				: Color.red;
 		}
 	}
