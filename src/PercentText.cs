@@ -28,25 +28,25 @@ public class PercentText : MonoBehaviour
         {
             // Rounded to one decimal first, so 12.99 gives 13; the whole part truncates toward zero,
             // so -12.34 gives -12 rather than -13.
-            float fv = Mathf.Round(val * 1000) / 10;
-            int fv2 = 0;
+            float percent = Mathf.Round(val * 1000) / 10;
+            int wholeNum = 0;
             if (val >= 0)
             {
-                fv2 = Mathf.FloorToInt(fv);
+                wholeNum = Mathf.FloorToInt(percent);
             }
-            else if(Mathf.FloorToInt(fv) < fv)
+            else if(Mathf.FloorToInt(percent) < percent)
             {
-                fv2 = Mathf.FloorToInt(fv) + 1;
+                wholeNum = Mathf.FloorToInt(percent) + 1;
             }
             else
             {
-                fv2 = Mathf.FloorToInt(fv);
+                wholeNum = Mathf.FloorToInt(percent);
             }
 
             // One decimal digit from the remainder: 0.1234 shows 12 and a small ".3%".
-            int lowNum = Mathf.RoundToInt(Mathf.Abs(fv - fv2) * 10);
+            int lowNum = Mathf.RoundToInt(Mathf.Abs(percent - wholeNum) * 10);
             // A whole part of 0 keeps the minus sign of a value between 0 and -1 percent.
-            string whole = (fv < 0 && fv2 == 0 ? "-" : string.Empty) + fv2;
+            string whole = (percent < 0 && wholeNum == 0 ? "-" : string.Empty) + wholeNum;
             if (lowNum > 0)
                 percentText.text = (!string.IsNullOrEmpty(prefix) ? prefix : string.Empty) + string.Format("{0}.<size={1}>{2}%</size>", whole, lowTextSize, lowNum);
             else
