@@ -7,9 +7,9 @@ public static class NotEnoughCredit
         Dialogue dlg = PrefabProvider.Instance.InstancePrefab("dlg", null, "UIAnchorOver").GetComponent<Dialogue>();
         dlg.Init(string.Empty, SpriteProvider.Instance.GetSprite(typeName),
             Localization.Get(cost.type == DCCostType.coin ? "notEnoughCoin" : "notEnoughBucks") + "\n" + Localization.Get("goCreditShop"),
-            Localization.Get("yes"), Localization.Get("no"), (num) =>
+            Localization.Get("yes"), Localization.Get("no"), (selectNum) =>
             {
-                if (num == 0)
+                if (selectNum == (int)DialogueResult.Yes)
                 {
                     GameObjectProvider.Instance.StartupObject("creditShop", typeName);
                 }

@@ -40,8 +40,8 @@ public class PlayServiceUI : MonoBehaviour {
         if (GameServiceManager.Instance.IsAuthenticated()) {
             Dialogue dlg = PrefabProvider.Instance.InstancePrefab("dlg", null, "UIAnchor").GetComponent<Dialogue>();
             // Button 0 is "yes"; cloud save runs only after the player confirms.
-            dlg.Init(string.Empty, null, Localization.Get("cloudSaveDec"), Localization.Get("yes"), Localization.Get("no"), (num) => {
-                if (num == 0) {
+            dlg.Init(string.Empty, null, Localization.Get("cloudSaveDec"), Localization.Get("yes"), Localization.Get("no"), (selectNum) => {
+                if (selectNum == (int)DialogueResult.Yes) {
                     GameServiceManager.Instance.CloudSave();
                 }
             }, false);
@@ -54,8 +54,8 @@ public class PlayServiceUI : MonoBehaviour {
         if (GameServiceManager.Instance.IsAuthenticated()) {
             Dialogue dlg = PrefabProvider.Instance.InstancePrefab("dlg", null, "UIAnchor").GetComponent<Dialogue>();
             // Loading from the cloud also needs confirmation, since the button index must be 0.
-            dlg.Init(string.Empty, null, Localization.Get("cloudLoadDec"), Localization.Get("yes"), Localization.Get("no"), (num) => {
-                if (num == 0) {
+            dlg.Init(string.Empty, null, Localization.Get("cloudLoadDec"), Localization.Get("yes"), Localization.Get("no"), (selectNum) => {
+                if (selectNum == (int)DialogueResult.Yes) {
                     GameServiceManager.Instance.CloudLoad();
                 }
             }, false);
