@@ -6,16 +6,16 @@ using UnityEngine;
 public class ChangeRivalUI : MonoBehaviour
 {
 
-    public void ButtonAct_Select(int num)
+    public void ButtonAct_Select(int rewardIndex)
     {
         int maxVsReward = DataClass.Instance.userData.MaxVsReward;
 
-        if (num > maxVsReward)
+        if (rewardIndex > maxVsReward)
         {
             return;
         }
 
-        DataClass.Instance.gameData.MatchRewardIndex = num;
+        DataClass.Instance.gameData.MatchRewardIndex = rewardIndex;
 
         GameObjectProvider.Instance.QuitObject(gameObject);
     }
