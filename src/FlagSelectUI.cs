@@ -22,8 +22,8 @@ public class FlagSelectUI : MonoBehaviour
         oldSelectNum = (int)Enum.Parse(typeof(FlagCodeEnum), SettingData.Instance.nationFlagCode);
         // Three flags per row, 104 units per row, clamped to 658 to 2648. For example, index 30
         // gives 10 * 104 = 1040.
-        float area = Mathf.Clamp((oldSelectNum / 3) * 104f, 658, 2648);
-        scrollAnchor.localPosition = new Vector3(0, area, 0);
+        float scrollY = Mathf.Clamp((oldSelectNum / 3) * 104f, 658, 2648);
+        scrollAnchor.localPosition = new Vector3(0, scrollY, 0);
 
         UpdateUI();
     }
