@@ -47,8 +47,8 @@ public class BottomInGameUI : MonoBehaviour {
 
                     stageNumText.text = string.Format("{0} {1}-{2}", Localization.Get("qualify"),
                                                                         season, level);
-// Stage type 0 is qualifying with the mission slots shown.
-break;
+                    // Stage type 0 is qualifying with the mission slots shown.
+                    break;
 
                 case 1:
                     missionSlotAnchor.SetActive(false);
