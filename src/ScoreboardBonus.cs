@@ -26,13 +26,13 @@ public class ScoreboardBonus : MonoBehaviour
         DataClass.Instance.gameData.OnScoreDataChange.OnAction -= UpdateTotalScore;
 	}
 
-	void UpdateHeart (int num)
+	void UpdateHeart (int heartCount)
 	{
 		for(int i = 0; i < lifeHeartObj.Length; i++)
 		{
-			// Shows the first num hearts. Zero or less hides all, and num at or above the array
+			// Shows the first heartCount hearts. Zero or less hides all, and a count at or above the array
 			// length shows all.
-			lifeHeartObj[i].SetActive(num > i);
+			lifeHeartObj[i].SetActive(heartCount > i);
 		}
 	}
 
