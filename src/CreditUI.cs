@@ -37,19 +37,19 @@ public class CreditUI : MonoBehaviour
         UpdateCoin(DataClass.Instance.userData.Coin);
     }
 
-    void UpdateBucks(int num)
+    void UpdateBucks(int bucks)
     {
         if (bucksNum != null)
         {
-            bucksNum.Val = num;
+            bucksNum.Val = bucks;
         }
     }
 
-    void UpdateCoin(int num)
+    void UpdateCoin(int coin)
     {
         if (coinNum != null)
         {
-            coinNum.Val = num;
+            coinNum.Val = coin;
         }
     }
 }
