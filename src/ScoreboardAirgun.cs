@@ -38,15 +38,15 @@ public class ScoreboardAirgun : MonoBehaviour
 		DataClass.Instance.gameData.OnScoreDataChange.OnAction -= UpdateUI;
 	}
 
-	public void SetMarkMissionSpec (int num)
+	public void SetMarkMissionSpec (int markerIndex)
 	{
 		if (missionSpecScoreMarker == null)
 			return;
 		// Indices outside the marker array are ignored rather than thrown on.
-		if (num < 0 || num >= missionSpecScoreMarker.Length)
+		if (markerIndex < 0 || markerIndex >= missionSpecScoreMarker.Length)
 			return;
 
-		missionSpecScoreMarker [num].SetActive (true);
+		missionSpecScoreMarker [markerIndex].SetActive (true);
 	}
 
 	void UpdateUI ()
