@@ -37,13 +37,13 @@ public class BottomInGameUI : MonoBehaviour {
 
                     // Example: stage 14 gives season 2 and slot 5, shown as 2-4; slots above 3
                     // drop by one.
-                    int level = DataClass.Instance.userData.GetRecentStageNum() % 10 + 1;
+                    int level = DataClass.Instance.userData.GetRecentStageNum() % DCConst.matchSize + 1;
                     if (level > 3)
                     {
                         level--;
                     }
 
-                    int season = DataClass.Instance.userData.GetRecentStageNum() / 10 + 1;
+                    int season = DataClass.Instance.userData.GetRecentStageNum() / DCConst.matchSize + 1;
 
                     stageNumText.text = string.Format("{0} {1}-{2}", Localization.Get("qualify"),
                                                                         season, level);
@@ -57,7 +57,7 @@ public class BottomInGameUI : MonoBehaviour {
 
                 case 2:
                     // Reuses the local from case 0; C# switch sections share one scope.
-                    season = DataClass.Instance.userData.GetRecentStageNum() / 10 + 1;
+                    season = DataClass.Instance.userData.GetRecentStageNum() / DCConst.matchSize + 1;
 
                     missionSlotAnchor.SetActive(false);
                     stageNumText.text = string.Format("{0} {1}",

@@ -42,10 +42,10 @@ public class ResultBonusUI : MonoBehaviour {
         // A next stage number ending in 9 in its block of 10 is the stage before the final; the
         // stars gathered in that block are shown against the block's limit, e.g. stage 18 uses
         // block 1.
-        if (!isPlayNext && ((userData.GetRecentStageNum() + 1) % 10 == 9)) {
+        if (!isPlayNext && ((userData.GetRecentStageNum() + 1) % DCConst.matchSize == 9)) {
             int finalStarLimit = SeasonStatic.GetSeasonStatic(gameData.selectedGameMode, gameData.selectedSeason).
-                finalStarLimit[(userData.GetRecentStageNum() + 1) / 10];
-            int currentGatheredStar = StageData.GetTotalStarInMatch(stageData, (userData.GetRecentStageNum() + 1) / 10);
+                finalStarLimit[(userData.GetRecentStageNum() + 1) / DCConst.matchSize];
+            int currentGatheredStar = StageData.GetTotalStarInMatch(stageData, (userData.GetRecentStageNum() + 1) / DCConst.matchSize);
             this.starGatherText.text = string.Format("{0}<size=36>/{1}</size>", currentGatheredStar, finalStarLimit);
         }
 

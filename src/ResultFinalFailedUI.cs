@@ -10,7 +10,7 @@ public class ResultFinalFailedUI : MonoBehaviour {
     void UpdateUI() {
         // Stages come in blocks of 10, so stage numbers 0–9 give final round 1 and 10–19 give
         // round 2.
-        titleText.text = string.Format("{0} {1}", Localization.Get("finalRound"), DataClass.Instance.userData.GetRecentStageNum() / 10 + 1);
+        titleText.text = string.Format("{0} {1}", Localization.Get("finalRound"), DataClass.Instance.userData.GetRecentStageNum() / DCConst.matchSize + 1);
     }
 
     public void BackEvent() {

@@ -89,7 +89,7 @@ public class ResultFinalUI : MonoBehaviour
 		medalTeb.TabSelect(playerRank);
 		focusTab.TabSelect(playerRank);
 		nextBtn.SetActive(userData.GetRecentStageNum() < 99 ? true : false);
-		titleText.text = string.Format("{0}", userData.GetRecentStageNum() / 10 + 1);
+		titleText.text = string.Format("{0}", userData.GetRecentStageNum() / DCConst.matchSize + 1);
 
 		switch(DataClass.Instance.gameData.selectedGameMode)
 		{

@@ -29,7 +29,7 @@ public class ResultUI : MonoBehaviour
 		SeasonStatic seasonData = SeasonStatic.GetSeasonStatic (userData.recentGameMode, userData.GetRecentSeasonNum ());
 
 		// Stage Num
-		int recentStageNum = userData.GetRecentStageNum () % 10 + 1;
+		int recentStageNum = userData.GetRecentStageNum () % DCConst.matchSize + 1;
 		if (recentStageNum > 3) {
 			recentStageNum -= 1;
 		}

@@ -133,8 +133,8 @@ public class TargetAirControl : MonoBehaviour {
 		GameData gameData = DataClass.Instance.gameData;
 		// The last digit of stageNum picks the movement: 2 vertical, 5 horizontal, 7 both. Other
 		// digits leave the flags as they were. The tens digit is the season.
-		int stageType = gameData.currentStageData.stageNum % 10;
-		int season = gameData.currentStageData.stageNum / 10;
+		int stageType = gameData.currentStageData.stageNum % DCConst.matchSize;
+		int season = gameData.currentStageData.stageNum / DCConst.matchSize;
 		if(stageType == 2)
 		{
 			isMoveAnim = false;
